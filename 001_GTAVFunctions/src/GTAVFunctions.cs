@@ -1,4 +1,8 @@
+using System;
+using System.Drawing;
+using System.IO;
 using GTA;
+using GTA.Math;
 using GTA.Native;
 
 namespace GTAV_Functions {
@@ -247,5 +251,142 @@ namespace GTAV_Functions {
         DisabledJustPressed,
         DisabledJustReleased,
         DisabledPressed,
+    }
+
+    /// <summary>
+    /// Helper calls shared by the scripts: text, sprites, notifications, controls and the player.
+    /// </summary>
+    public static class GTAVFunctions
+    {
+        static readonly string[] CharacterNames = { "Michael", "Franklin", "Trevor" };
+
+        /// <summary>
+        /// 0 Michael, 1 Franklin, 2 Trevor; any other character model gives back the id passed in.
+        /// </summary>
+        public static int GetPlayerID(int id)
+        {
+            uint model = (uint)Function.Call<int>(Hash.GET_ENTITY_MODEL, Function.Call<int>(Hash.PLAYER_PED_ID));
+            if (model == (uint)PedHash.Michael) return 0;
+            if (model == (uint)PedHash.Franklin) return 1;
+            if (model == (uint)PedHash.Trevor) return 2;
+            return id;
+        }
+
+        public static string getCharacterName()
+        {
+            int id = GetPlayerID(0);
+            return CharacterNames[id >= 0 && id < 3 ? id : 0];
+        }
+
+        public static void DisplayHelpTextThisFrame(string text)
+        {
+            Function.Call(Hash.BEGIN_TEXT_COMMAND_DISPLAY_HELP, "STRING");
+            Function.Call(Hash.ADD_TEXT_COMPONENT_SUBSTRING_PLAYER_NAME, text);
+            Function.Call(Hash.END_TEXT_COMMAND_DISPLAY_HELP, 0, 0, 1, -1);
+        }
+
+        public static void DrawText(string text, float x, float y, Color colour)
+        {
+            DrawText(text, x, y, colour, 0.35f);
+        }
+
+        public static void DrawText(string text, float x, float y, Color colour, float scale)
+        {
+            DrawText(text, x, y, colour, scale, AlignMent.Left, GTA.Font.ChaletLondon);
+        }
+
+        public static void DrawText(string text, float x, float y, Color colour, float scale, AlignMent align, GTA.Font font)
+        {
+            Function.Call(Hash.SET_TEXT_FONT, (int)font);
+            Function.Call(Hash.SET_TEXT_SCALE, scale, scale);
+            Function.Call(Hash.SET_TEXT_COLOUR, (int)colour.R, (int)colour.G, (int)colour.B, (int)colour.A);
+            Function.Call(Hash.SET_TEXT_JUSTIFICATION, align == AlignMent.Centered ? 0 : align == AlignMent.Left ? 1 : 2);
+            Function.Call(Hash.BEGIN_TEXT_COMMAND_DISPLAY_TEXT, "STRING");
+            Function.Call(Hash.ADD_TEXT_COMPONENT_SUBSTRING_PLAYER_NAME, text);
+            Function.Call(Hash.END_TEXT_COMMAND_DISPLAY_TEXT, x, y);
+        }
+
+        /// <summary>
+        /// x and y are the top left corner; the native takes the centre.
+        /// </summary>
+        public static void DrawRect(float x, float y, float width, float height, Color colour, int alpha)
+        {
+            Function.Call(Hash.DRAW_RECT, x + width / 2, y + height / 2, width, height, (int)colour.R, (int)colour.G, (int)colour.B, alpha);
+        }
+
+        public static void DrawSprite(string dict, string name, float x, float y, Color colour)
+        {
+            DrawSprite(dict, name, x, y, colour, 1.0f, 255, 0.0f);
+        }
+
+        public static void DrawSprite(string dict, string name, float x, float y, Color colour, float scale, int alpha, float rotation)
+        {
+            if (!Function.Call<bool>(Hash.HAS_STREAMED_TEXTURE_DICT_LOADED, dict))
+                Function.Call(Hash.REQUEST_STREAMED_TEXTURE_DICT, dict, true);
+            Vector3 res = Function.Call<Vector3>(Hash.GET_TEXTURE_RESOLUTION, dict, name);
+            float w = res.X * scale / Game.ScreenResolution.Width;
+            float h = res.Y * scale / Game.ScreenResolution.Height;
+            Function.Call(Hash.DRAW_SPRITE, dict, name, x, y, w, h, rotation, (int)colour.R, (int)colour.G, (int)colour.B, alpha);
+        }
+
+        /// <summary>
+        /// The scale that makes the texture as wide as width (a fraction of the screen).
+        /// </summary>
+        public static float CalculateTextureScale(string dict, string name, float width)
+        {
+            Vector3 res = Function.Call<Vector3>(Hash.GET_TEXTURE_RESOLUTION, dict, name);
+            return res.X > 0 ? width * Game.ScreenResolution.Width / res.X : 1.0f;
+        }
+
+        /// <summary>
+        /// Width of the text in pixels.
+        /// </summary>
+        public static float MeasureStringWidth(string text, GTA.Font font, float scale)
+        {
+            Function.Call(Hash.BEGIN_TEXT_COMMAND_GET_SCREEN_WIDTH_OF_DISPLAY_TEXT, "STRING");
+            Function.Call(Hash.ADD_TEXT_COMPONENT_SUBSTRING_PLAYER_NAME, text);
+            Function.Call(Hash.SET_TEXT_FONT, (int)font);
+            Function.Call(Hash.SET_TEXT_SCALE, scale, scale);
+            return Function.Call<float>(Hash.END_TEXT_COMMAND_GET_SCREEN_WIDTH_OF_DISPLAY_TEXT, true) * Game.ScreenResolution.Width;
+        }
+
+        /// <summary>
+        /// GameControl._UseNumber takes the control from the number instead.
+        /// </summary>
+        public static void DisableControl(GameControl control, int number)
+        {
+            Function.Call(Hash.DISABLE_CONTROL_ACTION, 2, control == GameControl._UseNumber ? number : (int)control, true);
+        }
+
+        public static void EnableControl(GameControl control, int number)
+        {
+            Function.Call(Hash.ENABLE_CONTROL_ACTION, 2, control == GameControl._UseNumber ? number : (int)control, true);
+        }
+
+        public static void Notify(string text, string sender, string subject, CHAR picture, IconType icon, bool flash, bool saveToBrief)
+        {
+            string txd = picture == CHAR.Maze_Bank ? "CHAR_BANK_MAZE" : "CHAR_" + picture.ToString().ToUpper();
+            Notify(text, sender, subject, txd, txd, icon, flash, saveToBrief);
+        }
+
+        public static void Notify(string text, string sender, string subject, string txdDict, string txdName, IconType icon, bool flash, bool saveToBrief)
+        {
+            Function.Call(Hash.BEGIN_TEXT_COMMAND_THEFEED_POST, "STRING");
+            Function.Call(Hash.ADD_TEXT_COMPONENT_SUBSTRING_PLAYER_NAME, text);
+            Function.Call(Hash.END_TEXT_COMMAND_THEFEED_POST_MESSAGETEXT, txdDict, txdName, flash, (int)icon, sender, subject);
+            Function.Call(Hash.END_TEXT_COMMAND_THEFEED_POST_TICKER, false, saveToBrief);
+        }
+
+        public static void SetBlipName(Blip blip, string name)
+        {
+            Function.Call(Hash.BEGIN_TEXT_COMMAND_SET_BLIP_NAME, "STRING");
+            Function.Call(Hash.ADD_TEXT_COMPONENT_SUBSTRING_PLAYER_NAME, name);
+            Function.Call(Hash.END_TEXT_COMMAND_SET_BLIP_NAME, blip);
+        }
+
+        public static void Log(string message, string file)
+        {
+            File.AppendAllText(file, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + message + Environment.NewLine);
+        }
     }
 }

@@ -37,7 +37,7 @@ namespace Hangars
         {
             // The menu is hidden before spawning.
             HangarMenu.MenuShowing = false;
-            string Input = Config.GetValue("Hangar" + HangarManager.Hangars[h].ID, "Space_" + HangarManager.Hangars[h].HangarBays[hs].BayID);
+            string Input = Config.GetValue("Hangar" + HangarManager.Hangars[h].ID, "Space_" + HangarManager.Hangars[h].HangarBays[hs].BayID, null);
             // A record needs at least the 8-digit model hash before anything else can be read, so
             // shorter or missing entries do nothing.
             if (Input != null && Input.Length > 8)
@@ -546,7 +546,7 @@ namespace Hangars
             if (OrigTint != tint)
             {
                 // Tint 0 and other tints use different sprites in the transaction.
-                Sprite s = tint == 0 ? Sprite.Tick_Small : Sprite.Tick_Large;
+                Sprite s = tint == 0 ? Sprite.Tick : Sprite.Tick_Large;
                 if (Banking.ProcessTransaction(s, price, prices))
                 {
                     if (ChangeTint(tint, 0))

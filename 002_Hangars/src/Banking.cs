@@ -67,8 +67,8 @@ namespace Hangars
                 {
                     Continue = false;
                     GTAVFunctions.Notify(Translations.Translate(2672398073u, null),
-                        "Maze Bank", Translations.Translate(1648121086u, null), CHAR.MAZEBANKBUILDING,
-                        IconType.MONEY, true, true);
+                        "Maze Bank", Translations.Translate(1648121086u, null), CHAR.Maze_Bank,
+                        IconType.Cash_Icon, true, true);
                 }
             }
 
@@ -91,8 +91,8 @@ namespace Hangars
                     };
 
                     GTAVFunctions.Notify(Translations.Translate(3523809110u, param),
-                        "Maze Bank", Translations.Translate(2695013055u, null), CHAR.MAZEBANKBUILDING,
-                        IconType.MONEY, true, true);
+                        "Maze Bank", Translations.Translate(2695013055u, null), CHAR.Maze_Bank,
+                        IconType.Cash_Icon, true, true);
                 }
 
             }

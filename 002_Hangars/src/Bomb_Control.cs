@@ -732,7 +732,7 @@ namespace Hangars
     public class World_Camera
     {
         #region CAM_RENDER
-        public static void RenderCamera(Camera camera, bool ease, int easeTime)
+        public static void RenderCamera(Camera camera, bool ease = false, int easeTime = 1)
         {
             // Script cameras are rendered only when a camera is supplied. Otherwise rendering
             // returns to the gameplay camera.

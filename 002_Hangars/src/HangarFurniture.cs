@@ -788,11 +788,11 @@ namespace Hangars
                         }
                         if (SecCamActive != 0)
                         {
-                            GTAVFunctions.DrawText(SecurityCameras[activeCam].Name, 0.01f, 0.95f, Color.White, 0.34f, AlignMent.left, GTA.Font.Pricedown);
+                            GTAVFunctions.DrawText(SecurityCameras[activeCam].Name, 0.01f, 0.95f, Color.White, 0.34f, AlignMent.Left, GTA.Font.Pricedown);
                             string time = Function.Call<int>(Hash.GET_CLOCK_HOURS).ToString("D2") + ":" + Function.Call<int>(Hash.GET_CLOCK_MINUTES).ToString("D2");
                             // The day of week indexes days directly, with 0 as Sunday.
                             string day = days[Function.Call<int>(Hash.GET_CLOCK_DAY_OF_WEEK)].ToUpper();
-                            GTAVFunctions.DrawText(day + " " +time, 0.01f, 0.97f, Color.White, 0.29f, AlignMent.left, GTA.Font.Pricedown);
+                            GTAVFunctions.DrawText(day + " " +time, 0.01f, 0.97f, Color.White, 0.29f, AlignMent.Left, GTA.Font.Pricedown);
                         }
                     }
                 }

@@ -1085,7 +1085,7 @@ namespace Hangars
                         Vehicle vehicle = C.CurrentVehicle;
                         // While the mod menu is open, the player cannot leave the vehicle, and the
                         // vehicle is frozen.
-                        GTAVFunctions.DisableControl ( GameControl.VehicleExit, -1 );
+                        GTAVFunctions.DisableControl ( GameControl.Y_ExitVehicle, -1 );
 
                         BladeSpeed = 1.0f;
                         vehicle.IsRadioEnabled = false;
@@ -1357,7 +1357,7 @@ namespace Hangars
             // unless a character switch is in progress.
             if ( CargoBayManager.StoredVehicle != null & !Function.Call<bool> ( Hash.IS_PLAYER_SWITCH_IN_PROGRESS ) )
             {
-                GTAVFunctions.Notify ( t ( 3945982570u ), t ( 3316918767u ), t ( 3050914810u ), HangarControl.MechTxdString, HangarControl.MechTxdString, IconType.ChatBox, true, true );
+                GTAVFunctions.Notify ( t ( 3945982570u ), t ( 3316918767u ), t ( 3050914810u ), HangarControl.MechTxdString, HangarControl.MechTxdString, IconType.Chat_Box, true, true );
                 return;
             }
 
@@ -1394,7 +1394,7 @@ namespace Hangars
             if ( Notify )
             {
                 Script.Wait ( 2000 );
-                GTAVFunctions.Notify ( notifyBody, t ( 3316918767u ), t ( 2169661374u ), HangarControl.MechTxdString, HangarControl.MechTxdString, IconType.ChatBox, true, true );
+                GTAVFunctions.Notify ( notifyBody, t ( 3316918767u ), t ( 2169661374u ), HangarControl.MechTxdString, HangarControl.MechTxdString, IconType.Chat_Box, true, true );
                 Script.Wait ( 1000 );
             }
 

@@ -405,13 +405,13 @@ namespace Hangars
 
         void DisableControl()
         {
-            GTAVFunctions.DisableControl(GameControl.Reload, -1);
-            GTAVFunctions.DisableControl(GameControl.MeleeAttackLight, -1);
-            GTAVFunctions.DisableControl(GameControl.SelectWeapon, -1);
-            GTAVFunctions.DisableControl(GameControl.Reload, -1);
-            GTAVFunctions.DisableControl(GameControl.VehicleCinCam, -1);
-            GTAVFunctions.DisableControl(GameControl.Phone, -1);
-            GTAVFunctions.DisableControl(GameControl.CharacterWheel, -1);
+            GTAVFunctions.DisableControl(GameControl.B_Reload, -1);
+            GTAVFunctions.DisableControl(GameControl.B_LightMeleeAttack, -1);
+            GTAVFunctions.DisableControl(GameControl.LeftBumper, -1);
+            GTAVFunctions.DisableControl(GameControl.B_Reload, -1);
+            GTAVFunctions.DisableControl(GameControl.B_VehicleCinematicCamera, -1);
+            GTAVFunctions.DisableControl(GameControl.DpadUp, -1);
+            GTAVFunctions.DisableControl(GameControl.DpadDown, -1);
             // Control 114 is passed with a -1 control value.
             GTAVFunctions.DisableControl((GameControl)(-1), 114);
         }
@@ -501,7 +501,7 @@ namespace Hangars
                     Game.Player.CanControlCharacter = true;
                     Game.Player.Character.FreezePosition = false;
 
-                    GTAVFunctions.EnableControl(GameControl.VehicleExit, -1);
+                    GTAVFunctions.EnableControl(GameControl.Y_ExitVehicle, -1);
                     ToggleMenu = false;
                     VehModMenuOpen = false;
                     Game.PlaySound("QUIT", "HUD_FRONTEND_DEFAULT_SOUNDSET");
@@ -601,7 +601,6 @@ namespace Hangars
             }
         }
 
-        public enum Sprite { Car, Bike, Clothes, Cross, Cross_Black, Tick, Tick_Black, Gun, Barber, Franklin, Michael, Trevor, Player, Brush, Tick_Large, Cross_Large }; // Various Sprites
 
         static string TextLib = "commonmenu";
 

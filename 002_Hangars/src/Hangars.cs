@@ -3,7 +3,6 @@ using GTA;
 using GTA.Math;
 using GTA.Native;
 using Hangars;
-using IniFile;
 namespace Hangars
 {
     public class HangarBay

@@ -790,7 +790,7 @@ namespace Hangars
                         }
                         // The "»" prefix marks the mod that is currently fitted.
                         int __bombCount = 0; string __str = i == selectedIx ? "»" + _str : _str;
-                        if (HangarManager.CurrentHangar.HangarBays[HangarNo].Bomb_Types[i] != Bomb_Control.Bomb_Type.None)
+                        if (HangarManager.CurrentHangar.HangarBays[HangarNo].Bomb_Types[i] != BombType.None)
                         {
                             __bombCount = HangarManager.CurrentHangar.HangarBays[HangarNo].BombCounts[i];
                             __str = i == selectedIx ? "»" + _str + "[" + __bombCount + "/" + Config.MaxBombs + "]" : _str + " [" + __bombCount + "/" + Config.MaxBombs + "]";
