@@ -287,14 +287,14 @@ namespace Hangars
                 if (vInfo.Substring(0, 1) == "$")
                 {
                     v.Livery = getInt(vInfo.Substring(1, 1), 1);
-                    vInfo = vInfo.Substring(2);
+                    vInfo = vInfo.Substring(3);
                 }
 
                 //Paint Fade
                 float PFade = HangarManager.Float(vInfo.Substring(0, 3));
                 if (PFade < 1)
                 {
-                    SetPaintFade(v, PFade);
+                    ChangeFade(v, PFade);
                 }
                 vInfo = vInfo.Substring(3);
                 if (vInfo.Contains("<"))
@@ -303,7 +303,7 @@ namespace Hangars
                     // the bounds.
                     int PNStart = vInfo.LastIndexOf('<');
                     int PNEnd = vInfo.LastIndexOf('>');
-                    v.NumberPlate = vInfo.Substring(PNStart + 1, PNEnd - PNStart - 2);
+                    v.NumberPlate = vInfo.Substring(PNStart + 1, PNEnd - PNStart - 1);
                 }
 
             }

@@ -39,7 +39,7 @@ namespace GTA
         public override bool Equals(object obj) { return obj is Model && ((Model)obj).Hash == Hash; }
         public static bool operator ==(Model a, Model b) { return a.Hash == b.Hash; }
         public static bool operator !=(Model a, Model b) { return a.Hash != b.Hash; }
-        public override string ToString() { return Info != null ? Info.Name : "0x" + Hash.ToString("X8"); }
+        public override string ToString() { string n; return Info != null ? Info.Name : Sim.Names.TryGetValue(Hash, out n) ? n : "0x" + Hash.ToString("X8"); }
     }
 
     public abstract class Entity

@@ -76,6 +76,8 @@ namespace GTA.Native
                 case Hash.DRAW_SPRITE: Sim.FrameSprites.Add(S(a, 0) + "/" + S(a, 1)); return null;
                 case Hash.HAS_STREAMED_TEXTURE_DICT_LOADED: return true;
                 case Hash.GET_TEXTURE_RESOLUTION: return new Vector3(512f, 128f, 0f);
+                case Hash.SET_BLIP_SPRITE: if (a[0].Value is Blip) ((Blip)a[0].Value).Sprite = I(a, 1); return null;
+                case Hash.SET_BLIP_ROTATION: if (a[0].Value is Blip) ((Blip)a[0].Value).Rotation = I(a, 1); return null;
                 case Hash.DISPLAY_RADAR: Sim.RadarShown = B(a, 0); return null;
                 case Hash.IS_SCREEN_FADED_OUT: return Sim.FadedOut;
                 case Hash.IS_SCREEN_FADED_IN: return !Sim.FadedOut;

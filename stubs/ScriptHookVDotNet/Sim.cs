@@ -120,8 +120,18 @@ namespace GTA
 
         public static IEnumerable<T> All<T>() where T : Entity { return Entities.Values.OfType<T>(); }
 
+        /// <summary>Names seen hashed, so that the host can print a model by name.</summary>
+        public static readonly Dictionary<int, string> Names = new Dictionary<int, string>();
+
         /// <summary>The game's joaat hash of a lower-cased name.</summary>
         public static int Joaat(string text)
+        {
+            int hash = JoaatOf(text);
+            Names[hash] = text;
+            return hash;
+        }
+
+        static int JoaatOf(string text)
         {
             uint h = 0;
             foreach (char ch in text.ToLowerInvariant())
@@ -195,6 +205,7 @@ namespace GTA
             Define("buzzard", "Buzzard Attack Chopper", ModelClass.Heli, 11f, 12f, 3.5f);
             Define("sultan", "Sultan", ModelClass.Car, 1.9f, 4.6f, 1.4f);
             Define("mule", "Mule", ModelClass.Commercial, 2.6f, 8f, 3.4f);
+            Player = new Player();
         }
 
         public static ModelInfo Info(int hash)

@@ -1,0 +1,86 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+
+namespace Hangars.Tests
+{
+    /// <summary>
+    /// Runs the host example (mono Host.exe) on a fresh copy of its game folder with a command script,
+    /// as a player would, and keeps what it printed and the folder for the assertions.
+    /// </summary>
+    public sealed class HostSession
+    {
+        public readonly string Folder;
+        public string Output = "";
+
+        public HostSession(Action<HostSession> prepare = null)
+        {
+            Folder = Path.Combine(Path.GetTempPath(), "hangars-" + Guid.NewGuid().ToString("N"));
+            Copy(HostFolder(), Folder);
+            if (prepare != null) prepare(this);
+        }
+
+        public string IniPath { get { return Path.Combine(Folder, "scripts", "Hangers in SP.ini"); } }
+        public string LangPath { get { return Path.Combine(Folder, "scripts", "Hangers in SP.lang"); } }
+        public string Ini { get { return File.ReadAllText(IniPath); } }
+
+        /// <summary>Adds lines under a section of the ini (the section is created when missing).</summary>
+        public void IniSet(string section, string lines)
+        {
+            string ini = Ini;
+            string header = "[" + section + "]";
+            ini = ini.Contains(header) ? ini.Replace(header, header + "\n" + lines) : ini + "\n" + header + "\n" + lines + "\n";
+            File.WriteAllText(IniPath, ini);
+        }
+
+        public string Run(string commands)
+        {
+            ProcessStartInfo psi = new ProcessStartInfo("mono", "Host.exe")
+            {
+                WorkingDirectory = Folder,
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true
+            };
+            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            using (Process p = Process.Start(psi))
+            {
+                var err = p.StandardError.ReadToEndAsync();
+                p.StandardInput.Write(commands.Replace("\r", "") + "\nquit\n");
+                p.StandardInput.Close();
+                Output = p.StandardOutput.ReadToEnd();
+                p.WaitForExit(240000);
+                Output += err.Result;
+            }
+            return Output;
+        }
+
+        /// <summary>The text printed after the first line that starts with the given command.</summary>
+        public string After(string command)
+        {
+            int i = Output.IndexOf("> " + command, StringComparison.Ordinal);
+            return i < 0 ? "" : Output.Substring(i);
+        }
+
+        static string HostFolder()
+        {
+            for (DirectoryInfo d = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); d != null; d = d.Parent)
+            {
+                string bin = Path.Combine(d.FullName, "stubs", "Host", "bin");
+                if (!Directory.Exists(bin)) continue;
+                string exe = Directory.GetFiles(bin, "Host.exe", SearchOption.AllDirectories).OrderByDescending(File.GetLastWriteTimeUtc).FirstOrDefault();
+                if (exe != null) return Path.GetDirectoryName(exe);
+            }
+            throw new InvalidOperationException("build stubs/Host first");
+        }
+
+        static void Copy(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            foreach (string f in Directory.GetFiles(from)) File.Copy(f, Path.Combine(to, Path.GetFileName(f)));
+            foreach (string d in Directory.GetDirectories(from)) Copy(d, Path.Combine(to, Path.GetFileName(d)));
+        }
+    }
+}
