@@ -17,6 +17,7 @@ static class Host
         Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
         Sim.Reset();
         ScriptDomain.Load("scripts");
+        Console.WriteLine("scripts: " + string.Join(", ", ScriptDomain.Scripts.Select(s => s.GetType().Name)));
         Frames(1);
         string line;
         while ((line = Console.ReadLine()) != null)
