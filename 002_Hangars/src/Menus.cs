@@ -48,9 +48,9 @@ namespace Hangars
         public static Menu LightingStyleMenu = new Menu();
         public static void LightingMenu()
         {
-            // In price lists, -5 appears on the stock or free option. getXtra shows a sprite
-            // rather than a price for any value of 0 or less.
-            prices = new List<int> { -5, 6000,  8000 };
+            // In price lists, -5 appears on the stock or free option and -1 on a submenu row (">>").
+            // getXtra shows a sprite rather than a price for any value of 0 or less.
+            prices = new List<int> { -5, 6000,  8000, -1 };
             HangarManager.OrigValue = HangarManager.CurrentHangar.LightStyle;
             List<Menu_Item> MenuItems = new List<Menu_Item>
             {

@@ -73,7 +73,10 @@ namespace GTA.Native
                 case Hash.END_TEXT_COMMAND_SET_BLIP_NAME:
                     if (a[0].Value is Blip) ((Blip)a[0].Value).Name = text;
                     return null;
-                case Hash.DRAW_SPRITE: Sim.FrameSprites.Add(S(a, 0) + "/" + S(a, 1)); return null;
+                case Hash.DRAW_SPRITE:
+                    Sim.FrameSprites.Add(S(a, 0) + "/" + S(a, 1));
+                    Sim.FrameTexts.Add(string.Format(System.Globalization.CultureInfo.InvariantCulture, "[{0:0.000},{1:0.000}] ({2}{3})", F(a, 2), F(a, 3), S(a, 1), I(a, 10) < 255 ? " faded" : ""));
+                    return null;
                 case Hash.HAS_STREAMED_TEXTURE_DICT_LOADED: return true;
                 case Hash.GET_TEXTURE_RESOLUTION: return new Vector3(512f, 128f, 0f);
                 case Hash.SET_BLIP_SPRITE: if (a[0].Value is Blip) ((Blip)a[0].Value).Sprite = I(a, 1); return null;

@@ -64,6 +64,12 @@ namespace Hangars.Tests
             return i < 0 ? "" : Output.Substring(i);
         }
 
+        /// <summary>What each `show` printed, in order.</summary>
+        public string[] Shows()
+        {
+            return Output.Split(new[] { "> show\n" }, StringSplitOptions.None).Skip(1).Select(b => b.Split(new[] { "\n> " }, StringSplitOptions.None)[0]).ToArray();
+        }
+
         static string HostFolder()
         {
             for (DirectoryInfo d = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); d != null; d = d.Parent)
