@@ -58,7 +58,7 @@ static class Host
                 Console.WriteLine(v == null ? "no such vehicle: " + w[1] : "spawned #" + v.Handle + " " + v.DisplayName);
                 break;
             case "enter":
-                Vehicle near = World.GetClosestVehicle(me.Position, 30f);
+                Vehicle near = World.GetClosestVehicle(me.Position, 50f);
                 if (near != null) me.Task.WarpIntoVehicle(near, VehicleSeat.Driver);
                 break;
             case "leave": me.Task.LeaveVehicle(); break;
