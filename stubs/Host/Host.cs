@@ -59,7 +59,8 @@ static class Host
                 break;
             case "enter":
                 Vehicle near = World.GetClosestVehicle(me.Position, 50f);
-                if (near != null) me.Task.WarpIntoVehicle(near, VehicleSeat.Driver);
+                if (near != null) me.BeginEnter(near);
+                Frames(1);
                 break;
             case "leave": me.Task.LeaveVehicle(); break;
             case "prop":
@@ -104,8 +105,9 @@ static class Host
     {
         Ped me = Game.Player.Character;
         Console.WriteLine("time: " + Sim.GameTime + " radar: " + Sim.RadarShown + " faded: " + Sim.FadedOut + " autosaves: " + Sim.AutoSaves);
+        if (Sim.Effects.Count > 0) Console.WriteLine("effects: " + string.Join(", ", Sim.Effects.GroupBy(e => e).Select(g => g.Key + " x" + g.Count())) + (Sim.EffectColour != "" ? " colour " + Sim.EffectColour : ""));
         Console.WriteLine("player: " + me.Position + " heading " + me.Heading.ToString("0.##", Inv) + " control: " + Game.Player.CanControlCharacter
-            + " frozen: " + me.FreezePosition + (me.IsInVehicle() ? " in #" + me.CurrentVehicle.Handle : ""));
+            + " frozen: " + me.FreezePosition + (me.IsInVehicle() ? " in #" + me.CurrentVehicle.Handle : "") + (me.CanBeTargetted ? "" : " untargetable"));
         Console.WriteLine("cash: " + string.Join(" ", new[] { "SP0", "SP1", "SP2" }.Select(c => { int s; Sim.Stats.TryGetValue(Sim.Joaat(c + "_TOTAL_CASH"), out s); return c + "=" + s; })));
         foreach (Blip b in Sim.Blips)
             Console.WriteLine("blip: sprite " + b.Sprite + " \"" + b.Name + "\" " + b.Color + (b.IsFlashing ? " flashing" : "") + " at " + b.Position);
@@ -119,7 +121,9 @@ static class Host
                 + " mods {" + string.Join(",", v.ModSlots.OrderBy(k => k.Key).Select(k => k.Key + ":" + k.Value)) + "} tint " + v.WindowTintValue
                 + " livery " + v.Livery + " fade " + v.PaintFade.ToString("0.0", Inv) + " health " + v.Health + (v.FreezePosition ? " frozen" : "")
                 + (v.IsInvincible ? " invincible" : "") + (v.IsPersistent ? " persistent" : "") + (v.EngineRunning ? " engine" : "")
-                + (v.IsRadioEnabled ? " radio" : "") + (v.BombBayOpen ? " bombbay" : "") + (v.Driver != null ? " driven" : ""));
+                + (v.IsRadioEnabled ? " radio" : "") + (v.BombBayOpen ? " bombbay" : "") + (v.Driver != null ? " driven" : "")
+                + (v.CanBeTargetted ? "" : " untargetable") + (v.AttachedTo != null ? " attached to #" + v.AttachedTo.Handle : "")
+                + string.Concat(v.DoorRatios.Where(d => d.Value > 0).Select(d => " door" + d.Key + "=" + d.Value.ToString("0.#", Inv))));
         foreach (Ped p in Sim.All<Ped>().Where(p => p != me))
             Console.WriteLine("ped: #" + p.Handle + " " + p.Model + " at " + p.Position + (p.Scenario != "" ? " scenario " + p.Scenario : ""));
         foreach (var g in Sim.All<Prop>().GroupBy(p => p.Model.ToString()))

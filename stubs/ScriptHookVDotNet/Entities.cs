@@ -49,7 +49,7 @@ namespace GTA
         public Vector3 Rotation;
         public Model Model;
         bool exists = true;
-        public bool IsPersistent, FreezePosition, IsInvincible, IsVisible = true, Dynamic = true, Collided, HasCollision = true;
+        public bool IsPersistent, FreezePosition, IsInvincible, IsVisible = true, Dynamic = true, Collided, HasCollision = true, CanBeTargetted = true;
         public int LodDistance, Health = 1000, MaxHealth = 1000;
         public Vector3 Velocity;
         public Entity AttachedTo;
@@ -178,7 +178,7 @@ namespace GTA
         internal Vehicle vehicle;
         public Vehicle LastVehicle;
         public string Scenario = "";
-        public bool CanBeTargetted = true;
+        internal Vehicle entering;
         public Tasks Task { get; private set; }
 
         internal Ped(Model model, Vector3 pos, float heading) : base(model, pos, heading) { Task = new Tasks(this); }
@@ -193,7 +193,16 @@ namespace GTA
         public bool IsInVehicle() { return vehicle != null; }
         public bool IsInVehicle(Vehicle v) { return vehicle != null && v != null && vehicle == v; }
         public bool IsOnFoot { get { return vehicle == null; } }
-        public bool IsGettingIntoAVehicle { get { return false; } }
+        public bool IsGettingIntoAVehicle { get { return entering != null; } }
+
+        /// <summary>Walks to the vehicle and gets in: the ped is getting in for one frame, then seated.</summary>
+        public void BeginEnter(Vehicle v) { entering = v; }
+
+        internal override void Step()
+        {
+            if (entering != null) Enter(entering);
+            entering = null;
+        }
 
         internal void Enter(Vehicle v)
         {

@@ -99,10 +99,11 @@ namespace GTA.Native
                 case Hash.STAT_SET_INT: Sim.Stats[I(a, 0)] = I(a, 1); return true;
                 case Hash.GET_RANDOM_INT_IN_RANGE: return Sim.Random.Next(I(a, 0), System.Math.Max(I(a, 0), I(a, 1)));
                 case Hash.CEIL: return (int)System.Math.Ceiling(F(a, 0));
-                case Hash.TIMERA: return Sim.TimerA;
-                case Hash.TIMERB: return Sim.TimerB;
-                case Hash.SETTIMERA: Sim.TimerA = I(a, 0); return null;
-                case Hash.SETTIMERB: Sim.TimerB = I(a, 0); return null;
+                // The timers count game time since they were set; TimerA/B hold when that was.
+                case Hash.TIMERA: return Sim.GameTime - Sim.TimerA;
+                case Hash.TIMERB: return Sim.GameTime - Sim.TimerB;
+                case Hash.SETTIMERA: Sim.TimerA = Sim.GameTime - I(a, 0); return null;
+                case Hash.SETTIMERB: Sim.TimerB = Sim.GameTime - I(a, 0); return null;
                 case Hash.GET_CLOCK_HOURS: return Sim.ClockHours;
                 case Hash.GET_CLOCK_MINUTES: return Sim.ClockMinutes;
                 case Hash.GET_CLOCK_DAY_OF_WEEK: return Sim.ClockDay;
@@ -128,12 +129,15 @@ namespace GTA.Native
                 case Hash.HAS_NAMED_PTFX_ASSET_LOADED: return true;
                 case Hash.START_PARTICLE_FX_LOOPED_ON_ENTITY_BONE:
                 case Hash._START_PARTICLE_FX_LOOPED_ON_ENTITY:
-                    particles.Add(++ptfx); Sim.Show("ptfx", S(a, 0)); return ptfx;
+                    particles.Add(++ptfx); Sim.Effects.Add(S(a, 0)); return ptfx;
                 case Hash.STOP_PARTICLE_FX_LOOPED: case Hash.REMOVE_PARTICLE_FX: particles.Remove(I(a, 0)); return null;
                 case Hash.START_PARTICLE_FX_NON_LOOPED_AT_COORD:
                 case Hash._START_PARTICLE_FX_NON_LOOPED_ON_ENTITY:
                 case Hash.START_PARTICLE_FX_NON_LOOPED_ON_PED_BONE:
-                    Sim.Show("ptfx", S(a, 0)); return true;
+                    Sim.Effects.Add(S(a, 0)); return true;
+                case Hash.SET_PARTICLE_FX_NON_LOOPED_COLOUR:
+                    Sim.EffectColour = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0.##},{1:0.##},{2:0.##}", F(a, 0), F(a, 1), F(a, 2));
+                    return null;
 
                 // ---- peds and entities ----
                 case Hash.IS_PED_IN_ANY_VEHICLE: e = E(a, 0); return e is Ped && ((Ped)e).IsInVehicle();
@@ -144,7 +148,7 @@ namespace GTA.Native
                 case Hash.TASK_START_SCENARIO_AT_POSITION:
                     e = E(a, 0); ((Ped)e).Scenario = S(a, 1); e.Position = P(a, 2); e.Heading = F(a, 5); return null;
                 case Hash.TASK_START_SCENARIO_IN_PLACE: ((Ped)E(a, 0)).Scenario = S(a, 1); return null;
-                case Hash.SET_PED_CAN_BE_TARGETTED: ((Ped)E(a, 0)).CanBeTargetted = B(a, 1); return null;
+                case Hash.SET_PED_CAN_BE_TARGETTED: E(a, 0).CanBeTargetted = B(a, 1); return null;
                 case Hash.SET_ENTITY_COORDS_NO_OFFSET: E(a, 0).Position = P(a, 1); return null;
                 case Hash.SET_ENTITY_HEADING: E(a, 0).Heading = F(a, 1); return null;
                 case Hash.SET_ENTITY_DYNAMIC: E(a, 0).Dynamic = B(a, 1); return null;
@@ -184,7 +188,7 @@ namespace GTA.Native
                 case Hash.GET_DISPLAY_NAME_FROM_VEHICLE_MODEL: { ModelInfo m = Sim.Info(I(a, 0)); return m != null ? m.Name : "CARNOTFOUND"; }
                 case Hash.GET_CLOSEST_VEHICLE_NODE_WITH_HEADING:
                     Out(a, 3, new Vector3(F(a, 0), F(a, 1), Sim.GroundZ)); Out(a, 4, 0f); return true;
-                case Hash.GET_VEHICLE_PED_IS_TRYING_TO_ENTER: return 0;
+                case Hash.GET_VEHICLE_PED_IS_TRYING_TO_ENTER: e = E(a, 0); return e is Ped && ((Ped)e).entering != null ? ((Ped)e).entering.Handle : 0;
                 case Hash.SET_VEHICLE_MOD_KIT: V(a, 0).ModKit = I(a, 1); return null;
                 case Hash.GET_NUM_VEHICLE_MODS: return V(a, 0).ModCount(I(a, 1));
                 case Hash.GET_VEHICLE_MOD: return V(a, 0).GetMod(I(a, 1));
@@ -217,7 +221,7 @@ namespace GTA.Native
                 case Hash.GET_VEHICLE_DOOR_ANGLE_RATIO: { float r; V(a, 0).DoorRatios.TryGetValue(I(a, 1), out r); return r; }
                 case Hash.SET_VEHICLE_DOOR_OPEN: V(a, 0).DoorRatios[I(a, 1)] = 1f; return null;
                 case Hash.SET_VEHICLE_DOOR_SHUT: V(a, 0).DoorRatios[I(a, 1)] = 0f; return null;
-                case Hash.SET_VEHICLE_CAN_BE_TARGETTED: return null;
+                case Hash.SET_VEHICLE_CAN_BE_TARGETTED: E(a, 0).CanBeTargetted = B(a, 1); return null;
 
                 // ---- cameras, TV ----
                 case Hash.DOES_CAM_EXIST: return Sim.Cameras.Any(c => c.Handle == I(a, 0));

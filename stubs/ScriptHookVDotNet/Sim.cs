@@ -40,6 +40,9 @@ namespace GTA
         public static readonly List<string> Explosions = new List<string>();
         public static readonly List<string> Sounds = new List<string>();
         public static bool RadarShown = true, FadedOut = false, MpMaps = false;
+        /// <summary>Particle effects started, by name, and the colour given to the last one.</summary>
+        public static readonly List<string> Effects = new List<string>();
+        public static string EffectColour = "";
         public static int AutoSaves = 0, TimerA = 0, TimerB = 0, ClockHours = 12, ClockMinutes = 0, ClockDay = 1;
         public static float TimeScale = 1f;
         public static Camera RenderingCamera;
@@ -183,27 +186,30 @@ namespace GTA
             ModelInfo lazer = Define("lazer", "P-996 LAZER", ModelClass.Plane, 13.5f, 20.5f, 4.5f, 3);
             Mods(lazer, 1, counter); Mods(lazer, 11, engine); Mods(lazer, 12, brakes); Mods(lazer, 16, armour);
             Mods(lazer, 10, "Lazer Missiles", "Lazer Cannons");
-            Bones(lazer, "wingtip_1", new Vector3(-6.5f, -2f, 0.5f), "wingtip_2", new Vector3(6.5f, -2f, 0.5f), "gear_rr", new Vector3(1.5f, -3f, -1.5f));
+            Bones(lazer, "wingtip_1", new Vector3(-6.5f, -2f, 0.5f), "wingtip_2", new Vector3(6.5f, -2f, 0.5f), "gear_rr", new Vector3(1.5f, -3f, -1.5f), "chassis_dummy", new Vector3());
 
             ModelInfo bomb = Define("bombushka", "RM-10 Bombushka", ModelClass.Plane, 45f, 37f, 11f);
             Mods(bomb, 1, counter); Mods(bomb, 9, "Explosive Bombs", "Incendiary Bombs", "Gas Bombs", "Cluster Bombs");
             Mods(bomb, 48, "Bombushka Camo", "Bombushka Desert", "Bombushka Night");
             Mods(bomb, 11, engine); Mods(bomb, 12, brakes); Mods(bomb, 16, armour);
-            Bones(bomb, "countermeasure", new Vector3(0f, -12f, 1f), "bombbay_l", new Vector3(-1.2f, 2f, -2.5f), "bombbay_r", new Vector3(1.2f, 2f, -2.5f),
-                "cargodoor", new Vector3(0f, -14f, -1.5f), "gear_rr", new Vector3(3f, -4f, -3.5f));
+            Bones(bomb, "countermeasure", new Vector3(0f, -12f, 1f), "door_hatch_l", new Vector3(-1.2f, 2f, -2.5f), "door_hatch_r", new Vector3(1.2f, 2f, -2.5f),
+                "chassis_dummy", new Vector3(), "gear_rl", new Vector3(-3f, -4f, -3.5f), "gear_rr", new Vector3(3f, -4f, -3.5f), "boot", new Vector3(0f, -13f, -2f),
+                "aileron_l", new Vector3(-17f, -3f, 1f), "aileron_r", new Vector3(17f, -3f, 1f), "wing_l", new Vector3(-9f, 0f, 1f));
 
             ModelInfo titan = Define("titan", "Titan", ModelClass.Plane, 43f, 38f, 12f);
             Mods(titan, 11, engine); Mods(titan, 12, brakes); Mods(titan, 16, armour);
-            Bones(titan, "cargodoor", new Vector3(0f, -15f, -1.5f), "gear_rr", new Vector3(3f, -4f, -3.5f));
+            Bones(titan, "chassis_dummy", new Vector3(), "gear_rl", new Vector3(-3f, -3f, -3.5f), "gear_rr", new Vector3(3f, -3f, -3.5f), "boot", new Vector3(0f, -14f, -2f),
+                "aileron_l", new Vector3(-16f, -2f, 1f), "aileron_r", new Vector3(16f, -2f, 1f), "wing_l", new Vector3(-9f, 0f, 1f));
 
             Define("skylift", "Skylift", ModelClass.Heli, 18f, 24f, 7f);
             Define("cargoplane", "Cargo Plane", ModelClass.Plane, 70f, 75f, 18f);
             Define("jet", "Jet", ModelClass.Plane, 60f, 66f, 17f);
             ModelInfo micro = Define("microlight", "Ultralight", ModelClass.Plane, 9f, 5f, 2.5f, 5);
             Mods(micro, 1, counter);
-            Define("cuban800", "Cuban 800", ModelClass.Plane, 13f, 9f, 3.5f, 2);
+            Bones(micro, "gear_rr", new Vector3(1f, -0.5f, -1f));
+            Bones(Define("cuban800", "Cuban 800", ModelClass.Plane, 13f, 9f, 3.5f, 2), "aileron_l", new Vector3(-5f, -1f, 0.5f), "aileron_r", new Vector3(5f, -1f, 0.5f));
             Define("buzzard", "Buzzard Attack Chopper", ModelClass.Heli, 11f, 12f, 3.5f);
-            Define("sultan", "Sultan", ModelClass.Car, 1.9f, 4.6f, 1.4f);
+            Bones(Define("sultan", "Sultan", ModelClass.Car, 1.9f, 4.6f, 1.4f), "chassis_dummy", new Vector3());
             Define("mule", "Mule", ModelClass.Commercial, 2.6f, 8f, 3.4f);
             Player = new Player();
         }
