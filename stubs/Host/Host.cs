@@ -106,6 +106,9 @@ static class Host
         Ped me = Game.Player.Character;
         Console.WriteLine("time: " + Sim.GameTime + " radar: " + Sim.RadarShown + " faded: " + Sim.FadedOut + " autosaves: " + Sim.AutoSaves);
         if (Sim.Effects.Count > 0) Console.WriteLine("effects: " + string.Join(", ", Sim.Effects.GroupBy(e => e).Select(g => g.Key + " x" + g.Count())) + (Sim.EffectColour != "" ? " colour " + Sim.EffectColour : ""));
+        if (Sim.Sounds.Count > 0) Console.WriteLine("sounds: " + string.Join(", ", Sim.Sounds.Distinct()));
+        Sim.Sounds.Clear();
+        if (Sim.TimecycleModifier != "") Console.WriteLine("timecycle: " + Sim.TimecycleModifier);
         Console.WriteLine("player: " + me.Position + " heading " + me.Heading.ToString("0.##", Inv) + " control: " + Game.Player.CanControlCharacter
             + " frozen: " + me.FreezePosition + (me.IsInVehicle() ? " in #" + me.CurrentVehicle.Handle : "") + (me.CanBeTargetted ? "" : " untargetable"));
         Console.WriteLine("cash: " + string.Join(" ", new[] { "SP0", "SP1", "SP2" }.Select(c => { int s; Sim.Stats.TryGetValue(Sim.Joaat(c + "_TOTAL_CASH"), out s); return c + "=" + s; })));

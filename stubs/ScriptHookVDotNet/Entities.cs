@@ -66,7 +66,7 @@ namespace GTA
 
         public virtual Vector3 Position
         {
-            get { return AttachedTo != null && AttachedTo.Exists() ? AttachedTo.Position + AttachOffset : position; }
+            get { return AttachedTo != null && AttachedTo.Exists() ? AttachedTo.GetOffsetInWorldCoords(AttachOffset) : position; }
             set { position = value; AttachedTo = null; }
         }
 

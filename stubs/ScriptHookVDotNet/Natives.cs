@@ -224,6 +224,9 @@ namespace GTA.Native
                 case Hash.SET_VEHICLE_CAN_BE_TARGETTED: E(a, 0).CanBeTargetted = B(a, 1); return null;
 
                 // ---- cameras, TV ----
+                case Hash.RENDER_SCRIPT_CAMS: Sim.RenderingCamera = B(a, 0) ? Sim.Cameras.FirstOrDefault(c => c.Handle == I(a, 3)) : null; return null;
+                case Hash.SET_TIMECYCLE_MODIFIER: Sim.TimecycleModifier = S(a, 0); return null;
+                case Hash.CLEAR_TIMECYCLE_MODIFIER: Sim.TimecycleModifier = ""; return null;
                 case Hash.DOES_CAM_EXIST: return Sim.Cameras.Any(c => c.Handle == I(a, 0));
                 case Hash.DESTROY_CAM: Sim.Cameras.RemoveAll(c => c.Handle == I(a, 0)); return null;
                 case Hash.ATTACH_CAM_TO_ENTITY: { Camera c = a[0].Value as Camera; if (c != null) c.AttachedTo = E(a, 1); return null; }
