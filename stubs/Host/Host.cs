@@ -37,6 +37,7 @@ static class Host
         }
         ScriptDomain.Abort();
         Print();
+        Show();
     }
 
     static bool Run(string[] w)
@@ -109,8 +110,10 @@ static class Host
         if (Sim.Sounds.Count > 0) Console.WriteLine("sounds: " + string.Join(", ", Sim.Sounds.Distinct()));
         Sim.Sounds.Clear();
         if (Sim.TimecycleModifier != "") Console.WriteLine("timecycle: " + Sim.TimecycleModifier);
-        Console.WriteLine("player: " + me.Position + " heading " + me.Heading.ToString("0.##", Inv) + " control: " + Game.Player.CanControlCharacter
-            + " frozen: " + me.FreezePosition + (me.IsInVehicle() ? " in #" + me.CurrentVehicle.Handle : "") + (me.CanBeTargetted ? "" : " untargetable"));
+        if (Sim.TvChannel != -1) Console.WriteLine("tv: channel " + Sim.TvChannel + " " + Sim.TvPlaylist + " volume " + Sim.TvVolume.ToString("0.##", Inv));
+        if (Sim.Headshots > 0) Console.WriteLine("headshots: " + Sim.Headshots);
+        Console.WriteLine("player: " + me.Position + (me.Scenario != "" ? " doing " + me.Scenario : "") + " heading " + me.Heading.ToString("0.##", Inv) + " control: " + Game.Player.CanControlCharacter
+            + " frozen: " + me.FreezePosition + " health: " + me.Health + (me.IsInVehicle() ? " in #" + me.CurrentVehicle.Handle : "") + (me.CanBeTargetted ? "" : " untargetable"));
         Console.WriteLine("cash: " + string.Join(" ", new[] { "SP0", "SP1", "SP2" }.Select(c => { int s; Sim.Stats.TryGetValue(Sim.Joaat(c + "_TOTAL_CASH"), out s); return c + "=" + s; })));
         foreach (Blip b in Sim.Blips)
             Console.WriteLine("blip: sprite " + b.Sprite + " \"" + b.Name + "\" " + b.Color + (b.IsFlashing ? " flashing" : "") + " at " + b.Position);
@@ -128,10 +131,10 @@ static class Host
                 + (v.CanBeTargetted ? "" : " untargetable") + (v.AttachedTo != null ? " attached to #" + v.AttachedTo.Handle : "")
                 + string.Concat(v.DoorRatios.Where(d => d.Value > 0).Select(d => " door" + d.Key + "=" + d.Value.ToString("0.#", Inv))));
         foreach (Ped p in Sim.All<Ped>().Where(p => p != me))
-            Console.WriteLine("ped: #" + p.Handle + " " + p.Model + " at " + p.Position + (p.Scenario != "" ? " scenario " + p.Scenario : ""));
+            Console.WriteLine("ped: #" + p.Handle + " " + p.Model + " at " + p.Position + (p.Scenario != "" ? " scenario " + p.Scenario + " (" + p.Scenarios + ")" : ""));
         foreach (var g in Sim.All<Prop>().GroupBy(p => p.Model.ToString()))
             Console.WriteLine("props: " + g.Key + " x" + g.Count() + " at " + g.First().Position);
         foreach (Camera c in Sim.Cameras.Where(c => c.IsActive || c == Sim.RenderingCamera))
-            Console.WriteLine("camera: at " + c.Position + " pointing at " + c.PointedAt + " fov " + c.FieldOfView + (c == Sim.RenderingCamera ? " rendering" : ""));
+            Console.WriteLine("camera: at " + c.Position + (c.PointedAt != Vector3.Zero ? " pointing at " + c.PointedAt : " rotation " + c.Rotation) + " fov " + c.FieldOfView + (c == Sim.RenderingCamera ? " rendering" : ""));
     }
 }

@@ -77,7 +77,11 @@ namespace GTA
         }
 
         public float HeightAboveGround { get { return Position.Z - Sim.Ground(Position); } }
-        public bool IsOnScreen { get { return true; } }
+        /// <summary>In view: within 30 m of the rendering camera, or of the player when none renders.</summary>
+        public bool IsOnScreen
+        {
+            get { return Position.DistanceTo(Sim.RenderingCamera != null ? Sim.RenderingCamera.Position : Sim.Player.Character.Position) < 30f; }
+        }
         public bool IsDead { get { return Health <= 0; } }
         public bool IsAlive { get { return Health > 0; } }
 
@@ -178,6 +182,7 @@ namespace GTA
         internal Vehicle vehicle;
         public Vehicle LastVehicle;
         public string Scenario = "";
+        public int Scenarios;
         internal Vehicle entering;
         public Tasks Task { get; private set; }
 

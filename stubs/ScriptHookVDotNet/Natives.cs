@@ -15,8 +15,7 @@ namespace GTA.Native
 
         static string text = "";
         static float textScale = 0.35f;
-        static int soundId = 0, headshots = 0, ptfx = 0, renderTarget = 0, tvChannel = -1;
-        static float tvVolume = 0f;
+        static int soundId = 0, headshots = 0, ptfx = 0, renderTarget = 0;
         static readonly HashSet<int> particles = new HashSet<int>();
         static readonly HashSet<int> headshotIds = new HashSet<int>();
 
@@ -142,12 +141,15 @@ namespace GTA.Native
                 // ---- peds and entities ----
                 case Hash.IS_PED_IN_ANY_VEHICLE: e = E(a, 0); return e is Ped && ((Ped)e).IsInVehicle();
                 case Hash.PED_TO_NET: return I(a, 0);
-                case Hash.REGISTER_PEDHEADSHOT: headshotIds.Add(++headshots); return headshots;
+                case Hash.REGISTER_PEDHEADSHOT: headshotIds.Add(++headshots); Sim.Headshots = headshots; return headshots;
                 case Hash.GET_PEDHEADSHOT_TXD_STRING: return headshotIds.Contains(I(a, 0)) ? "CHAR_HEADSHOT_" + I(a, 0) : "CHAR_DEFAULT";
                 case Hash.TASK_LEAVE_VEHICLE: ((Ped)E(a, 0)).Task.LeaveVehicle(); return null;
                 case Hash.TASK_START_SCENARIO_AT_POSITION:
-                    e = E(a, 0); ((Ped)e).Scenario = S(a, 1); e.Position = P(a, 2); e.Heading = F(a, 5); return null;
-                case Hash.TASK_START_SCENARIO_IN_PLACE: ((Ped)E(a, 0)).Scenario = S(a, 1); return null;
+                    e = E(a, 0); ((Ped)e).Scenario = S(a, 1); ((Ped)e).Scenarios++; e.Position = P(a, 2); e.Heading = F(a, 5); return null;
+                case Hash.TASK_START_SCENARIO_IN_PLACE: ((Ped)E(a, 0)).Scenario = S(a, 1); ((Ped)E(a, 0)).Scenarios++; return null;
+                case Hash.CREATE_MODEL_SWAP:
+                    foreach (Prop o in Sim.All<Prop>().Where(x => x.Model.Hash == I(a, 4) && x.Position.DistanceTo(P(a, 0)) < F(a, 3)).ToList()) o.Model = I(a, 5);
+                    return null;
                 case Hash.SET_PED_CAN_BE_TARGETTED: E(a, 0).CanBeTargetted = B(a, 1); return null;
                 case Hash.SET_ENTITY_COORDS_NO_OFFSET: E(a, 0).Position = P(a, 1); return null;
                 case Hash.SET_ENTITY_HEADING: E(a, 0).Heading = F(a, 1); return null;
@@ -232,9 +234,10 @@ namespace GTA.Native
                 case Hash.ATTACH_CAM_TO_ENTITY: { Camera c = a[0].Value as Camera; if (c != null) c.AttachedTo = E(a, 1); return null; }
                 case Hash.GET_NAMED_RENDERTARGET_RENDER_ID: case Hash.GET_DEFAULT_SCRIPT_RENDERTARGET_RENDER_ID: return ++renderTarget;
                 case Hash.IS_NAMED_RENDERTARGET_REGISTERED: case Hash.IS_NAMED_RENDERTARGET_LINKED: return true;
-                case Hash.SET_TV_CHANNEL: tvChannel = I(a, 0); return null;
-                case Hash.SET_TV_VOLUME: tvVolume = F(a, 0); return null;
-                case Hash.GET_TV_VOLUME: return tvVolume;
+                case Hash.SET_TV_CHANNEL: Sim.TvChannel = I(a, 0); return null;
+                case Hash.SET_TV_CHANNEL_PLAYLIST: Sim.TvPlaylist = S(a, 1); return null;
+                case Hash.SET_TV_VOLUME: Sim.TvVolume = F(a, 0); return null;
+                case Hash.GET_TV_VOLUME: return Sim.TvVolume;
                 case Hash.GET_WATER_HEIGHT: return false;
             }
             return null;

@@ -42,7 +42,9 @@ namespace GTA
         public static bool RadarShown = true, FadedOut = false, MpMaps = false;
         /// <summary>Particle effects started, by name, and the colour given to the last one.</summary>
         public static readonly List<string> Effects = new List<string>();
-        public static string EffectColour = "", TimecycleModifier = "";
+        public static string EffectColour = "", TimecycleModifier = "", TvPlaylist = "";
+        public static int TvChannel = -1, Headshots = 0;
+        public static float TvVolume = 0f;
         public static int AutoSaves = 0, TimerA = 0, TimerB = 0, ClockHours = 12, ClockMinutes = 0, ClockDay = 1;
         public static float TimeScale = 1f;
         public static Camera RenderingCamera;
