@@ -94,5 +94,14 @@ namespace Hangars.Tests
             Assert.Contains("notify: A large aircraft can only be moved from bays 4, 7 or 10.", o);
             Assert.Contains("TITAN at X:-1276.66 Y:-3015.28", h.Shows()[0]);
         }
+    
+        [Fact]
+        public void Choosing_a_bay_wraps_around_and_skips_bays_a_large_aircraft_reserves()
+        {
+            HostSession h = Stored("\nSpace_0=" + Lazer + "\nSpace_4=" + Lazer.Replace("B39B0AE6", "761E2AD3").Replace("LAZER", "TITAN"));
+            string o = h.Run(Manage + "press FrontendAccept\nwait 100\npress MoveLeftOnly\nwait 100\nshow\npress MoveRightOnly\nwait 100\npress MoveRightOnly\nwait 100\npress FrontendAccept\nwait 100\nshow");
+            Assert.Contains("pointing at X:-1276.66 Y:-2974.94 Z:-49.02", h.Shows()[0]);
+            Assert.Contains("LAZER at X:-1276.66 Y:-3036.15 Z:-49.02 heading 315", h.Shows()[1]);
+        }
     }
 }

@@ -130,5 +130,17 @@ namespace Hangars.Tests
             Assert.Contains("notify: Maze Bank | Insufficient funds |", o);
             Assert.Contains("cash: SP0=100", h.Shows()[0]);
         }
+    
+        [Fact]
+        public void Bomb_counts_load_capped_at_fifty_and_an_unusable_maximum_becomes_fifty()
+        {
+            HostSession h = new HostSession(s =>
+            {
+                s.IniSet("Hangar1", "ID=" + LsiaId + "\nSpace_4=" + Bombushka.Replace("[3,0,0,0]", "[75,0,0,0]"));
+                s.IniSet("Bombs", "MAX_BOMBS=60");
+            });
+            string o = h.Run(BombShop + Keys("FrontendDown", "FrontendAccept", "FrontendDown", "FrontendAccept"));
+            Assert.Contains("] Explosive Bombs [50/50]\n", o);
+        }
     }
 }
