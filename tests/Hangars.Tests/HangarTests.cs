@@ -59,7 +59,7 @@ namespace Hangars.Tests
             Assert.Contains("sm_Prop_Smug_Crate_", inside);
             Assert.Equal(5, inside.Split('\n').Where(l => l.StartsWith("props: w_") || l.StartsWith("props: W_") || l.StartsWith("props: prop_bodyarmour") || l.StartsWith("props: prop_security")).Sum(l => int.Parse(l.Split(' ')[2].Substring(1))));
             Assert.Contains("ped: ", inside);
-            Assert.Contains("station: SE_DLC_SM_Hangar_Radio_Mechanic=RADIO_", inside);
+            Assert.Contains("station: SE_DLC_SM_Hangar_Radio_Mechanic=RADIO_14_DANCE_02", inside);
             Assert.Contains("[Last_Hangar]\nName=LSIA 1\nLighting=2", h.Ini);
 
             Assert.Contains("player: X:-1133 Y:-3380 Z:13.94 heading 240", outside);
