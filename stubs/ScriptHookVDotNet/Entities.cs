@@ -20,7 +20,7 @@ namespace GTA
 
         ModelInfo Info { get { return Sim.Info(Hash); } }
         public bool IsVehicle { get { return Info != null && Info.IsVehicle; } }
-        public bool IsPed { get { return Info != null && Info.Class == ModelClass.Ped; } }
+        internal bool IsPed { get { return Info != null && Info.Class == ModelClass.Ped; } }
         public bool IsPlane { get { return Info != null && Info.Class == ModelClass.Plane; } }
         public bool IsHelicopter { get { return Info != null && Info.Class == ModelClass.Heli; } }
         public bool IsCargobob { get { return Info != null && Info.Name.StartsWith("CARGOBOB"); } }
@@ -32,7 +32,6 @@ namespace GTA
         public bool IsInCdImage { get { return true; } }
         public bool IsLoaded { get { return true; } }
         public bool Request(int timeout) { return true; }
-        public void Request() { }
         public void MarkAsNoLongerNeeded() { }
         public Vector3 GetDimensions() { return Info != null ? Info.Size : new Vector3(1f, 1f, 1f); }
         public override int GetHashCode() { return Hash; }
@@ -82,7 +81,6 @@ namespace GTA
         {
             get { return Position.DistanceTo(Sim.RenderingCamera != null ? Sim.RenderingCamera.Position : Sim.Player.Character.Position) < 30f; }
         }
-        public bool IsDead { get { return Health <= 0; } }
         public bool IsAlive { get { return Health > 0; } }
 
         public bool Exists() { return exists; }
@@ -98,7 +96,6 @@ namespace GTA
         public bool IsInRangeOf(Vector3 pos, float range) { return Position.DistanceTo(pos) < range; }
         public void ApplyForceRelative(Vector3 direction) { Velocity = Velocity + direction; }
         public void ApplyForceRelative(Vector3 direction, Vector3 rotation) { Velocity = Velocity + direction; }
-        public void ApplyForce(Vector3 direction) { Velocity = Velocity + direction; }
 
         public Blip AddBlip()
         {
@@ -108,7 +105,7 @@ namespace GTA
 
         public Blip CurrentBlip { get { return blip != null && blip.Exists() ? blip : new Blip(null) { removed = true }; } }
 
-        public Vector3 GetOffsetInWorldCoords(Vector3 offset)
+        internal Vector3 GetOffsetInWorldCoords(Vector3 offset)
         {
             double a = Heading * System.Math.PI / 180.0;
             float c = (float)System.Math.Cos(a), s = (float)System.Math.Sin(a);
@@ -141,10 +138,7 @@ namespace GTA
             AttachOffset = offset;
         }
 
-        public void AttachTo(Entity entity, int bone) { AttachTo(entity, bone, Vector3.Zero, Vector3.Zero); }
-
         public bool IsAttachedTo(Entity entity) { return AttachedTo == entity; }
-        public bool IsAttached() { return AttachedTo != null; }
 
         public void Detach()
         {
@@ -237,12 +231,10 @@ namespace GTA
         public void WarpIntoVehicle(Vehicle vehicle, VehicleSeat seat) { ped.Enter(vehicle); }
         public void EnterVehicle(Vehicle vehicle, VehicleSeat seat, int timeout = -1, float speed = 0f, int flag = 0) { ped.Enter(vehicle); }
         public void LeaveVehicle() { ped.Leave(); }
-        public void LeaveVehicle(Vehicle vehicle, bool closeDoor) { ped.Leave(); }
         public void LeaveVehicle(Vehicle vehicle, int flags) { ped.Leave(); }
         public void DriveTo(Vehicle vehicle, Vector3 position, float radius, float speed, int drivingstyle = 0) { vehicle.Position = position; }
         public void AchieveHeading(float heading, int timeout = 0) { ped.Heading = heading; }
         public void ClearAll() { ped.Scenario = ""; }
-        public void ClearAllImmediately() { ped.Scenario = ""; }
         public void Wait(int duration) { }
         public void PlayAnimation(string dictionary, string name) { ped.Scenario = dictionary + "/" + name; }
         public void PlayAnimation(string dictionary, string name, float speed, int duration, bool loop, float playbackRate) { PlayAnimation(dictionary, name); }
@@ -314,7 +306,6 @@ namespace GTA
         public int Handle;
         public bool IsCollected;
         public Pickup(int handle) { Handle = handle; }
-        public bool Exists() { return Sim.GetEntity(Handle) != null; }
         public void Delete() { Entity e = Sim.GetEntity(Handle); if (e != null) e.Delete(); }
     }
 
@@ -380,8 +371,6 @@ namespace GTA
         public void PointAt(Vector3 target) { PointedAt = target; }
         public void Shake(CameraShake shakeType, float amplitude) { ShakeAmplitude = amplitude; }
         public void PointAt(Entity target) { PointedAt = target.Position; }
-        public void Destroy() { Sim.Cameras.Remove(this); if (Sim.RenderingCamera == this) Sim.RenderingCamera = null; }
-        public bool Exists() { return Sim.Cameras.Contains(this); }
     }
 
     public class Player

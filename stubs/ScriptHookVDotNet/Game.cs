@@ -91,18 +91,12 @@ namespace GTA
             return Sim.All<Ped>().Where(p => p.Position.DistanceTo(position) < radius).ToArray();
         }
 
-        public static Ped[] GetNearbyPeds(Ped ped, float radius)
-        {
-            return GetNearbyPeds(ped.Position, radius).Where(p => p != ped).ToArray();
-        }
-
         public static Prop[] GetNearbyProps(Vector3 position, float radius)
         {
             return Sim.All<Prop>().Where(p => p.Position.DistanceTo(position) < radius).ToArray();
         }
 
         public static float GetGroundHeight(Vector3 position) { return Sim.Ground(position); }
-        public static float GetGroundHeight(Vector2 position) { return Sim.GroundZ; }
 
         public static Vector3 GetNextPositionOnStreet(Vector3 position) { return new Vector3(position.X, position.Y, Sim.GroundZ); }
 
@@ -110,11 +104,6 @@ namespace GTA
         {
             Sim.Explosions.Add(type + " " + position);
             Sim.Show("explosion", type + " at " + position);
-        }
-
-        public static void AddExplosion(Vector3 position, ExplosionType type, float radius, float cameraShake, bool aubidble, bool invisible)
-        {
-            AddExplosion(position, type, radius, cameraShake);
         }
     }
 
