@@ -15,7 +15,6 @@ static class Host
     static void Main()
     {
         Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
-        Sim.Reset();
         ScriptDomain.Load("scripts");
         Console.WriteLine("scripts: " + string.Join(", ", ScriptDomain.Scripts.Select(s => s.GetType().Name)));
         Frames(1);

@@ -48,7 +48,7 @@ namespace GTA
         public Vector3 Rotation;
         public Model Model;
         bool exists = true;
-        public bool IsPersistent, FreezePosition, IsInvincible, IsVisible = true, Dynamic = true, Collided, HasCollision = true, CanBeTargetted = true;
+        public bool IsPersistent, FreezePosition, IsInvincible, IsVisible = true, Dynamic = true, Collided, CanBeTargetted = true;
         public int LodDistance, Health = 1000, MaxHealth = 1000;
         public Vector3 Velocity;
         public Entity AttachedTo;
@@ -188,6 +188,12 @@ namespace GTA
             set { if (vehicle != null) Leave(); base.Position = value; }
         }
 
+        internal void StartScenario(string name)
+        {
+            Scenario = name;
+            Scenarios++;
+        }
+
         public Vehicle CurrentVehicle { get { return vehicle; } }
         public bool IsInVehicle() { return vehicle != null; }
         public bool IsInVehicle(Vehicle v) { return vehicle != null && v != null && vehicle == v; }
@@ -248,7 +254,6 @@ namespace GTA
         public VehicleWheelType WheelType;
         public float DirtLevel, PaintFade, Speed;
         public bool EngineRunning, IsRadioEnabled = true, BombBayOpen;
-        public string RadioStation = "";
         public readonly Dictionary<int, float> DoorRatios = new Dictionary<int, float>();
         public Ped Driver;
         string plate;
@@ -329,7 +334,7 @@ namespace GTA
             Sim.Blips.Add(this);
         }
 
-        internal Blip(Vector3 pos) : this((Entity)null)
+        internal Blip(Vector3 pos)
         {
             position = pos;
             Handle = Sim.NewHandle();
@@ -358,7 +363,6 @@ namespace GTA
         public float FieldOfView;
         public bool IsActive;
         public Vector3 PointedAt;
-        public Entity AttachedTo;
 
         internal Camera(Vector3 pos, Vector3 rot, float fov)
         {
@@ -367,9 +371,8 @@ namespace GTA
             Sim.Cameras.Add(this);
         }
 
-        public float ShakeAmplitude;
         public void PointAt(Vector3 target) { PointedAt = target; }
-        public void Shake(CameraShake shakeType, float amplitude) { ShakeAmplitude = amplitude; }
+        public void Shake(CameraShake shakeType, float amplitude) { }
         public void PointAt(Entity target) { PointedAt = target.Position; }
     }
 

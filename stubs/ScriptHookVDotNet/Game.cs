@@ -102,7 +102,6 @@ namespace GTA
 
         public static void AddExplosion(Vector3 position, ExplosionType type, float radius, float cameraShake)
         {
-            Sim.Explosions.Add(type + " " + position);
             Sim.Show("explosion", type + " at " + position);
         }
     }

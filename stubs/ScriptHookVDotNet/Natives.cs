@@ -15,9 +15,8 @@ namespace GTA.Native
 
         static string text = "";
         static float textScale = 0.35f;
-        static int soundId = 0, headshots = 0, ptfx = 0, renderTarget = 0;
+        static int soundId = 0, ptfx = 0, renderTarget = 0;
         static readonly HashSet<int> particles = new HashSet<int>();
-        static readonly HashSet<int> headshotIds = new HashSet<int>();
 
         static int I(InputArgument[] a, int i)
         {
@@ -73,7 +72,6 @@ namespace GTA.Native
                     if (a[0].Value is Blip) ((Blip)a[0].Value).Name = text;
                     return null;
                 case Hash.DRAW_SPRITE:
-                    Sim.FrameSprites.Add(S(a, 0) + "/" + S(a, 1));
                     Sim.FrameTexts.Add(string.Format(System.Globalization.CultureInfo.InvariantCulture, "[{0:0.000},{1:0.000}] ({2}{3})", F(a, 2), F(a, 3), S(a, 1), I(a, 10) < 255 ? " faded" : ""));
                     return null;
                 case Hash.HAS_STREAMED_TEXTURE_DICT_LOADED: return true;
@@ -106,10 +104,6 @@ namespace GTA.Native
                 case Hash.GET_CLOCK_HOURS: return Sim.ClockHours;
                 case Hash.GET_CLOCK_MINUTES: return Sim.ClockMinutes;
                 case Hash.GET_CLOCK_DAY_OF_WEEK: return Sim.ClockDay;
-                case Hash.SET_TIME_SCALE: Sim.TimeScale = F(a, 0); return null;
-                case Hash.IS_AUTO_SAVE_IN_PROGRESS: return false;
-                case Hash.IS_PLAYER_SWITCH_IN_PROGRESS: return false;
-                case Hash._LOAD_MP_DLC_MAPS: case Hash._ENABLE_MP_DLC_MAPS: Sim.MpMaps = true; return null;
 
                 // ---- interiors, emitters, sound ----
                 case Hash.REQUEST_IPL: Sim.Ipls.Add(S(a, 0)); return null;
@@ -123,8 +117,7 @@ namespace GTA.Native
                 case Hash.SET_EMITTER_RADIO_STATION: Sim.EmitterStations[S(a, 0)] = S(a, 1); return null;
                 case Hash.REQUEST_SCRIPT_AUDIO_BANK: return true;
                 case Hash.GET_SOUND_ID: return ++soundId;
-                case Hash.PLAY_SOUND_FRONTEND: Sim.Sounds.Add(S(a, 1)); return null;
-                case Hash.PLAY_SOUND_FROM_ENTITY: Sim.Sounds.Add(S(a, 1)); return null;
+                case Hash.PLAY_SOUND_FRONTEND: case Hash.PLAY_SOUND_FROM_ENTITY: Sim.Sounds.Add(S(a, 1)); return null;
                 case Hash.HAS_NAMED_PTFX_ASSET_LOADED: return true;
                 case Hash.START_PARTICLE_FX_LOOPED_ON_ENTITY_BONE:
                 case Hash._START_PARTICLE_FX_LOOPED_ON_ENTITY:
@@ -141,24 +134,22 @@ namespace GTA.Native
                 // ---- peds and entities ----
                 case Hash.IS_PED_IN_ANY_VEHICLE: e = E(a, 0); return e is Ped && ((Ped)e).IsInVehicle();
                 case Hash.PED_TO_NET: return I(a, 0);
-                case Hash.REGISTER_PEDHEADSHOT: headshotIds.Add(++headshots); Sim.Headshots = headshots; return headshots;
-                case Hash.GET_PEDHEADSHOT_TXD_STRING: return headshotIds.Contains(I(a, 0)) ? "CHAR_HEADSHOT_" + I(a, 0) : "CHAR_DEFAULT";
+                case Hash.REGISTER_PEDHEADSHOT: return ++Sim.Headshots;
+                case Hash.GET_PEDHEADSHOT_TXD_STRING: return I(a, 0) >= 1 && I(a, 0) <= Sim.Headshots ? "CHAR_HEADSHOT_" + I(a, 0) : "CHAR_DEFAULT";
                 case Hash.TASK_LEAVE_VEHICLE: ((Ped)E(a, 0)).Task.LeaveVehicle(); return null;
                 case Hash.TASK_START_SCENARIO_AT_POSITION:
-                    e = E(a, 0); ((Ped)e).Scenario = S(a, 1); ((Ped)e).Scenarios++; e.Position = P(a, 2); e.Heading = F(a, 5); return null;
-                case Hash.TASK_START_SCENARIO_IN_PLACE: ((Ped)E(a, 0)).Scenario = S(a, 1); ((Ped)E(a, 0)).Scenarios++; return null;
+                    e = E(a, 0); ((Ped)e).StartScenario(S(a, 1)); e.Position = P(a, 2); e.Heading = F(a, 5); return null;
+                case Hash.TASK_START_SCENARIO_IN_PLACE: ((Ped)E(a, 0)).StartScenario(S(a, 1)); return null;
                 case Hash.CREATE_MODEL_SWAP:
-                    foreach (Prop o in Sim.All<Prop>().Where(x => x.Model.Hash == I(a, 4) && x.Position.DistanceTo(P(a, 0)) < F(a, 3)).ToList()) o.Model = I(a, 5);
+                    foreach (Prop o in World.GetNearbyProps(P(a, 0), F(a, 3)).Where(x => x.Model.Hash == I(a, 4))) o.Model = I(a, 5);
                     return null;
-                case Hash.SET_PED_CAN_BE_TARGETTED: E(a, 0).CanBeTargetted = B(a, 1); return null;
+                case Hash.SET_PED_CAN_BE_TARGETTED: case Hash.SET_VEHICLE_CAN_BE_TARGETTED: E(a, 0).CanBeTargetted = B(a, 1); return null;
                 case Hash.SET_ENTITY_COORDS_NO_OFFSET: E(a, 0).Position = P(a, 1); return null;
                 case Hash.SET_ENTITY_HEADING: E(a, 0).Heading = F(a, 1); return null;
                 case Hash.SET_ENTITY_DYNAMIC: E(a, 0).Dynamic = B(a, 1); return null;
-                case Hash.SET_ENTITY_COLLISION: E(a, 0).HasCollision = B(a, 1); return null;
                 case Hash.GET_ENTITY_HEIGHT_ABOVE_GROUND: return E(a, 0).HeightAboveGround;
                 case Hash.HAS_ENTITY_COLLIDED_WITH_ANYTHING: e = E(a, 0); return e != null && e.Collided;
                 case Hash.IS_ENTITY_A_VEHICLE: return E(a, 0) is Vehicle;
-                case Hash.IS_ENTITY_OCCLUDED: return false;
                 case Hash.GET_ENTITY_BONE_INDEX_BY_NAME:
                     {
                         e = E(a, 0);
@@ -179,7 +170,7 @@ namespace GTA.Native
                 case Hash.GET_CLOSEST_OBJECT_OF_TYPE:
                     {
                         Vector3 p = P(a, 0);
-                        Prop o = Sim.All<Prop>().Where(x => x.Model.Hash == I(a, 4) && x.Position.DistanceTo(p) < F(a, 3)).OrderBy(x => x.Position.DistanceTo(p)).FirstOrDefault();
+                        Prop o = World.GetNearbyProps(p, F(a, 3)).Where(x => x.Model.Hash == I(a, 4)).OrderBy(x => x.Position.DistanceTo(p)).FirstOrDefault();
                         return o != null ? o.Handle : 0;
                     }
                 case Hash.CREATE_PICKUP_ROTATE:
@@ -207,7 +198,6 @@ namespace GTA.Native
                         string[] mods;
                         return m != null && m.Mods.TryGetValue(I(a, 1), out mods) && I(a, 2) < mods.Length ? mods[I(a, 2)] : null;
                     }
-                case Hash.GET_MOD_SLOT_NAME: return "";
                 case Hash.GET_LIVERY_NAME: return V(a, 0).DisplayName + "_LIV" + (I(a, 1) + 1);
                 case Hash.GET_VEHICLE_COLOURS: v = V(a, 0); Out(a, 1, v.PrimaryColor); Out(a, 2, v.SecondaryColor); return null;
                 case Hash.SET_VEHICLE_COLOURS: v = V(a, 0); v.PrimaryColor = I(a, 1); v.SecondaryColor = I(a, 2); return null;
@@ -223,7 +213,6 @@ namespace GTA.Native
                 case Hash.GET_VEHICLE_DOOR_ANGLE_RATIO: { float r; V(a, 0).DoorRatios.TryGetValue(I(a, 1), out r); return r; }
                 case Hash.SET_VEHICLE_DOOR_OPEN: V(a, 0).DoorRatios[I(a, 1)] = 1f; return null;
                 case Hash.SET_VEHICLE_DOOR_SHUT: V(a, 0).DoorRatios[I(a, 1)] = 0f; return null;
-                case Hash.SET_VEHICLE_CAN_BE_TARGETTED: E(a, 0).CanBeTargetted = B(a, 1); return null;
 
                 // ---- cameras, TV ----
                 case Hash.RENDER_SCRIPT_CAMS: Sim.RenderingCamera = B(a, 0) ? Sim.Cameras.FirstOrDefault(c => c.Handle == I(a, 3)) : null; return null;
@@ -231,14 +220,12 @@ namespace GTA.Native
                 case Hash.CLEAR_TIMECYCLE_MODIFIER: Sim.TimecycleModifier = ""; return null;
                 case Hash.DOES_CAM_EXIST: return Sim.Cameras.Any(c => c.Handle == I(a, 0));
                 case Hash.DESTROY_CAM: Sim.Cameras.RemoveAll(c => c.Handle == I(a, 0)); return null;
-                case Hash.ATTACH_CAM_TO_ENTITY: { Camera c = a[0].Value as Camera; if (c != null) c.AttachedTo = E(a, 1); return null; }
                 case Hash.GET_NAMED_RENDERTARGET_RENDER_ID: case Hash.GET_DEFAULT_SCRIPT_RENDERTARGET_RENDER_ID: return ++renderTarget;
                 case Hash.IS_NAMED_RENDERTARGET_REGISTERED: case Hash.IS_NAMED_RENDERTARGET_LINKED: return true;
                 case Hash.SET_TV_CHANNEL: Sim.TvChannel = I(a, 0); return null;
                 case Hash.SET_TV_CHANNEL_PLAYLIST: Sim.TvPlaylist = S(a, 1); return null;
                 case Hash.SET_TV_VOLUME: Sim.TvVolume = F(a, 0); return null;
                 case Hash.GET_TV_VOLUME: return Sim.TvVolume;
-                case Hash.GET_WATER_HEIGHT: return false;
             }
             return null;
         }

@@ -37,16 +37,14 @@ namespace GTA
         public static readonly Dictionary<string, int> SetTints = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
         public static readonly Dictionary<string, bool> Emitters = new Dictionary<string, bool>();
         public static readonly Dictionary<string, string> EmitterStations = new Dictionary<string, string>();
-        public static readonly List<string> Explosions = new List<string>();
         public static readonly List<string> Sounds = new List<string>();
-        public static bool RadarShown = true, FadedOut = false, MpMaps = false;
+        public static bool RadarShown = true, FadedOut = false;
         /// <summary>Particle effects started, by name, and the colour given to the last one.</summary>
         public static readonly List<string> Effects = new List<string>();
         public static string EffectColour = "", TimecycleModifier = "", TvPlaylist = "";
         public static int TvChannel = -1, Headshots = 0;
         public static float TvVolume = 0f;
         public static int AutoSaves = 0, TimerA = 0, TimerB = 0, ClockHours = 12, ClockMinutes = 0, ClockDay = 1;
-        public static float TimeScale = 1f;
         public static Camera RenderingCamera;
         public static Player Player;
         static int nextHandle = 1;
@@ -56,14 +54,11 @@ namespace GTA
         /// <summary>Messages for the host to print: notifications, subtitles, help text, scaleform.</summary>
         public static readonly List<string> Messages = new List<string>();
         public static readonly List<string> FrameTexts = new List<string>();
-        public static readonly List<string> FrameSprites = new List<string>();
         public static string FrameHelp = "", LastHelp = "", LastMenu = "";
-        public static readonly List<string> Notifications = new List<string>();
 
         public static void Show(string kind, string text)
         {
             Messages.Add(kind + ": " + text);
-            if (kind == "notify") Notifications.Add(text);
         }
 
         // ---- input: control numbers held, just pressed and just released this frame ----
@@ -104,7 +99,6 @@ namespace GTA
             if (menu != LastMenu && menu != "") Messages.Add("menu:\n  " + string.Join("\n  ", FrameTexts));
             LastMenu = menu;
             FrameTexts.Clear();
-            FrameSprites.Clear();
         }
 
         // ---- entities ----
@@ -226,13 +220,6 @@ namespace GTA
         public static float Ground(Vector3 p)
         {
             return p.Z < -30f ? p.Z : GroundZ;
-        }
-
-        public static void Reset()
-        {
-            Entities.Clear(); Blips.Clear(); Cameras.Clear(); Stats.Clear(); Ipls.Clear(); EntitySets.Clear(); SetTints.Clear();
-            Messages.Clear(); Notifications.Clear();
-            Player = new Player();
         }
     }
 }
