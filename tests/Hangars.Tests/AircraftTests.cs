@@ -1,28 +1,23 @@
 using System.Linq;
 using Xunit;
+using static Hangars.Tests.HostSession;
 
 namespace Hangars.Tests
 {
     /// <summary>Requesting a stored aircraft from outside and returning it; managing the aircraft in the bays.</summary>
     public class AircraftTests
     {
-        static readonly int LsiaId = System.Math.Abs(GTA.Sim.Joaat("LSIA 1"));
         // One field per mod slot; the second (slot 1, countermeasures) holds mod 0 plus one.
         static readonly string Mods = "00-01-" + string.Concat(Enumerable.Repeat("00-", 40));
         static readonly string Lazer = "B39B0AE6-2Dp91s05P00-03w" + Mods + "#2&$1L0.3F[0,0,0,0]<AB12CD34>LAZER";
-        const string Manage = "wait 4000\ngoto -1149.777 -3405.643 12.95\nwait 100\npress Context\ngoto -1252.28 -3048.837 -49.5\nwait 100\npress Context\nwait 100\n";
-
-        static HostSession Stored(string bays)
-        {
-            return new HostSession(s => s.IniSet("Hangar1", "ID=" + LsiaId + bays));
-        }
+        const string Manage = EnterOnFoot + "goto -1252.28 -3048.837 -49.5\nwait 100\npress Context\nwait 100\n";
 
         static string Line(string show, string start) { return show.Split('\n').FirstOrDefault(l => l.StartsWith(start)) ?? ""; }
 
         [Fact]
         public void A_requested_aircraft_comes_from_its_record_and_goes_back_to_its_bay()
         {
-            HostSession h = Stored("\nSpace_3=" + Lazer + "\nVeh_3_Name=Red Baron");
+            HostSession h = Owned("\nSpace_3=" + Lazer + "\nVeh_3_Name=Red Baron");
             string o = h.Run("wait 4000\ngoto 100 100 0\nkey F10\npress FrontendAccept\npress FrontendAccept\nwait 600\nshow\nenter\nwait 1000\nshow\nleave\nwait 100\nshow\n"
                 + "key F10\nwait 100\npress FrontendDown\npress FrontendAccept\nwait 4000\nshow");
             string[] shows = h.Shows();
@@ -41,7 +36,7 @@ namespace Hangars.Tests
         [Fact]
         public void With_no_aircraft_stored_the_menu_shows_its_placeholder_and_nothing_comes()
         {
-            HostSession h = Stored("");
+            HostSession h = Owned("");
             string o = h.Run("wait 4000\ngoto 100 100 0\nkey F10\npress FrontendAccept\nwait 600\nshow");
             Assert.Contains("  [0.002,0.129] No aircraft available", o);
             Assert.DoesNotContain("vehicle: ", h.Shows()[0]);
@@ -51,7 +46,7 @@ namespace Hangars.Tests
         [Fact]
         public void The_pad_combo_toggles_the_menu_outside_and_F10_does_nothing_inside()
         {
-            HostSession h = Stored("\nSpace_3=" + Lazer);
+            HostSession h = Owned("\nSpace_3=" + Lazer);
             h.IniSet("Config", "Primary_Control_Button=A\nSecondary_Control_Button=B");
             string o = h.Run("wait 4000\ngoto 100 100 0\ndown 18\npress 45\nup 18\nwait 100\ndown 18\npress 45\nup 18\n"
                 + "goto -1149.777 -3405.643 12.95\nwait 100\npress Context\nkey F10\nwait 100\nshow");
@@ -62,7 +57,7 @@ namespace Hangars.Tests
         [Fact]
         public void Moving_an_aircraft_to_another_bay_saves_it_there_on_leaving()
         {
-            HostSession h = Stored("\nSpace_3=" + Lazer + "\nSpace_9=" + Lazer.Replace("AB12CD34", "ZZ99ZZ99"));
+            HostSession h = Owned("\nSpace_3=" + Lazer + "\nSpace_9=" + Lazer.Replace("AB12CD34", "ZZ99ZZ99"));
             string o = h.Run(Manage + "show\npress FrontendAccept\nwait 100\npress MoveRightOnly\nwait 100\npress FrontendAccept\nwait 100\nshow\ngoto -1267 -2960 -49\nwait 100");
             Assert.Contains("  [0.002,0.102] MANAGE AIRCRAFT", o);
             Assert.Contains("camera: at X:-1266.475 Y:-2964.006 Z:-32 pointing at X:-1256.84 Y:-3015.28 Z:-49.02 fov 20 rendering", h.Shows()[0]);
@@ -77,7 +72,7 @@ namespace Hangars.Tests
         [Fact]
         public void Jump_deletes_the_aircraft_in_the_active_bay_and_the_cinematic_camera_cancels()
         {
-            HostSession h = Stored("\nSpace_3=" + Lazer + "\nSpace_9=" + Lazer.Replace("AB12CD34", "ZZ99ZZ99"));
+            HostSession h = Owned("\nSpace_3=" + Lazer + "\nSpace_9=" + Lazer.Replace("AB12CD34", "ZZ99ZZ99"));
             h.Run(Manage + "press FrontendAccept\nwait 100\npress MoveLeftOnly\nwait 100\npress VehicleCinCam\nwait 100\nshow\npress FrontendAccept\nwait 100\npress Jump\nwait 100\nshow\ngoto -1267 -2960 -49\nwait 100");
             Assert.Equal(2, h.Shows()[0].Split('\n').Count(l => l.StartsWith("vehicle: ")));
             Assert.DoesNotContain("AB12CD34", h.Shows()[1]);
@@ -89,7 +84,7 @@ namespace Hangars.Tests
         [Fact]
         public void A_large_aircraft_outside_the_large_bays_is_not_moved()
         {
-            HostSession h = Stored("\nSpace_5=" + Lazer.Replace("B39B0AE6", "761E2AD3").Replace("LAZER", "TITAN"));
+            HostSession h = Owned("\nSpace_5=" + Lazer.Replace("B39B0AE6", "761E2AD3").Replace("LAZER", "TITAN"));
             string o = h.Run(Manage + "press FrontendAccept\nwait 100\npress MoveRightOnly\nwait 100\npress FrontendAccept\nwait 100\nshow");
             Assert.Contains("notify: A large aircraft can only be moved from bays 4, 7 or 10.", o);
             Assert.Contains("TITAN at X:-1276.66 Y:-3015.28", h.Shows()[0]);
@@ -98,7 +93,7 @@ namespace Hangars.Tests
         [Fact]
         public void Choosing_a_bay_wraps_around_and_skips_bays_a_large_aircraft_reserves()
         {
-            HostSession h = Stored("\nSpace_0=" + Lazer + "\nSpace_4=" + Lazer.Replace("B39B0AE6", "761E2AD3").Replace("LAZER", "TITAN"));
+            HostSession h = Owned("\nSpace_0=" + Lazer + "\nSpace_4=" + Lazer.Replace("B39B0AE6", "761E2AD3").Replace("LAZER", "TITAN"));
             string o = h.Run(Manage + "press FrontendAccept\nwait 100\npress MoveLeftOnly\nwait 100\nshow\npress MoveRightOnly\nwait 100\npress MoveRightOnly\nwait 100\npress FrontendAccept\nwait 100\nshow");
             Assert.Contains("pointing at X:-1276.66 Y:-2974.94 Z:-49.02", h.Shows()[0]);
             Assert.Contains("LAZER at X:-1276.66 Y:-3036.15 Z:-49.02 heading 315", h.Shows()[1]);

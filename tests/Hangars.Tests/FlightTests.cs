@@ -1,14 +1,14 @@
 using System;
 using System.Linq;
 using Xunit;
+using static Hangars.Tests.HostSession;
 
 namespace Hangars.Tests
 {
     /// <summary>The out aircraft in flight: bomb bay and bombs, countermeasures, and the cargo bay.</summary>
     public class FlightTests
     {
-        static readonly int LsiaId = Math.Abs(GTA.Sim.Joaat("LSIA 1"));
-        const string TakeOut = "wait 4000\ngoto -1149.777 -3405.643 12.95\nwait 100\npress Context\ngoto -1266.75 -3014 -49.02\nenter\nwait 100\npress VehicleAccelerate\nwait 100\nleave\n";
+        const string TakeOut = EnterOnFoot + "goto -1266.75 -3014 -49.02\nenter\nwait 100\npress VehicleAccelerate\nwait 100\nleave\n";
         const string Fly = TakeOut + "enter\nwait 200\ngoto -1133 -3380 100\nwait 100\n";
         const string OpenBay = "down VehicleHeadlight\nwait 800\nup VehicleHeadlight\nwait 100\n";
 
@@ -23,11 +23,9 @@ namespace Hangars.Tests
 
         static HostSession Session(string record, string config = null)
         {
-            return new HostSession(s =>
-            {
-                s.IniSet("Hangar1", "ID=" + LsiaId + "\nSpace_4=" + record);
-                if (config != null) s.IniSet("Bombs", config);
-            });
+            HostSession h = Owned("\nSpace_4=" + record);
+            if (config != null) h.IniSet("Bombs", config);
+            return h;
         }
 
         static string[] Lines(string text, string start) { return text.Split('\n').Where(l => l.StartsWith(start)).ToArray(); }

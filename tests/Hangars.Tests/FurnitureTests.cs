@@ -1,18 +1,18 @@
 using System.Linq;
 using Xunit;
+using static Hangars.Tests.HostSession;
 
 namespace Hangars.Tests
 {
     /// <summary>The hangar's furniture, the mechanic, and unloading the mod.</summary>
     public class FurnitureTests
     {
-        static readonly int LsiaId = System.Math.Abs(GTA.Sim.Joaat("LSIA 1"));
-        const string Inside = "wait 4000\ngoto -1149.777 -3405.643 12.95\nwait 100\npress Context\n";
+        const string Inside = EnterOnFoot;
         const string Leave = "goto -1267 -2960 -49\nwait 100\n";
 
         static HostSession Session(string settings = "\nOfficeType=1")
         {
-            return new HostSession(s => s.IniSet("Hangar1", "ID=" + LsiaId + settings));
+            return Owned(settings);
         }
 
         static string Player(string show) { return show.Split('\n').First(l => l.StartsWith("player: ")); }

@@ -1,5 +1,6 @@
 using System.Linq;
 using Xunit;
+using static Hangars.Tests.HostSession;
 
 namespace Hangars.Tests
 {
@@ -10,12 +11,6 @@ namespace Hangars.Tests
         const string AtSign = "goto -1160.0 -3407.326 12.94\nwait 100\n";
         const string Entry = "goto -1149.777 -3405.643 12.95\nwait 100\n";
         const string Lazer = "B39B0AE6-2Dp91s00P00-00w00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-#0&$0L0.0F[0,0,0,0]<10126704>LAZER";
-        static readonly int LsiaId = System.Math.Abs(GTA.Sim.Joaat("LSIA 1"));
-
-        static HostSession Owned(string extra = "")
-        {
-            return new HostSession(s => s.IniSet("Hangar1", "ID=" + LsiaId + extra));
-        }
 
         [Fact]
         public void Buying_a_hangar_charges_its_price_and_makes_it_yours()

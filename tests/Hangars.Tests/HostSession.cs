@@ -14,6 +14,18 @@ namespace Hangars.Tests
         public readonly string Folder;
         public string Output = "";
 
+        /// <summary>The saved ID that makes LSIA 1 (hangar 1) owned: the absolute hash of its name.</summary>
+        public static readonly int LsiaId = Math.Abs(GTA.Sim.Joaat("LSIA 1"));
+
+        /// <summary>Start-up, then into LSIA 1 on foot.</summary>
+        public const string EnterOnFoot = "wait 4000\ngoto -1149.777 -3405.643 12.95\nwait 100\npress Context\n";
+
+        /// <summary>A session in which LSIA 1 is owned, with these lines added under [Hangar1].</summary>
+        public static HostSession Owned(string hangar1 = "")
+        {
+            return new HostSession(s => s.IniSet("Hangar1", "ID=" + LsiaId + hangar1));
+        }
+
         public HostSession(Action<HostSession> prepare = null)
         {
             Folder = Path.Combine(Path.GetTempPath(), "hangars-" + Guid.NewGuid().ToString("N"));

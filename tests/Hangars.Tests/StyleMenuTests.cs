@@ -1,16 +1,16 @@
 using Xunit;
+using static Hangars.Tests.HostSession;
 
 namespace Hangars.Tests
 {
     /// <summary>The hangar style menu: each category previews on the interior, cancels back and is bought.</summary>
     public class StyleMenuTests
     {
-        static readonly int LsiaId = System.Math.Abs(GTA.Sim.Joaat("LSIA 1"));
-        const string Menu = "wait 4000\ngoto -1149.777 -3405.643 12.95\nwait 100\npress Context\ngoto -1250.366 -3047.782 -43.95\nwait 100\npress Context\n";
+        const string Menu = EnterOnFoot + "goto -1250.366 -3047.782 -43.95\nwait 100\npress Context\n";
 
         static HostSession Session(int cash)
         {
-            HostSession h = new HostSession(s => s.IniSet("Hangar1", "ID=" + LsiaId));
+            HostSession h = Owned();
             h.Output = "stat SP0_TOTAL_CASH " + cash + "\n" + Menu;
             return h;
         }
