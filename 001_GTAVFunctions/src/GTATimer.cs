@@ -13,9 +13,6 @@ namespace GTAV_Functions
         public GTATimer()
         {
             GTA_Timer = new System.Timers.Timer();
-            // Interval is read only here, so it is 1 millisecond; assigning Interval afterwards
-            // does not reach the underlying timer.
-            GTA_Timer.Interval = (double)Interval;
             GTA_Timer.Elapsed += new ElapsedEventHandler(ElapsedEvent);
         }
 
@@ -30,6 +27,7 @@ namespace GTAV_Functions
 
         public void Start()
         {
+            GTA_Timer.Interval = (double)Interval;
             GTA_Timer.Start();
         }
 

@@ -386,7 +386,7 @@ namespace Hangars
             Script.Wait(500);
             if (tempPed != null && tempPed.Exists())
             {
-                HangarControl.MechHandle = Function.Call<int>(Hash.PED_TO_NET, tempPed);
+                HangarControl.MechHandle = Function.Call<int>(Hash.REGISTER_PEDHEADSHOT, tempPed);
                 Script.Wait(3000);
                 HangarControl.MechTxdString = Function.Call<string>(Hash.GET_PEDHEADSHOT_TXD_STRING, HangarControl.MechHandle);
                 tempPed.Delete();

@@ -154,14 +154,13 @@ namespace Hangars
         }
 
         /// <summary>
-        /// A stored value equal to the default also comes back non-empty, so only an empty stored
-        /// value is rewritten.
+        /// A missing or empty stored value is written with the default.
         /// </summary>
         static int CheckIniValue(string section, string key, string value)
         {
             int count = 0;
 
-            string s = Ini_Settings.GetValue<string>(section, key, value);
+            string s = Ini_Settings.GetValue<string>(section, key, "");
 
 
             if (s == null || s == "")

@@ -94,7 +94,6 @@ namespace GTA.Native
         IS_SCREEN_FADED_OUT = 88,
         IS_VEHICLE_EXTRA_TURNED_ON = 89,
         LINK_NAMED_RENDERTARGET = 90,
-        PED_TO_NET = 91,
         PLAYER_PED_ID = 92,
         PLAY_SOUND_FROM_ENTITY = 93,
         PLAY_SOUND_FRONTEND = 94,

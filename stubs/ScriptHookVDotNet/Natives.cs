@@ -133,9 +133,8 @@ namespace GTA.Native
 
                 // ---- peds and entities ----
                 case Hash.IS_PED_IN_ANY_VEHICLE: e = E(a, 0); return e is Ped && ((Ped)e).IsInVehicle();
-                case Hash.PED_TO_NET: return I(a, 0);
                 case Hash.REGISTER_PEDHEADSHOT: return ++Sim.Headshots;
-                case Hash.GET_PEDHEADSHOT_TXD_STRING: return I(a, 0) >= 1 && I(a, 0) <= Sim.Headshots ? "CHAR_HEADSHOT_" + I(a, 0) : "CHAR_DEFAULT";
+                case Hash.GET_PEDHEADSHOT_TXD_STRING: return I(a, 0) >= 1 && I(a, 0) <= Sim.Headshots ? "CHAR_HEADSHOT_" + I(a, 0) : "";
                 case Hash.TASK_LEAVE_VEHICLE: ((Ped)E(a, 0)).Task.LeaveVehicle(); return null;
                 case Hash.TASK_START_SCENARIO_AT_POSITION:
                     e = E(a, 0); ((Ped)e).StartScenario(S(a, 1)); e.Position = P(a, 2); e.Heading = F(a, 5); return null;

@@ -28,7 +28,7 @@ namespace Hangars.Tests
             Assert.DoesNotContain("Aircraft\" Red", shows[1]);
             Assert.Contains("blip: sprite 423 \"Personel Aircraft\" Red at", shows[2]);
             Assert.Contains("  [0.002,0.155] Return Aircraft", o);
-            Assert.Contains("notify: Mechanic | Aircraft returned | Your Red Baron has been returned to LSIA 1.", o);
+            Assert.Contains("notify: Mechanic | Aircraft returned | Your Red Baron has been returned to LSIA 1. [CHAR_HEADSHOT_1]", o);
             Assert.DoesNotContain("vehicle: ", shows[3]);
             Assert.Contains("Space_3=" + Lazer, h.Ini);
         }

@@ -177,6 +177,7 @@ namespace Hangars.Tests
             string o = h.Run(TakeOut + "spawn " + car + "\nenter\n" + marker + "press Context\nwait 100\nshow");
             Assert.Contains(notice, o);
             Assert.DoesNotContain(" attached", h.Shows()[0]);
+            if (disallowed != "") Assert.Contains("DISALLOWED_VEHICLES=" + disallowed + "\n", h.Ini);
         }
     }
 }

@@ -19,7 +19,8 @@ namespace Hangars.Tests
             Assert.Contains("\"Hangar Zancudo 3499: $2,085,000\"", o);
             Assert.Equal(5, o.Split('\n').Count(l => l.StartsWith("blip: sprite 372 \"Hangar ")));
             Assert.Contains("props: Prop_Airport_Sale_Sign x5 at X:-1160 Y:-3407.326 Z:12.94", o);
-            Assert.Contains("182799:franklin_settled", o);
+            Assert.Contains(":franklin_settled", o);
+            Assert.Contains("headshots: 1", o);
             Assert.DoesNotContain("aborted", o);
         }
 
@@ -49,6 +50,7 @@ namespace Hangars.Tests
             Assert.True(System.Array.IndexOf(updated, "0x34FCEFA9=Hangar") > english);
             Assert.Contains("notify: Hangars in SP v1.6~n~Succesfully updated .lang file", o);
             Assert.Contains("LOCK_BOMB_CAMERA=True", h.Ini);
+            Assert.Contains("[CARGO_PLANES]\nDISALLOWED_VEHICLES=AIRBUS,BRIOSO,", h.Ini);
             Assert.Contains("notify: Hangars in SP v1.6~n~.ini file updated", o);
         }
 
@@ -82,8 +84,16 @@ namespace Hangars.Tests
         }
 
         [Fact]
-        public void GTATimer_ticks_after_Start_and_no_more_after_Stop()
+        public void GTATimer_ticks_at_its_Interval_after_Start_and_no_more_after_Stop()
         {
+            GTATimer slow = new GTATimer { Interval = 10000 };
+            int slowTicks = 0;
+            slow.OnTick += (s, e) => Interlocked.Increment(ref slowTicks);
+            slow.Start();
+            Thread.Sleep(300);
+            slow.Stop();
+            Assert.Equal(0, slowTicks);
+
             GTATimer timer = new GTATimer();
             int ticks = 0;
             timer.OnTick += (s, e) => Interlocked.Increment(ref ticks);
