@@ -292,7 +292,7 @@ namespace Hangars
 
                 //Paint Fade
                 float PFade = HangarManager.Float(vInfo.Substring(0, 3));
-                if (PFade < 1)
+                if (PFade <= 1)
                 {
                     ChangeFade(v, PFade);
                 }

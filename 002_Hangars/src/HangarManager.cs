@@ -207,8 +207,9 @@ namespace Hangars
 
                     //BOMBS
                     //Check for bomb information - if the info exsists we will also get the bomb counts
+                    //the out aircraft's bay keeps the counts its drops have lowered
                     int WeaponsIndex = VinfoString.LastIndexOf ( '[' );
-                    if ( WeaponsIndex > -1 )//if its -1 its not there
+                    if ( WeaponsIndex > -1 && !( outVehicle.HangarID == h.ID && outVehicle.HangarBay == loop ) )//if its -1 its not there
                     {
                         int End = VinfoString.IndexOf ( ']' );
                         // This takes the text between the last '[' and the first ']'. The string
@@ -285,7 +286,7 @@ namespace Hangars
             UpdateProp ( Convert.ToInt32(CurrentHangar.BedroomBlinds), new List<string>() { "set_bedroom_blinds_closed", "set_bedroom_blinds_open" } );
             // The hangar style is applied through _UpdateProp, so the wall-light tint is applied
             // again after it.
-            _UpdateProp ( CurrentHangar.HangarStyle, WallLightTints, false );
+            _UpdateProp ( CurrentHangar.HangarStyle - 1, WallLightTints, false );
             PropManager.LoadHangarProps ( CurrentHangar.OfficeType );
 
             if ( Config.ShowCrates ) PropManager.PlaceCrates ();
@@ -982,6 +983,10 @@ namespace Hangars
                                                 SetHangarBay ( CurrentHangar.ID, SwapFromSlot );
 
                                             SetHangarBay ( CurrentHangar.ID, ActiveSlot, CurrentHangar.HiddenParking.Vehicle );
+                                            // The bomb counts go with the aircraft.
+                                            List<int> bombs = bay2.BombCounts;
+                                            bay2.BombCounts = bay.BombCounts;
+                                            bay.BombCounts = bombs;
 
 
 
@@ -1460,8 +1465,8 @@ namespace Hangars
                 Hangars [hid - 1].HangarBays [hangarBay].HasVehicle = hasV;
                 Hangars [hid - 1].HangarBays [hangarBay].Vname = name;
                 Hangars [hid - 1].FreeSpaces = GetFreeSpaces ( Hangars [hid - 1] ); //recount the free spaces
-                // CurrentHangar takes the same bay list object as the hangar being edited.
-                CurrentHangar.HangarBays = Hangars [hid - 1].HangarBays; //match this (probably always random occurances of this method)
+                // CurrentHangar takes the bay list object only when it is the hangar being edited.
+                if ( CurrentHangar.ID == hid ) CurrentHangar.HangarBays = Hangars [hid - 1].HangarBays; //match this (probably always random occurances of this method)
                 string v = CurrentHangar.HangarBays [hangarBay].Vehicle != null ? CurrentHangar.HangarBays [hangarBay].Vehicle.DisplayName : "None";
                 return true;
             }

@@ -336,7 +336,7 @@ namespace Hangars
                     // request another; the out aircraft is matched by name.
                     if (HangarManager.outVehicle.Vehicle != null)
                     {
-                        if (bay.Vname == HangarManager.outVehicle.VehicleName) { selectedBay = bay.BayID; }
+                        if (bay.Vname == HangarManager.outVehicle.VehicleName) { selectedBay = MenuItems.Count; }
                         MenuItems.Add(new Menu_Item(bay.Vname, "Menus.NullVoid", HangarMenu.SetSprite(Sprite.Player, bay.Vname == HangarManager.outVehicle.VehicleName), null, t(3243833761u)));
                     }
                     else

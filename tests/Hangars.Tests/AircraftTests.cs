@@ -34,6 +34,14 @@ namespace Hangars.Tests
         }
 
         [Fact]
+        public void While_an_aircraft_is_out_its_hangar_list_opens_on_its_row()
+        {
+            HostSession h = Owned("\nSpace_0=" + Lazer + "\nSpace_2=" + Lazer.Replace("B39B0AE6", "D9927FE3").Replace("LAZER", "CUBAN800"));
+            string o = h.Run("wait 4000\ngoto 100 100 0\nkey F10\npress FrontendAccept\npress FrontendDown\npress FrontendAccept\nwait 600\nenter\nwait 1000\nleave\nwait 100\nkey F10\nwait 100\npress FrontendAccept");
+            Assert.Contains("  [0.190,0.102] 2/2\n", o.Substring(o.LastIndexOf("menu:")));
+        }
+
+        [Fact]
         public void With_no_aircraft_stored_the_menu_shows_its_placeholder_and_nothing_comes()
         {
             HostSession h = Owned("");
@@ -57,14 +65,15 @@ namespace Hangars.Tests
         [Fact]
         public void Moving_an_aircraft_to_another_bay_saves_it_there_on_leaving()
         {
-            HostSession h = Owned("\nSpace_3=" + Lazer + "\nSpace_9=" + Lazer.Replace("AB12CD34", "ZZ99ZZ99"));
+            string bombs = Lazer.Replace("[0,0,0,0]", "[7,0,2,0]");
+            HostSession h = Owned("\nSpace_3=" + bombs + "\nSpace_9=" + Lazer.Replace("AB12CD34", "ZZ99ZZ99"));
             string o = h.Run(Manage + "show\npress FrontendAccept\nwait 100\npress MoveRightOnly\nwait 100\npress FrontendAccept\nwait 100\nshow\ngoto -1267 -2960 -49\nwait 100");
             Assert.Contains("  [0.002,0.102] MANAGE AIRCRAFT", o);
             Assert.Contains("camera: at X:-1266.475 Y:-2964.006 Z:-32 pointing at X:-1256.84 Y:-3015.28 Z:-49.02 fov 20 rendering", h.Shows()[0]);
             Assert.Contains("help: ~INPUT_MOVE_LR~ Choose a bay~n~~INPUT_VEH_CIN_CAM~ Cancel\n~INPUT_FRONTEND_ACCEPT~ Move the aircraft here", o);
             Assert.Contains("LAZER at X:-1266.75 Y:-3017.28 Z:-49.02 heading 0 plate \"AB12CD34\"", h.Shows()[1]);
             string hangar1 = h.Ini.Substring(h.Ini.IndexOf("[Hangar1]"), h.Ini.IndexOf("[Hangar2]") - h.Ini.IndexOf("[Hangar1]"));
-            Assert.Contains("Space_4=" + Lazer, hangar1);
+            Assert.Contains("Space_4=" + bombs, hangar1);
             Assert.Contains("Space_3=\n", hangar1);
             Assert.Contains("ZZ99ZZ99", Line(hangar1, "Space_9="));
         }

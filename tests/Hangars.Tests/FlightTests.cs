@@ -34,7 +34,7 @@ namespace Hangars.Tests
         public void A_bomb_dropped_from_the_open_bay_falls_and_explodes_and_the_bay_keeps_the_count()
         {
             HostSession h = Session(Record("bombushka", "BB12CD34", "3,0,0,0", 9, 0));
-            string o = h.Run(Fly + OpenBay + "press VehicleDropProjectile\nshow\nwait 3000\nkey F10\nwait 100\npress FrontendDown\npress FrontendAccept\nwait 4000");
+            string o = h.Run(Fly + OpenBay + "press VehicleDropProjectile\nshow\nwait 3000\ngoto -1149.777 -3405.643 12.95\nwait 100\npress Context\nwait 1000");
             Assert.Contains("help: Hold ~INPUT_VEH_HEADLIGHT~ to open or close the bomb bay.", o);
             Assert.Contains("help: Press ~INPUT_VEH_DROP_PROJECTILE~ to drop a bomb.~n~Press ~INPUT_VEH_CIN_CAM~ to toggle the bomb camera.", o);
             Assert.Contains("subtitle: Explosive Bombs:[2]", o);

@@ -41,12 +41,12 @@ namespace Hangars.Tests
         [Fact]
         public void Entering_on_foot_builds_the_interior_and_leaving_clears_it()
         {
-            HostSession h = Owned("\nLighting=2\nFloorStyle=0\nOfficeType=2\nHangar_Style=3\nLighting_Colours=5\nWSStat=2");
+            HostSession h = Owned("\nLighting=2\nFloorStyle=0\nOfficeType=2\nHangar_Style=9\nLighting_Colours=5\nWSStat=2");
             string o = h.Run(Start + Entry + "press Context\nshow\ngoto -1267 -2960 -49\nwait 100\nshow");
             string inside = h.After("show"), outside = h.After("goto -1267");
             Assert.Contains("help: Press ~INPUT_CONTEXT~ to enter the hangar.", o);
             Assert.Contains("player: X:-1266.475 Y:-2964.006 Z:-49.239 heading 180", inside);
-            foreach (string set in new[] { "set_lighting_hangar_c(3)", "set_floor_1(3)", "set_floor_decal_2(3)", "set_office_modern", "set_bedroom_traditional", "set_bedroom_blinds_open", "set_tint_shell(3)", "set_lighting_wall_tint05" })
+            foreach (string set in new[] { "set_lighting_hangar_c(9)", "set_floor_1(9)", "set_floor_decal_2(9)", "set_office_modern", "set_bedroom_traditional", "set_bedroom_blinds_open", "set_tint_shell(9)", "set_lighting_wall_tint05" })
                 Assert.Contains("260353:" + set, inside);
             Assert.Contains("tint: 260353:set_lighting_tint_props=5", inside);
             Assert.Contains("props: sm_Prop_Smug_Havok x1", inside);
@@ -124,6 +124,22 @@ namespace Hangars.Tests
             string back = o.Substring(o.LastIndexOf("> show"));
             Assert.Contains("LAZER at X:-1256.84 Y:-3015.28 Z:-49.02 heading 45 plate \"10126704\"", back);
             Assert.Contains("Space_3=B39B0AE6", h.Ini);
+        }
+
+        [Fact]
+        public void An_aircraft_flown_into_another_owned_hangar_takes_a_free_bay_there()
+        {
+            HostSession h = new HostSession(s =>
+            {
+                s.IniSet("Hangar3", "ID=" + System.Math.Abs(GTA.Sim.Joaat("Zancudo 3497")) + "\nSpace_8=" + Lazer);
+                s.IniSet("Hangar2", "ID=" + System.Math.Abs(GTA.Sim.Joaat("LSIA A17")) + "\nSpace_11=" + Lazer.Replace("B39B0AE6", "D9927FE3").Replace("LAZER", "CUBAN800"));
+            });
+            h.Run("wait 4000\ngoto -1874.5 3111.0 31.86\nwait 100\npress Context\ngoto -1276.66 -2995.24 -49.02\nenter\nwait 100\npress VehicleAccelerate\nwait 100\n"
+                + "goto -1396.3 -3261.1 12.95\nwait 100\npress Context\nwait 1000");
+            string hangar2 = h.Ini.Substring(h.Ini.IndexOf("[Hangar2]"), h.Ini.IndexOf("[Hangar3]") - h.Ini.IndexOf("[Hangar2]"));
+            Assert.Contains("Space_11=D9927FE3-", hangar2);
+            Assert.Contains("Space_10=B39B0AE6-", hangar2);
+            Assert.Contains("Space_8=\n", h.Ini.Substring(h.Ini.IndexOf("[Hangar3]"), h.Ini.IndexOf("[Hangar4]") - h.Ini.IndexOf("[Hangar3]")));
         }
     }
 }

@@ -27,14 +27,14 @@ namespace Hangars.Tests
             Function.Call(Hash.SET_VEHICLE_MOD, v, 1, 1);
             Function.Call(Hash.SET_VEHICLE_MOD, v, 11, 2);
             Function.Call(Hash.SET_VEHICLE_WINDOW_TINT, v, 3);
-            Function.Call(Hash.SET_VEHICLE_ENVEFF_SCALE, v, 0.5f);
+            Function.Call(Hash.SET_VEHICLE_ENVEFF_SCALE, v, 1f);
             v.Livery = 2;
             v.NumberPlate = "XA12B34C";
             HangarManager.Hangars[0].HangarBays[0].BombCounts = new List<int> { 2, 0, 0, 1 };
 
             string info = AirCraft.GetInfo(v, 1, 0);
             Assert.StartsWith(((uint)new Model("lazer").Hash).ToString("X8") + "-1Bp0Cs05P00-03w", info);
-            Assert.EndsWith("#3&$2L0.5F[2,0,0,1]<XA12B34C>LAZER", info);
+            Assert.EndsWith("#3&$2L1.0F[2,0,0,1]<XA12B34C>LAZER", info);
 
             Vehicle back = AirCraft.CreateStoredVehicle(info, new Vector3(0f, 0f, 0f), 0f);
             Assert.Equal(v.Model, back.Model);
@@ -44,7 +44,7 @@ namespace Hangars.Tests
             Assert.Equal(-1, back.GetMod(16));
             Assert.Equal(3, back.WindowTintValue);
             Assert.Equal(2, back.Livery);
-            Assert.Equal(0.5f, back.PaintFade);
+            Assert.Equal(1f, back.PaintFade);
             Assert.Equal("XA12B34C", back.NumberPlate);
         }
     }
