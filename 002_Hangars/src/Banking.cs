@@ -118,6 +118,7 @@ namespace Hangars
                     // The game is not autosaved here; the save is left to whatever acts on
                     // SaveReq.
                     OK = AddCash(-price, false, false);
+                    if (!OK) return false;
                     Game.PlaySound("PROPERTY_PURCHASE", "HUD_AWARDS");
                     HangarControl.SaveReq = true;   // set flag to indicate need to save property changes
                 }

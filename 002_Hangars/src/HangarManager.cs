@@ -303,9 +303,9 @@ namespace Hangars
         public static void _UpdateProp ( int propID, List<string> props, bool SaveSettings = true, int hs = -1, int fs = -1, int fd = -1, int ls = -1, int lc = -1 )
         {
             UpdateProp ( propID, props, SaveSettings, hs, fs, fd, ls, lc );
-            // The wall-light tint is applied a second time, using the colour that is stored. The
-            // stored colour is 1-based, so 1 is subtracted to get the list index.
-            UpdateProp ( CurrentHangar.LightColour-1, WallLightTints, true );
+            // The wall-light tint is applied a second time, using the colour that is stored, with
+            // the same hangar style. The stored colour is 1-based, so 1 is subtracted to get the list index.
+            UpdateProp ( CurrentHangar.LightColour-1, WallLightTints, true, hs );
         }
         /// <summary>
         /// Hangar Property controller
@@ -518,9 +518,9 @@ namespace Hangars
         {
 
             if ( CurrentHangar.LightColour != style )
-                UpdateProp ( style - 1, WallLightTints, false, style );
-            else
                 _UpdateProp ( style - 1, WallLightTints, false, style );
+            else
+                UpdateProp ( style - 1, WallLightTints, false, style );
 
            
         }

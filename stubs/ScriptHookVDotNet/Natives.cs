@@ -81,6 +81,7 @@ namespace GTA.Native
                 case Hash.DISPLAY_RADAR: Sim.RadarShown = B(a, 0); return null;
                 case Hash.IS_SCREEN_FADED_OUT: return Sim.FadedOut;
                 case Hash.IS_SCREEN_FADED_IN: return !Sim.FadedOut;
+                case Hash.IS_AUTO_SAVE_IN_PROGRESS: return Sim.GameTime < Sim.AutoSaveEnd;
                 case Hash.GET_LABEL_TEXT:
                 case Hash._GET_LABEL_TEXT:
                     { string l; return S(a, 0) != null && Sim.Labels.TryGetValue(S(a, 0), out l) ? l : "NULL"; }

@@ -44,7 +44,7 @@ namespace GTA
         public static string EffectColour = "", TimecycleModifier = "", TvPlaylist = "";
         public static int TvChannel = -1, Headshots = 0;
         public static float TvVolume = 0f;
-        public static int AutoSaves = 0, TimerA = 0, TimerB = 0, ClockHours = 12, ClockMinutes = 0, ClockDay = 1;
+        public static int AutoSaves = 0, AutoSaveEnd = 0, TimerA = 0, TimerB = 0, ClockHours = 12, ClockMinutes = 0, ClockDay = 1;
         public static Camera RenderingCamera;
         public static Player Player;
         static int nextHandle = 1;

@@ -129,6 +129,8 @@ namespace Hangars.Tests
             string o = h.Run(h.Output + Shop + Keys("FrontendAccept", "FrontendAccept", "FrontendAccept", "FrontendDown", "FrontendAccept") + "show");
             Assert.Contains("notify: Maze Bank | Insufficient funds |", o);
             Assert.Contains("cash: SP0=100", h.Shows()[0]);
+            Assert.Contains("] Carbon Black\n  [0.173,0.155] $13,325\n", o.Substring(o.LastIndexOf("Insufficient funds")));
+            Assert.DoesNotContain("PROPERTY_PURCHASE", h.Shows()[0]);
         }
     
         [Fact]

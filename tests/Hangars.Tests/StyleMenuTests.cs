@@ -31,7 +31,8 @@ namespace Hangars.Tests
         {
             HostSession h = Session(2000000);
             h.Run(h.Output + Down(row) + "press FrontendAccept\npress " + move + "\nshow\npress FrontendCancel\nshow\n"
-                + "press FrontendAccept\npress " + move + "\npress FrontendAccept\nshow\npress FrontendCancel\npress FrontendCancel\nshow\ngoto -1267 -2960 -49\nwait 100\nshow");
+                + "press FrontendAccept\npress " + move + "\npress FrontendAccept\nshow\npress FrontendCancel\npress FrontendCancel\nshow\ngoto -1267 -2960 -49\nwait 100\n"
+                + "goto -1149.777 -3405.643 12.95\nwait 100\npress Context\ngoto -1267 -2960 -49\nwait 100\nshow");
             string[] shows = h.Shows();
             Assert.Contains("260353:" + preview, Sets(shows[0]));
             Assert.Contains("cash: SP0=2000000", shows[0]);
@@ -41,8 +42,20 @@ namespace Hangars.Tests
             Assert.Contains("cash: SP0=" + cash, shows[2]);
             Assert.Contains("frozen: False", shows[3]);
             Assert.Contains(saved, h.Ini);
-            // Only a paid change asks for a save when the hangar is left.
+            // Only a paid change asks for a save when the hangar is left, and only once.
             Assert.Contains("autosaves: " + (cash < 2000000 ? 1 : 0), shows[4]);
+        }
+
+        [Fact]
+        public void A_hangar_style_preview_keeps_the_stored_light_colour_and_cancel_puts_back_both()
+        {
+            HostSession h = Owned("\nHangar_Style=4\nLighting_Colours=7");
+            h.Run("stat SP0_TOTAL_CASH 2000000\n" + Menu + "press FrontendAccept\npress FrontendDown\npress FrontendDown\nshow\npress FrontendDown\nshow\npress FrontendCancel\nshow");
+            string[] shows = h.Shows();
+            Assert.Contains("260353:set_tint_shell(6)", Sets(shows[0]));
+            Assert.Contains("260353:set_tint_shell(7)", Sets(shows[1]));
+            Assert.Contains("260353:set_tint_shell(4)", Sets(shows[2]));
+            foreach (string shown in shows) Assert.Contains("260353:set_lighting_wall_tint07", Sets(shown));
         }
 
         [Fact]
@@ -74,9 +87,13 @@ namespace Hangars.Tests
         public void The_current_choice_costs_nothing_and_too_little_cash_buys_nothing()
         {
             HostSession h = Session(5000);
-            string o = h.Run(h.Output + Down(1) + "press FrontendAccept\npress FrontendAccept\npress FrontendDown\npress FrontendAccept\nshow");
+            string o = h.Run(h.Output + Down(1) + "press FrontendAccept\npress FrontendAccept\npress FrontendDown\npress FrontendAccept\nshow\n"
+                + "press FrontendCancel\npress FrontendCancel\ngoto -1267 -2960 -49\nwait 100\nshow");
             Assert.Contains("notify: Maze Bank | Insufficient funds | You do not have enough money for this purchase.", o);
             Assert.Contains("cash: SP0=5000", h.Shows()[0]);
+            Assert.Contains("] Lighting Style 3\n  [0.180,0.182] $8,000\n", o.Substring(o.LastIndexOf("Insufficient funds")));
+            Assert.DoesNotContain("PROPERTY_PURCHASE", h.Shows()[0]);
+            Assert.Contains("autosaves: 0", h.Shows()[1]);
             Assert.DoesNotContain("Lighting=2", h.Ini);
         }
     }
