@@ -117,6 +117,7 @@ namespace Hangars
                         }
                         if (Function.Call<int>(Hash.GET_VEHICLE_MOD, air, 1) > -1)
                         {
+                            timer = SetTimer(5000);
                             msg = HasBombBay(air) ? msg + "~n~" + t(1147914023, new List<string> { { "~INPUT_FRONTEND_DOWN~" } }) : t(1147914023, new List<string> { { "~INPUT_FRONTEND_DOWN~" } });
                         }
                     }
@@ -197,7 +198,9 @@ namespace Hangars
                                 Smoke_2 = new CounterMeasure();
                                 Smoke_1.Smoke_FX = new ParticleFX();
                                 Smoke_2.Smoke_FX = new ParticleFX();
-                                _Counter_Measures = Smoke;
+                                // Also when switched off, so the block below makes both
+                                // targetable again.
+                                _Counter_Measures = true;
                             }
                         }
                     }
@@ -246,9 +249,9 @@ namespace Hangars
                         }
                         if (cmt == 2)
                         {
-                            // Smoke keeps emitting only while airborne. Landing switches it off
-                            // and clears the emitter state.
-                            if (air.IsInAir)
+                            // Smoke keeps emitting only while airborne and switched on. Landing
+                            // or switching it off clears the emitter state.
+                            if (air.IsInAir && Smoke)
                             {
                                 if (cm1)
                                 {
@@ -339,6 +342,8 @@ namespace Hangars
                                     // The help text is shown for 6000 ms. Each translated segment
                                     // is appended, and segments are later split on '#'.
                                     timer = SetTimer(6000);
+                                    // The count shown and lowered is that of the type that drops.
+                                    if (Config.AllowAllBombTypes) HangarManager.outVehicle.BombCnt = HangarManager.Hangars[HangarManager.outVehicle.HangarID - 1].HangarBays[HangarManager.outVehicle.HangarBay].BombCounts[bt];
                                     msg = t(3057419262, new List<string> { { "~INPUT_VEH_DROP_PROJECTILE~" } });
                                     msg = Config.AllowAllBombTypes ? msg + t(2816206859, new List<string> { { "~INPUT_VEH_SELECT_NEXT_WEAPON~" } }) : msg;
                                     msg = msg + t(2549104010, new List<string> { { "~INPUT_VEH_CIN_CAM~" } });

@@ -206,6 +206,7 @@ namespace GTA
             Bones(Define("cuban800", "Cuban 800", ModelClass.Plane, 13f, 9f, 3.5f, 2), "aileron_l", new Vector3(-5f, -1f, 0.5f), "aileron_r", new Vector3(5f, -1f, 0.5f));
             Define("buzzard", "Buzzard Attack Chopper", ModelClass.Heli, 11f, 12f, 3.5f);
             Bones(Define("sultan", "Sultan", ModelClass.Car, 1.9f, 4.6f, 1.4f), "chassis_dummy", new Vector3());
+            Bones(Define("blista", "Blista", ModelClass.Car, 1.7f, 4f, 1.5f), "chassis_dummy", new Vector3());
             Define("mule", "Mule", ModelClass.Commercial, 2.6f, 8f, 3.4f);
             Player = new Player();
         }

@@ -80,11 +80,14 @@ namespace Hangars.Tests
         [Fact]
         public void With_all_bomb_types_allowed_the_next_weapon_control_cycles_the_type()
         {
-            HostSession h = Session(Record("bombushka", "BB12CD34", "3,4,0,0", 9, 0), "ALLOW_ALL_BOMBTYPES=true");
-            string o = h.Run(Fly + OpenBay + "press VehicleSelectNextWeapon\nwait 100\npress VehicleDropProjectile\nwait 100");
+            HostSession h = Session(Record("bombushka", "BB12CD34", "4,4,3,0", 9, 2), "ALLOW_ALL_BOMBTYPES=true");
+            string o = h.Run(Fly + OpenBay + "press VehicleDropProjectile\nwait 3000\npress VehicleSelectNextWeapon\nwait 100\npress VehicleDropProjectile\nwait 3000\n"
+                + "goto -1149.777 -3405.643 12.95\nwait 100\npress Context\nwait 1000");
             Assert.Contains("~n~Press ~INPUT_VEH_SELECT_NEXT_WEAPON~ to change the bomb type.", o);
+            Assert.Contains("subtitle: Explosive Bombs:[3]", o);
             Assert.Contains("subtitle: Incendiary Bombs:[4]", o);
             Assert.Contains("subtitle: Incendiary Bombs:[3]", o);
+            Assert.Contains("[3,3,3,0]<BB12CD34>BOMBUSHKA", h.Ini.Split('\n').First(l => l.StartsWith("Space_4=")));
         }
 
         [Fact]
@@ -121,7 +124,8 @@ namespace Hangars.Tests
         public void Chaff_comes_from_both_wing_tips()
         {
             HostSession h = Session(Record("lazer", "AB12CD34", "0,0,0,0", 1, 0));
-            h.Run(Fly + "press FrontendDown\nwait 100\nshow");
+            string o = h.Run(Fly + "press FrontendDown\nwait 100\nshow");
+            Assert.Contains("help: Press ~INPUT_FRONTEND_DOWN~ to use countermeasures.", o);
             Assert.Contains("scr_sm_counter_chaff x2", h.Shows()[0]);
             Assert.Contains("props: w_pi_flaregun_shell x2", h.Shows()[0]);
         }
@@ -130,35 +134,45 @@ namespace Hangars.Tests
         public void A_smoke_plate_toggles_coloured_smoke_in_the_air_and_landing_stops_it()
         {
             HostSession h = Session(Record("lazer", "X212CD34", "0,0,0,0"));
-            h.Run(Fly + "press FrontendDown\nwait 200\nshow\ngoto -1133 -3380 0\nwait 100\nshow\ngoto -1133 -3380 100\nwait 200\nshow");
-            string[] shows = h.Shows();
+            h.Run(Fly + "press FrontendDown\nwait 200\nshow\npress FrontendDown\nwait 100\nshow\npress FrontendDown\nwait 200\ngoto -1133 -3380 0\nwait 100\nshow\ngoto -1133 -3380 100\nwait 200\nshow");
+            string[] shows = h.Shows().Where((s, i) => i != 1).ToArray();
             Assert.Contains("scr_carsteal4_wheel_burnout x", shows[0]);
             Assert.Contains("colour 0.76,0.31,0.31", shows[0]);
             Assert.Contains(" untargetable", Lines(shows[0], "player: ")[0]);
+            Assert.DoesNotContain("untargetable", h.Shows()[1]);
             Assert.DoesNotContain("untargetable", Lines(shows[1], "player: ")[0]);
             int burned = int.Parse(shows[1].Split(new[] { "scr_carsteal4_wheel_burnout x" }, StringSplitOptions.None)[1].Split(' ', ',')[0]);
             Assert.Contains("scr_carsteal4_wheel_burnout x" + burned + " ", shows[2]);
         }
 
-        static readonly string Marker = "goto -1155.82 -3366.82 0\nwait 100\n";
-
-        [Fact]
-        public void A_car_drives_into_the_cargo_bay_and_out_again()
+        /// <summary>The cargo bay's marker behind the out aircraft: half its diagonal over 1.125 behind it.</summary>
+        static string Marker(string plane)
         {
-            HostSession h = Session(Record("bombushka", "BB12CD34", "0,0,0,0"));
-            string o = h.Run(TakeOut + "spawn SULTAN\nenter\n" + Marker + "press Context\nwait 100\nshow\nkey F10\nwait 100\npress FrontendDown\npress FrontendAccept\nwait 100\n"
-                + Marker + "press Context\nwait 100\nshow");
+            double length = new[] { 45.0, 37, 11 }.Sum(x => x * x);
+            if (plane == "titan") length = new[] { 43.0, 38, 12 }.Sum(x => x * x);
+            double back = Math.Sqrt(length) / 2.25, a = 240 * Math.PI / 180;
+            return string.Format(System.Globalization.CultureInfo.InvariantCulture, "goto {0:0.##} {1:0.##} 0\nwait 100\n", -1133 + Math.Sin(a) * back, -3380 - Math.Cos(a) * back);
+        }
+
+        [Theory]
+        [InlineData("bombushka", "SULTAN")]
+        [InlineData("titan", "BLISTA")]
+        public void A_car_drives_into_the_cargo_bay_and_out_again(string plane, string model)
+        {
+            HostSession h = Session(Record(plane, "BB12CD34", "0,0,0,0"));
+            string o = h.Run(TakeOut + "spawn " + model + "\nenter\n" + Marker(plane) + "press Context\nwait 100\nshow\nkey F10\nwait 100\npress FrontendDown\npress FrontendAccept\nwait 100\n"
+                + Marker(plane) + "press Context\nwait 100\nshow");
             string[] shows = h.Shows();
             Assert.Contains("help: Press ~INPUT_CONTEXT~ to load the vehicle into the cargo bay.", o);
-            string car = Lines(shows[0], "vehicle: ").First(l => l.Contains("SULTAN"));
+            string car = Lines(shows[0], "vehicle: ").First(l => l.Contains(model));
             Assert.Contains(" attached to #", car);
             Assert.DoesNotContain(" door5", shows[0]);
             Assert.DoesNotContain(" in #", Lines(shows[0], "player: ")[0]);
             Assert.Contains("notify: Mechanic | Cargo bay in use | Take the vehicle out of the cargo bay before returning this aircraft.", o);
             Assert.Contains("help: Press ~INPUT_CONTEXT~ to unload the vehicle from the cargo bay.", o);
-            car = Lines(shows[1], "vehicle: ").First(l => l.Contains("SULTAN"));
+            car = Lines(shows[1], "vehicle: ").First(l => l.Contains(model));
             Assert.DoesNotContain(" attached", car);
-            Assert.Contains("SULTAN at X:-1155.82 Y:-3366.82", car);
+            Assert.Contains(model + " at X:-1155.", car);
             Assert.Contains(" in #", Lines(shows[1], "player: ")[0]);
         }
 
@@ -170,11 +184,7 @@ namespace Hangars.Tests
         {
             HostSession h = Session(Record(plane, "BB12CD34", "0,0,0,0"));
             if (disallowed != "") h.IniSet("CARGO_PLANES", "DISALLOWED_VEHICLES=" + disallowed);
-            double length = new[] { 45.0, 37, 11 }.Sum(x => x * x);
-            if (plane == "titan") length = new[] { 43.0, 38, 12 }.Sum(x => x * x);
-            double back = Math.Sqrt(length) / 2.25, a = 240 * Math.PI / 180;
-            string marker = string.Format(System.Globalization.CultureInfo.InvariantCulture, "goto {0:0.##} {1:0.##} 0\nwait 100\n", -1133 + Math.Sin(a) * back, -3380 - Math.Cos(a) * back);
-            string o = h.Run(TakeOut + "spawn " + car + "\nenter\n" + marker + "press Context\nwait 100\nshow");
+            string o = h.Run(TakeOut + "spawn " + car + "\nenter\n" + Marker(plane) + "press Context\nwait 100\nshow");
             Assert.Contains(notice, o);
             Assert.DoesNotContain(" attached", h.Shows()[0]);
             if (disallowed != "") Assert.Contains("DISALLOWED_VEHICLES=" + disallowed + "\n", h.Ini);
