@@ -3,11 +3,11 @@ namespace GTA
 {
     public enum Control
     {
-        Jump = 22, Phone = 27, MoveLeftRight = 30, MoveUpDown = 31, MoveUpOnly = 32, MoveDownOnly = 33,
-        MoveLeftOnly = 34, MoveRightOnly = 35, SelectWeapon = 37, Reload = 45, Context = 51, ContextSecondary = 52,
+        Jump = 22, MoveLeftRight = 30, MoveUpDown = 31, MoveUpOnly = 32, MoveDownOnly = 33,
+        MoveLeftOnly = 34, MoveRightOnly = 35, SelectWeapon = 37, Context = 51, ContextSecondary = 52,
         VehicleAccelerate = 71, VehicleHeadlight = 74, VehicleExit = 75, VehicleCinCam = 80,
         VehicleSelectNextWeapon = 99, VehicleDropProjectile = 105, VehicleFlyAttack = 114,
-        MeleeAttackLight = 140, FrontendDown = 187, FrontendUp = 188, FrontendLeft = 189, FrontendRight = 190,
+        FrontendDown = 187, FrontendUp = 188, FrontendLeft = 189, FrontendRight = 190,
         FrontendAccept = 201, FrontendCancel = 202, PrevWeapon = 261, NextWeapon = 262
     }
 
@@ -29,14 +29,14 @@ namespace GTA
         Trevor = 2608926626
     }
 
-    public enum VehicleSeat { Driver = -1, Passenger = 0 }
-    public enum VehicleWheelType { Sport = 0, Muscle = 1, Lowrider = 2, SUV = 3, Offroad = 4, Tuner = 5, BikeWheels = 6, HighEnd = 7 }
+    public enum VehicleSeat { Driver = -1 }
+    public enum VehicleWheelType { }
     public enum BlipColor { White = 0, Red = 1, Green = 2, Blue = 3, Yellow = 66 }
-    public enum Font { ChaletLondon = 0, HouseScript = 1, Monospace = 2, ChaletComprimeCologne = 4, Pricedown = 7 }
+    public enum Font { ChaletLondon = 0, Pricedown = 7 }
     public enum ExplosionType { Grenade = 0, Molotov1 = 3, HiOctane = 10, BZGas = 21 }
     public enum MarkerType { UpsideDownCone = 0, VerticalCylinder = 1 }
     public enum HudComponent { WeaponWheel = 19, WeaponWheelStats = 20, AreaName = 7 }
-    public enum VehicleDoor { FrontLeftDoor = 0, FrontRightDoor = 1, BackLeftDoor = 2, BackRightDoor = 3, Hood = 4, Trunk = 5 }
+    public enum VehicleDoor { Trunk = 5 }
     public enum VehicleClass { Sports = 6, Commercial = 20, Helicopters = 15, Planes = 16 }
     public enum CameraShake { LargeExplosion = 7 }
     public enum Bone { SKEL_Head = 31086, PH_R_Hand = 28422 }

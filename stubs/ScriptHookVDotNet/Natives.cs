@@ -75,7 +75,6 @@ namespace GTA.Native
                     Sim.FrameTexts.Add(string.Format(System.Globalization.CultureInfo.InvariantCulture, "[{0:0.000},{1:0.000}] ({2}{3})", F(a, 2), F(a, 3), S(a, 1), I(a, 10) < 255 ? " faded" : ""));
                     return null;
                 case Hash.HAS_STREAMED_TEXTURE_DICT_LOADED: return true;
-                case Hash.GET_TEXTURE_RESOLUTION: return new Vector3(512f, 128f, 0f);
                 case Hash.SET_BLIP_SPRITE: if (a[0].Value is Blip) ((Blip)a[0].Value).Sprite = I(a, 1); return null;
                 case Hash.SET_BLIP_ROTATION: if (a[0].Value is Blip) ((Blip)a[0].Value).Rotation = I(a, 1); return null;
                 case Hash.DISPLAY_RADAR: Sim.RadarShown = B(a, 0); return null;

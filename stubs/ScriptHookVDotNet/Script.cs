@@ -15,7 +15,6 @@ namespace GTA
         public int Interval { get; set; }
         public event EventHandler Tick;
         public event KeyEventHandler KeyDown;
-        public event KeyEventHandler KeyUp;
         internal int nextTick;
         internal bool aborted;
 
@@ -29,11 +28,7 @@ namespace GTA
         protected virtual void Dispose(bool A_0) { }
 
         internal void RaiseTick() { if (Tick != null) Tick(this, EventArgs.Empty); }
-        internal void RaiseKey(bool down, KeyEventArgs e)
-        {
-            KeyEventHandler h = down ? KeyDown : KeyUp;
-            if (h != null) h(this, e);
-        }
+        internal void RaiseKey(KeyEventArgs e) { if (KeyDown != null) KeyDown(this, e); }
         internal void Abort() { Dispose(true); }
     }
 
@@ -78,8 +73,7 @@ namespace GTA
 
         public static void RaiseKey(Keys key)
         {
-            foreach (Script s in Scripts.ToList()) if (!s.aborted) Guard(s, () => s.RaiseKey(true, new KeyEventArgs(key)));
-            foreach (Script s in Scripts.ToList()) if (!s.aborted) Guard(s, () => s.RaiseKey(false, new KeyEventArgs(key)));
+            foreach (Script s in Scripts.ToList()) if (!s.aborted) Guard(s, () => s.RaiseKey(new KeyEventArgs(key)));
         }
 
         /// <summary>Aborts every script, calling its Dispose(true).</summary>

@@ -7,9 +7,7 @@ namespace Hangars.Tests
     /// <summary>Requesting a stored aircraft from outside and returning it; managing the aircraft in the bays.</summary>
     public class AircraftTests
     {
-        // One field per mod slot; the second (slot 1, countermeasures) holds mod 0 plus one.
-        static readonly string Mods = "00-01-" + string.Concat(Enumerable.Repeat("00-", 40));
-        static readonly string Lazer = "B39B0AE6-2Dp91s05P00-03w" + Mods + "#2&$1L0.3F[0,0,0,0]<AB12CD34>LAZER";
+        static readonly string Lazer = Record("lazer", "AB12CD34", "0,0,0,0", 1, 0);
         const string Manage = EnterOnFoot + "goto -1252.28 -3048.837 -49.5\nwait 100\npress Context\nwait 100\n";
 
         static string Line(string show, string start) { return show.Split('\n').FirstOrDefault(l => l.StartsWith(start)) ?? ""; }
@@ -36,7 +34,7 @@ namespace Hangars.Tests
         [Fact]
         public void While_an_aircraft_is_out_its_hangar_list_opens_on_its_row()
         {
-            HostSession h = Owned("\nSpace_0=" + Lazer + "\nSpace_2=" + Lazer.Replace("B39B0AE6", "D9927FE3").Replace("LAZER", "CUBAN800"));
+            HostSession h = Owned("\nSpace_0=" + Lazer + "\nSpace_2=" + Record("cuban800"));
             string o = h.Run("wait 4000\ngoto 100 100 0\nkey F10\npress FrontendAccept\npress FrontendDown\npress FrontendAccept\nwait 600\nenter\nwait 1000\nleave\nwait 100\nkey F10\nwait 100\npress FrontendAccept");
             Assert.Contains("  [0.190,0.102] 2/2\n", o.Substring(o.LastIndexOf("menu:")));
         }
@@ -65,8 +63,8 @@ namespace Hangars.Tests
         [Fact]
         public void Moving_an_aircraft_to_another_bay_saves_it_there_on_leaving()
         {
-            string bombs = Lazer.Replace("[0,0,0,0]", "[7,0,2,0]");
-            HostSession h = Owned("\nSpace_3=" + bombs + "\nSpace_9=" + Lazer.Replace("AB12CD34", "ZZ99ZZ99"));
+            string bombs = Record("lazer", "AB12CD34", "7,0,2,0", 1, 0);
+            HostSession h = Owned("\nSpace_3=" + bombs + "\nSpace_9=" + Record("lazer", "ZZ99ZZ99"));
             string o = h.Run(Manage + "show\npress FrontendAccept\nwait 100\npress MoveRightOnly\nwait 100\npress FrontendAccept\nwait 100\nshow\ngoto -1267 -2960 -49\nwait 100");
             Assert.Contains("  [0.002,0.102] MANAGE AIRCRAFT", o);
             Assert.Contains("camera: at X:-1266.475 Y:-2964.006 Z:-32 pointing at X:-1256.84 Y:-3015.28 Z:-49.02 fov 20 rendering", h.Shows()[0]);
@@ -81,7 +79,7 @@ namespace Hangars.Tests
         [Fact]
         public void Jump_deletes_the_aircraft_in_the_active_bay_and_the_cinematic_camera_cancels()
         {
-            HostSession h = Owned("\nSpace_3=" + Lazer + "\nSpace_9=" + Lazer.Replace("AB12CD34", "ZZ99ZZ99"));
+            HostSession h = Owned("\nSpace_3=" + Lazer + "\nSpace_9=" + Record("lazer", "ZZ99ZZ99"));
             h.Run(Manage + "press FrontendAccept\nwait 100\npress MoveLeftOnly\nwait 100\npress VehicleCinCam\nwait 100\nshow\npress FrontendAccept\nwait 100\npress Jump\nwait 100\nshow\ngoto -1267 -2960 -49\nwait 100");
             Assert.Equal(2, h.Shows()[0].Split('\n').Count(l => l.StartsWith("vehicle: ")));
             Assert.DoesNotContain("AB12CD34", h.Shows()[1]);
@@ -93,7 +91,7 @@ namespace Hangars.Tests
         [Fact]
         public void A_large_aircraft_outside_the_large_bays_is_not_moved()
         {
-            HostSession h = Owned("\nSpace_5=" + Lazer.Replace("B39B0AE6", "761E2AD3").Replace("LAZER", "TITAN"));
+            HostSession h = Owned("\nSpace_5=" + Record("titan"));
             string o = h.Run(Manage + "press FrontendAccept\nwait 100\npress MoveRightOnly\nwait 100\npress FrontendAccept\nwait 100\nshow");
             Assert.Contains("notify: A large aircraft can only be moved from bays 4, 7 or 10.", o);
             Assert.Contains("TITAN at X:-1276.66 Y:-3015.28", h.Shows()[0]);
@@ -102,7 +100,7 @@ namespace Hangars.Tests
         [Fact]
         public void Choosing_a_bay_wraps_around_and_skips_bays_a_large_aircraft_reserves()
         {
-            HostSession h = Owned("\nSpace_0=" + Lazer + "\nSpace_4=" + Lazer.Replace("B39B0AE6", "761E2AD3").Replace("LAZER", "TITAN"));
+            HostSession h = Owned("\nSpace_0=" + Lazer + "\nSpace_4=" + Record("titan"));
             string o = h.Run(Manage + "press FrontendAccept\nwait 100\npress MoveLeftOnly\nwait 100\nshow\npress MoveRightOnly\nwait 100\npress MoveRightOnly\nwait 100\npress FrontendAccept\nwait 100\nshow");
             Assert.Contains("pointing at X:-1276.66 Y:-2974.94 Z:-49.02", h.Shows()[0]);
             Assert.Contains("LAZER at X:-1276.66 Y:-3036.15 Z:-49.02 heading 315", h.Shows()[1]);

@@ -12,15 +12,7 @@ namespace Hangars.Tests
         const string Fly = TakeOut + "enter\nwait 200\ngoto -1133 -3380 100\nwait 100\n";
         const string OpenBay = "down VehicleHeadlight\nwait 800\nup VehicleHeadlight\nwait 100\n";
 
-        /// <summary>A record in bay 4; mods holds (slot, mod) pairs.</summary>
-        static string Record(string model, string plate, string bombs, params int[] mods)
-        {
-            string[] m = Enumerable.Repeat("00", 42).ToArray();
-            for (int i = 0; i < mods.Length; i += 2) m[mods[i]] = (mods[i + 1] + 1).ToString("X2");
-            string hash = ((uint)GTA.Sim.Joaat(model)).ToString("X8");
-            return hash + "-2Dp91s05P00-03w" + string.Concat(m.Select(x => x + "-")) + "#2&0.3F[" + bombs + "]<" + plate + ">" + model.ToUpper();
-        }
-
+        /// <summary>A session with the record in bay 4.</summary>
         static HostSession Session(string record, string config = null)
         {
             HostSession h = Owned("\nSpace_4=" + record);

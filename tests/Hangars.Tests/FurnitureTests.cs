@@ -112,7 +112,7 @@ namespace Hangars.Tests
         [Fact]
         public void Quitting_clears_what_the_mod_made_and_moves_the_player_out()
         {
-            HostSession h = Session("\nOfficeType=1\nSpace_3=B39B0AE6-2Dp91s05P00-03w" + string.Concat(Enumerable.Repeat("00-", 42)) + "#2&$1L0.3F[0,0,0,0]<AB12CD34>LAZER");
+            HostSession h = Session("\nOfficeType=1\nSpace_3=" + Record("lazer"));
             string o = h.Run(Inside + "goto -1266 -3000 -49\nwait 100");
             string after = o.Substring(o.LastIndexOf("> quit"));
             Assert.Contains("player: X:-1133 Y:-3380 Z:13.94", after);

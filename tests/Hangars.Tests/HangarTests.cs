@@ -10,7 +10,7 @@ namespace Hangars.Tests
         const string Start = "wait 4000\nstat SP0_TOTAL_CASH 2000000\n";
         const string AtSign = "goto -1160.0 -3407.326 12.94\nwait 100\n";
         const string Entry = "goto -1149.777 -3405.643 12.95\nwait 100\n";
-        const string Lazer = "B39B0AE6-2Dp91s00P00-00w00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-00-#0&$0L0.0F[0,0,0,0]<10126704>LAZER";
+        static readonly string Lazer = Record("lazer", "10126704");
 
         [Fact]
         public void Buying_a_hangar_charges_its_price_and_makes_it_yours()
@@ -81,7 +81,7 @@ namespace Hangars.Tests
         [Fact]
         public void A_large_aircraft_takes_a_large_bay_whose_neighbours_are_free()
         {
-            HostSession h = Owned("\nSpace_4=" + Lazer.Replace("B39B0AE6", "761E2AD3").Replace("LAZER", "TITAN"));
+            HostSession h = Owned("\nSpace_4=" + Record("titan"));
             string o = h.Run(Start + "goto -1140 -3400 12.95\nspawn TITAN\nenter\n" + Entry + "press Context\nwait 100\nshow");
             // Bay 7 would share bay 4 with the first one, so the next large bay is 10.
             Assert.Contains("Space_10=761E2AD3-", h.Ini);
@@ -113,14 +113,14 @@ namespace Hangars.Tests
         [Fact]
         public void An_aircraft_taken_out_stands_outside_and_goes_back_to_its_own_bay()
         {
-            HostSession h = Owned("\nSpace_3=" + Lazer + "\nSpace_9=" + Lazer.Replace("10126704", "99999999"));
+            HostSession h = Owned("\nSpace_3=" + Lazer + "\nSpace_9=" + Record("lazer", "99999999"));
             string o = h.Run(Start + Entry + "press Context\ngoto -1256.84 -3013 -49.02\nenter\nwait 100\npress VehicleAccelerate\nwait 100\nshow\n"
                 + Entry + "press Context\nwait 100\nshow");
             string outside = h.After("press VehicleAccelerate");
             Assert.Contains("player: X:-1133 Y:-3380 Z:0", outside);
             Assert.Contains("LAZER at X:-1133 Y:-3380 Z:0 heading 240 plate \"10126704\"", outside);
             Assert.Contains(" persistent engine radio driven", outside);
-            Assert.Contains("Space_9=" + Lazer.Replace("10126704", "99999999"), h.Ini);
+            Assert.Contains("Space_9=" + Record("lazer", "99999999"), h.Ini);
             string back = o.Substring(o.LastIndexOf("> show"));
             Assert.Contains("LAZER at X:-1256.84 Y:-3015.28 Z:-49.02 heading 45 plate \"10126704\"", back);
             Assert.Contains("Space_3=B39B0AE6", h.Ini);
@@ -132,7 +132,7 @@ namespace Hangars.Tests
             HostSession h = new HostSession(s =>
             {
                 s.IniSet("Hangar3", "ID=" + System.Math.Abs(GTA.Sim.Joaat("Zancudo 3497")) + "\nSpace_8=" + Lazer);
-                s.IniSet("Hangar2", "ID=" + System.Math.Abs(GTA.Sim.Joaat("LSIA A17")) + "\nSpace_11=" + Lazer.Replace("B39B0AE6", "D9927FE3").Replace("LAZER", "CUBAN800"));
+                s.IniSet("Hangar2", "ID=" + System.Math.Abs(GTA.Sim.Joaat("LSIA A17")) + "\nSpace_11=" + Record("cuban800"));
             });
             h.Run("wait 4000\ngoto -1874.5 3111.0 31.86\nwait 100\npress Context\ngoto -1276.66 -2995.24 -49.02\nenter\nwait 100\npress VehicleAccelerate\nwait 100\n"
                 + "goto -1396.3 -3261.1 12.95\nwait 100\npress Context\nwait 1000");

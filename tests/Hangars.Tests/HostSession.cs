@@ -20,6 +20,16 @@ namespace Hangars.Tests
         /// <summary>Start-up, then into LSIA 1 on foot.</summary>
         public const string EnterOnFoot = "wait 4000\ngoto -1149.777 -3405.643 12.95\nwait 100\npress Context\n";
 
+        /// <summary>A bay record as the mod writes it; mods holds (slot, mod) pairs. A model with liveries has livery 1.</summary>
+        public static string Record(string model, string plate = "AB12CD34", string bombs = "0,0,0,0", params int[] mods)
+        {
+            string[] m = Enumerable.Repeat("00", 42).ToArray();
+            for (int i = 0; i < mods.Length; i += 2) m[mods[i]] = (mods[i + 1] + 1).ToString("X2");
+            int hash = GTA.Sim.Joaat(model);
+            string livery = GTA.Sim.Info(hash).Liveries > 0 ? "$1L" : "";
+            return ((uint)hash).ToString("X8") + "-2Dp91s05P00-03w" + string.Concat(m.Select(x => x + "-")) + "#2&" + livery + "0.3F[" + bombs + "]<" + plate + ">" + model.ToUpper();
+        }
+
         /// <summary>A session in which LSIA 1 is owned, with these lines added under [Hangar1].</summary>
         public static HostSession Owned(string hangar1 = "")
         {

@@ -7,9 +7,8 @@ namespace Hangars.Tests
     /// <summary>The aircraft mod shop inside the hangar: respray, fade, mods, bombs, smoke, livery, window tint.</summary>
     public class ModShopTests
     {
-        static readonly string Mods = string.Concat(Enumerable.Repeat("00-", 42));
-        static readonly string Lazer = "B39B0AE6-2Dp91s05P00-03w" + Mods + "#2&$1L0.3F[0,0,0,0]<AB12CD34>LAZER";
-        static readonly string Bombushka = "FE0A508C-2Dp91s05P00-03w" + Mods + "#2&0.3F[3,0,0,0]<BB12CD34>BOMBUSHKA";
+        static readonly string Lazer = Record("lazer");
+        static readonly string Bombushka = Record("bombushka", "BB12CD34", "3,0,0,0");
         const string Inside = EnterOnFoot;
         const string Shop = Inside + "goto -1256.84 -3013 -49.02\nenter\nwait 100\npress ContextSecondary\nwait 100\n";
         const string BombShop = Inside + "goto -1266.75 -3014 -49.02\nenter\nwait 100\npress ContextSecondary\nwait 100\n";
@@ -136,7 +135,7 @@ namespace Hangars.Tests
         [Fact]
         public void Bomb_counts_load_capped_at_fifty_and_an_unusable_maximum_becomes_fifty()
         {
-            HostSession h = Owned("\nSpace_4=" + Bombushka.Replace("[3,0,0,0]", "[75,0,0,0]"));
+            HostSession h = Owned("\nSpace_4=" + Record("bombushka", "BB12CD34", "75,0,0,0"));
             h.IniSet("Bombs", "MAX_BOMBS=60");
             string o = h.Run(BombShop + Keys("FrontendDown", "FrontendAccept", "FrontendDown", "FrontendAccept"));
             Assert.Contains("] Explosive Bombs [50/50]\n", o);
