@@ -304,7 +304,8 @@ namespace Hangars
         {
             UpdateProp ( propID, props, SaveSettings, hs, fs, fd, ls, lc );
             // The wall-light tint is applied a second time, using the colour that is stored, with
-            // the same hangar style. The stored colour is 1-based, so 1 is subtracted to get the list index.
+            // the same hangar style. The stored colour is 1-based, so 1 is subtracted to get the
+            // list index.
             UpdateProp ( CurrentHangar.LightColour-1, WallLightTints, true, hs );
         }
         /// <summary>
