@@ -55,7 +55,7 @@ namespace Hangars.Tests
             HostSession h = Owned("\nSpace_3=" + Lazer);
             h.IniSet("Config", "Primary_Control_Button=A\nSecondary_Control_Button=B");
             string o = h.Run("wait 4000\ngoto 100 100 0\ndown 18\npress 45\nup 18\nwait 100\ndown 18\npress 45\nup 18\n"
-                + "goto -1149.777 -3405.643 12.95\nwait 100\npress Context\nkey F10\nwait 100\nshow");
+                + WalkIn + "key F10\nwait 100\nshow");
             Assert.Contains("  [0.002,0.102] HANGARS", h.After("down 18"));
             Assert.DoesNotContain("HANGARS", h.After("key F10"));
         }
@@ -70,7 +70,7 @@ namespace Hangars.Tests
             Assert.Contains("camera: at X:-1266.475 Y:-2964.006 Z:-32 pointing at X:-1256.84 Y:-3015.28 Z:-49.02 fov 20 rendering", h.Shows()[0]);
             Assert.Contains("help: ~INPUT_MOVE_LR~ Choose a bay~n~~INPUT_VEH_CIN_CAM~ Cancel\n~INPUT_FRONTEND_ACCEPT~ Move the aircraft here", o);
             Assert.Contains("LAZER at X:-1266.75 Y:-3017.28 Z:-49.02 heading 0 plate \"AB12CD34\"", h.Shows()[1]);
-            string hangar1 = h.Ini.Substring(h.Ini.IndexOf("[Hangar1]"), h.Ini.IndexOf("[Hangar2]") - h.Ini.IndexOf("[Hangar1]"));
+            string hangar1 = h.Section("Hangar1");
             Assert.Contains("Space_4=" + bombs, hangar1);
             Assert.Contains("Space_3=\n", hangar1);
             Assert.Contains("ZZ99ZZ99", Line(hangar1, "Space_9="));
@@ -84,7 +84,7 @@ namespace Hangars.Tests
             Assert.Equal(2, h.Shows()[0].Split('\n').Count(l => l.StartsWith("vehicle: ")));
             Assert.DoesNotContain("AB12CD34", h.Shows()[1]);
             Assert.Contains("ZZ99ZZ99", h.Shows()[1]);
-            string hangar1 = h.Ini.Substring(h.Ini.IndexOf("[Hangar1]"), h.Ini.IndexOf("[Hangar2]") - h.Ini.IndexOf("[Hangar1]"));
+            string hangar1 = h.Section("Hangar1");
             Assert.Contains("Space_3=\n", hangar1);
         }
 

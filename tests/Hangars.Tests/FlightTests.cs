@@ -26,7 +26,7 @@ namespace Hangars.Tests
         public void A_bomb_dropped_from_the_open_bay_falls_and_explodes_and_the_bay_keeps_the_count()
         {
             HostSession h = Session(Record("bombushka", "BB12CD34", "3,0,0,0", 9, 0));
-            string o = h.Run(Fly + OpenBay + "press VehicleDropProjectile\nshow\nwait 3000\ngoto -1149.777 -3405.643 12.95\nwait 100\npress Context\nwait 1000");
+            string o = h.Run(Fly + OpenBay + "press VehicleDropProjectile\nshow\nwait 3000\n" + WalkIn + "wait 1000");
             Assert.Contains("help: Hold ~INPUT_VEH_HEADLIGHT~ to open or close the bomb bay.", o);
             Assert.Contains("help: Press ~INPUT_VEH_DROP_PROJECTILE~ to drop a bomb.~n~Press ~INPUT_VEH_CIN_CAM~ to toggle the bomb camera.", o);
             Assert.Contains("subtitle: Explosive Bombs:[2]", o);
@@ -74,7 +74,7 @@ namespace Hangars.Tests
         {
             HostSession h = Session(Record("bombushka", "BB12CD34", "4,4,3,0", 9, 2), "ALLOW_ALL_BOMBTYPES=true");
             string o = h.Run(Fly + OpenBay + "press VehicleDropProjectile\nwait 3000\npress VehicleSelectNextWeapon\nwait 100\npress VehicleDropProjectile\nwait 3000\n"
-                + "goto -1149.777 -3405.643 12.95\nwait 100\npress Context\nwait 1000");
+                + WalkIn + "wait 1000");
             Assert.Contains("~n~Press ~INPUT_VEH_SELECT_NEXT_WEAPON~ to change the bomb type.", o);
             Assert.Contains("subtitle: Explosive Bombs:[3]", o);
             Assert.Contains("subtitle: Incendiary Bombs:[4]", o);

@@ -136,10 +136,10 @@ namespace Hangars.Tests
             });
             h.Run("wait 4000\ngoto -1874.5 3111.0 31.86\nwait 100\npress Context\ngoto -1276.66 -2995.24 -49.02\nenter\nwait 100\npress VehicleAccelerate\nwait 100\n"
                 + "goto -1396.3 -3261.1 12.95\nwait 100\npress Context\nwait 1000");
-            string hangar2 = h.Ini.Substring(h.Ini.IndexOf("[Hangar2]"), h.Ini.IndexOf("[Hangar3]") - h.Ini.IndexOf("[Hangar2]"));
+            string hangar2 = h.Section("Hangar2");
             Assert.Contains("Space_11=D9927FE3-", hangar2);
             Assert.Contains("Space_10=B39B0AE6-", hangar2);
-            Assert.Contains("Space_8=\n", h.Ini.Substring(h.Ini.IndexOf("[Hangar3]"), h.Ini.IndexOf("[Hangar4]") - h.Ini.IndexOf("[Hangar3]")));
+            Assert.Contains("Space_8=\n", h.Section("Hangar3"));
         }
     }
 }

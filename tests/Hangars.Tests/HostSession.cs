@@ -17,8 +17,11 @@ namespace Hangars.Tests
         /// <summary>The saved ID that makes LSIA 1 (hangar 1) owned: the absolute hash of its name.</summary>
         public static readonly int LsiaId = Math.Abs(GTA.Sim.Joaat("LSIA 1"));
 
+        /// <summary>To LSIA 1's entrance and in, on foot or in the aircraft.</summary>
+        public const string WalkIn = "goto -1149.777 -3405.643 12.95\nwait 100\npress Context\n";
+
         /// <summary>Start-up, then into LSIA 1 on foot.</summary>
-        public const string EnterOnFoot = "wait 4000\ngoto -1149.777 -3405.643 12.95\nwait 100\npress Context\n";
+        public const string EnterOnFoot = "wait 4000\n" + WalkIn;
 
         /// <summary>A bay record as the mod writes it; mods holds (slot, mod) pairs. A model with liveries has livery 1.</summary>
         public static string Record(string model, string plate = "AB12CD34", string bombs = "0,0,0,0", params int[] mods)
@@ -46,6 +49,14 @@ namespace Hangars.Tests
         public string IniPath { get { return Path.Combine(Folder, "scripts", "Hangers in SP.ini"); } }
         public string LangPath { get { return Path.Combine(Folder, "scripts", "Hangers in SP.lang"); } }
         public string Ini { get { return File.ReadAllText(IniPath); } }
+
+        /// <summary>One section of the ini, from its header to the next one.</summary>
+        public string Section(string name)
+        {
+            string ini = Ini;
+            int start = ini.IndexOf("[" + name + "]"), end = ini.IndexOf("\n[", start + 1);
+            return end < 0 ? ini.Substring(start) : ini.Substring(start, end - start + 1);
+        }
 
         /// <summary>Adds lines under a section of the ini (the section is created when missing).</summary>
         public void IniSet(string section, string lines)

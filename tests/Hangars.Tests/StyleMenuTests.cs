@@ -32,7 +32,7 @@ namespace Hangars.Tests
             HostSession h = Session(2000000);
             h.Run(h.Output + Down(row) + "press FrontendAccept\npress " + move + "\nshow\npress FrontendCancel\nshow\n"
                 + "press FrontendAccept\npress " + move + "\npress FrontendAccept\nshow\npress FrontendCancel\npress FrontendCancel\nshow\ngoto -1267 -2960 -49\nwait 100\n"
-                + "goto -1149.777 -3405.643 12.95\nwait 100\npress Context\ngoto -1267 -2960 -49\nwait 100\nshow");
+                + WalkIn + "goto -1267 -2960 -49\nwait 100\nshow");
             string[] shows = h.Shows();
             Assert.Contains("260353:" + preview, Sets(shows[0]));
             Assert.Contains("cash: SP0=2000000", shows[0]);
