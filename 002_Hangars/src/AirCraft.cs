@@ -46,6 +46,8 @@ namespace Hangars
                 Vector3 Pos = World.GetNextPositionOnStreet(Game.Player.Character.Position.Around(30));
                 float h1 = AirCraft.GetHeading(Pos);
                 HangarManager.outVehicle.Vehicle = AirCraft.CreateStoredVehicle(Input, Pos, h1);
+                // Nothing comes when the stored model is not a vehicle or does not load.
+                if (HangarManager.outVehicle.Vehicle == null) return;
                 HangarManager.outVehicle.Vehicle.IsPersistent = true;
                 HangarManager.AddBlip(HangarManager.outVehicle.Vehicle, "Requested Aircraft", true);
                 HangarManager.outVehicle.VehicleName = HangarManager.Hangars[h].HangarBays[hs].Vname;
@@ -309,6 +311,8 @@ namespace Hangars
             }
             catch { }
 
+            // No vehicle was spawned when the hash is not a vehicle model or did not load.
+            if (v == null) return null;
             v.Wash();
             v.Repair();
             v.MarkAsNoLongerNeeded();

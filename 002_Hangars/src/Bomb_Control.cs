@@ -404,8 +404,8 @@ namespace Hangars
                                 else
                                 {
                                     // When cycling is not allowed, the bomb type comes from
-                                    // vehicle mod slot 9.
-                                    bt = Function.Call<int>(Hash.GET_VEHICLE_MOD, air, 9);
+                                    // vehicle mod slot 9; with no mod there it stays a valid index.
+                                    bt = Math.Max(Function.Call<int>(Hash.GET_VEHICLE_MOD, air, 9), 0);
                                 }
                             }
                             else

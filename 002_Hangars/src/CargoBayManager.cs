@@ -250,11 +250,11 @@ namespace Hangars
                                                     case "TITAN":
                                                         Vector3 PlaneChassis = GetWorldPositionOfBone(CPlane, "chassis_dummy");
                                                         x = 1.68f;
-                                                        // For the Titan, the Y offset is the raw world-Y
-                                                        // difference between the car and plane chassis
-                                                        // bones, so the car keeps its reached position along
-                                                        // that axis.
-                                                        y = (CarPos.Y - PlaneChassis.Y);
+                                                        // For the Titan, the Y offset is the distance from
+                                                        // the plane chassis bone to the car's along the
+                                                        // plane's forward axis, so the car keeps its reached
+                                                        // position along the hold.
+                                                        y = Vector3.Dot(CarPos - PlaneChassis, CPlane.ForwardVector);
                                                         z = -2.72f;
                                                         break;
                                                     case "BOMBUSHKA":
@@ -375,12 +375,12 @@ namespace Hangars
                                         SetCollision(CPlane, true, true);
                                         
 
+                                        // The bailout path has already reset the camera.
                                         if (!bailout)
                                         {
                                             CloseCargoDoor();
+                                            ResetCamera();
                                         }
-
-                                        ResetCamera();
 
                                         // The slot is cleared even after a failed removal, so a
                                         // vehicle that did not come out is no longer tracked.

@@ -115,11 +115,11 @@ namespace Hangars
         public static bool GetValue(string Section, string Key, bool Default, bool autoInsert = false)
         {
             Ini_Settings = ScriptSettings.Load(iniFile);
-            bool v = false;
+            bool v = Default;
             bool Found = false;
-            // Any occurrence of the key text anywhere in the file counts as present, in any
-            // section. When it is absent the method returns false, not Default.
-            if (File.ReadAllText(iniFile).Contains(Key))
+            // The key counts as present only when its section holds it. When it is absent the
+            // method returns Default.
+            if (Ini_Settings.GetValue<string>(Section, Key, null) != null)
             {
                 v = Ini_Settings.GetValue<bool>(Section, Key, Default);
                 Found = true;

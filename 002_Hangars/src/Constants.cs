@@ -68,7 +68,7 @@ namespace Hangars
             new PaintColour("Sunrise Orange", 36),
             new PaintColour("Orange", 38),
             new PaintColour("Bright Orange", 138),
-            new PaintColour("Gold", 99),
+            new PaintColour("Gold", 37),
             new PaintColour("Bronze", 90),
             new PaintColour("Yellow", 88),
             new PaintColour("Race Yellow", 89),

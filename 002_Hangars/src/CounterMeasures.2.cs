@@ -226,13 +226,13 @@ namespace Hangars
                                             {
                                                 low = -0.75f;
                                             }
+                                            // The colour call comes right before the non-looped
+                                            // start so that it applies to the effect about to start.
+                                            Function.Call(Hash.SET_PARTICLE_FX_NON_LOOPED_COLOUR, SmokeColors[si].Red,
+                                                SmokeColors[si].Green, SmokeColors[si].Blue);
                                             NonLoopFx(cm.Smoke_FX,
                                             CargoBayManager.GetWorldPositionOfBone(entity, bone) + entity.ForwardVector * back + new Vector3(0, 0, low),
                                             1.35f, entity.Rotation + new Vector3(0, 0, 180));
-                                            // The colour call comes right after the non-looped
-                                            // start so that it applies to the effect just started.
-                                            Function.Call(Hash.SET_PARTICLE_FX_NON_LOOPED_COLOUR, SmokeColors[si].Red,
-                                                SmokeColors[si].Green, SmokeColors[si].Blue);
 
                                         }
                                     }
@@ -245,7 +245,7 @@ namespace Hangars
             return cm;
         }
 
-        private static bool isHex(string s)
+        internal static bool isHex(string s)
         {
             char c = Convert.ToChar(s.Substring(0, 1));
 
@@ -264,7 +264,7 @@ namespace Hangars
             shell.Velocity = entity.Velocity;
             // The shell starts at the aircraft's velocity and is then pushed backwards along the
             // randomised vector, scaled by 3, 6 or 9.
-            shell.ApplyForceRelative(-ammo_vel*(new Random().Next(1,4)*3), Vector3.Zero);
+            shell.ApplyForceRelative(-ammo_vel*(random.Next(1,4)*3), Vector3.Zero);
         }
 
         private static bool HasBone(string Bone, Entity e)
@@ -282,13 +282,14 @@ namespace Hangars
 
         /// <summary>
         /// The upper bound is exclusive and the division is integer, so rnd(3,1) gives 2 - 1 = 1 or
-        /// 2 - 2 = 0, and rnd(5,2) gives 0, -1 or -2. A new Random per call seeds from the clock,
-        /// so calls close together often return the same value.
+        /// 2 - 2 = 0, and rnd(5,2) gives 0, -1 or -2. One shared Random serves every call, so calls
+        /// close together still differ.
         /// </summary>
         static float rnd(int v, int m = 1)
         {
-            return 2.0f - (new Random().Next(m * 10, v * 10) / 10);
+            return 2.0f - (random.Next(m * 10, v * 10) / 10);
         }
+        static readonly Random random = new Random();
 
         internal static ParticleFX AddChaff(int v)
         {

@@ -669,12 +669,12 @@ namespace Hangars
 
         /// <summary>
         /// The TV takes over the office radio: its on state is stored in isRadioOn and the emitters
-        /// are silenced.
+        /// are silenced. A TV already on keeps the state it stored.
         /// </summary>
         private static void EnableTV()
         {
             SetStation(emitters, -1, false);
-            isRadioOn = Radio2_ON;
+            if (!TV_ON) isRadioOn = Radio2_ON;
             Radio2_ON = false;
             String rtName = "tv_flat_01";
             // The render target is released and re-registered so it links to this TV model each

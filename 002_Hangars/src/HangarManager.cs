@@ -1009,10 +1009,10 @@ namespace Hangars
                                     }//end slots are different
                                 }//end accept && CanSwap
 
-                                // Jump deletes the aircraft in the active bay and erases the bay.
-                                // The menu selection is set back to 0 so it does not point at a
-                                // bay that no longer exists.
-                                if ( Game.IsControlJustPressed ( 2, GTA.Control.Jump ) )
+                                // Jump deletes the aircraft being moved, while its own bay is the
+                                // active one, and erases the bay. The menu selection is set back
+                                // to 0 so it does not point at a bay that no longer exists.
+                                if ( Game.IsControlJustPressed ( 2, GTA.Control.Jump ) && ActiveSlot == SwapFromSlot )
                                 {
                                     bay = CurrentHangar.HangarBays [ActiveSlot];
                                     bay.Vehicle.Delete ();

@@ -589,10 +589,10 @@ namespace Hangars
                     ControlMenu.RootItem = active;
 
                     // Pulls the window back so it does not run past the end of the list. For
-                    // example, with 20 items, 10 rows and active 15, RootItem becomes 9.
-                    if (ControlMenu.RootItem + ControlMenu.Max_Items > ControlMenu.Items.Count - 1)
+                    // example, with 20 items, 10 rows and active 15, RootItem becomes 10.
+                    if (ControlMenu.RootItem + ControlMenu.Max_Items > ControlMenu.Items.Count)
                     {
-                        ControlMenu.RootItem = ControlMenu.Items.Count - ControlMenu.Max_Items - 1;
+                        ControlMenu.RootItem = ControlMenu.Items.Count - ControlMenu.Max_Items;
                         if (ControlMenu.RootItem < 0)
                             ControlMenu.RootItem = 0;
                         // Prevent extra blank lines

@@ -790,7 +790,7 @@ namespace Hangars
                         }
                         // The "»" prefix marks the mod that is currently fitted.
                         int __bombCount = 0; string __str = i == selectedIx ? "»" + _str : _str;
-                        if (HangarManager.CurrentHangar.HangarBays[HangarNo].Bomb_Types[i] != BombType.None)
+                        if (HangarNo != -1 && HangarManager.CurrentHangar.HangarBays[HangarNo].Bomb_Types[i] != BombType.None)
                         {
                             __bombCount = HangarManager.CurrentHangar.HangarBays[HangarNo].BombCounts[i];
                             __str = i == selectedIx ? "»" + _str + "[" + __bombCount + "/" + Config.MaxBombs + "]" : _str + " [" + __bombCount + "/" + Config.MaxBombs + "]";
@@ -859,11 +859,9 @@ namespace Hangars
                     qty.Add(price);
                     // The second plate character is read as one hex digit giving the smoke colour
                     // index, for example "XA" gives 10. It counts only when the first character is
-                    // "X", otherwise it becomes -1. Convert.ToInt32 throws if that character is
-                    // not a hex digit.
+                    // "X" and that character is a hex digit, otherwise it becomes -1.
                     string s = "0x" + veh.NumberPlate.Substring(1, 1);
-                    int smokeIndex = Convert.ToInt32(s, 16);
-                    smokeIndex = veh.NumberPlate.Substring(0, 1) == "X" ? smokeIndex : -1;
+                    int smokeIndex = veh.NumberPlate.Substring(0, 1) == "X" && CounterMeasures.isHex(veh.NumberPlate.Substring(1, 1)) ? Convert.ToInt32(s, 16) : -1;
                     if (count2 == smokeIndex)
                     {
                         // Smoke rows come after the existing qty entries, so the selection is

@@ -159,7 +159,7 @@ namespace Hangars
             #region Config Checks
             // MinCrates is repaired first so the MaxCrates check below compares against a sane
             // value.
-            if(Config.MinCrates < 0 || Config.MinCrates > Config.MaxCrates)
+            if(Config.MinCrates < 0 || Config.MinCrates > Config.MaxCrates || Config.MinCrates > 50)
             {
                 Config.MinCrates = 10;
             }

@@ -12,7 +12,8 @@ namespace Hangars
 
         internal static readonly List<ScaleFormTimer> Timers = new List<ScaleFormTimer>();
         private static readonly Scaleform _scaleform = new Scaleform("MP_BIG_MESSAGE_FREEMODE");
-        private readonly ScaleFormTimer FadeTimer = new ScaleFormTimer(2000);
+        // Not a Movie timer, so the tick loop neither renders it again nor restarts the fade.
+        private readonly ScaleFormTimer FadeTimer = new ScaleFormTimer(2000) { Timer_Type = TimerType.Generic };
 
         public Scale_Form()
         {

@@ -138,7 +138,7 @@ namespace Hangars
                     if (!Mech.IsOnScreen || Mech.Position.DistanceTo (Game.Player.Character.Position) > 14.0f)
                         SelectScenario (0, Scenarios.Count-6, false);
                     else        
-                        SelectScenario (0, IdleScenes.Count-1, true);
+                        SelectScenario (0, IdleScenes.Count, true);
 
                     MechTime = Game.GameTime + 45000;
 

@@ -23,7 +23,7 @@ namespace Hangars {
 			if (entity != null)
 				Function.Call(Hash.PLAY_SOUND_FROM_ENTITY, sndID, audioName, entity, soundLibrary, 0, 0);
 			else
-				Function.Call(Hash.PLAY_SOUND_FRONTEND, sndID, audioName, 0, 0);
+				Function.Call(Hash.PLAY_SOUND_FRONTEND, sndID, audioName, soundLibrary, 0);
 			return sndID;
 
 		}
@@ -36,8 +36,10 @@ namespace Hangars {
 		}
 
 		public static void RequestScriptAudioBank(string name) {
-			// This blocks the script, waiting 1 ms per try, until the bank loads.
-			while (!Function.Call<bool>(Hash.REQUEST_SCRIPT_AUDIO_BANK, name, false))
+			// This blocks the script, waiting 1 ms per try, until the bank loads or a second has
+			// passed.
+			int timeout = Game.GameTime + 1000;
+			while (!Function.Call<bool>(Hash.REQUEST_SCRIPT_AUDIO_BANK, name, false) && Game.GameTime < timeout)
 				Script.Wait(1);
 		}
 

@@ -132,8 +132,9 @@ namespace Hangars
             {
                 string s = string.Format("[{0}]", Section);
 
-                // A missing section header gives IndexOf -1, so the entry goes in at the very top
-                // of the file.
+                // A missing section header is added at the end of the file first, so the entry
+                // goes in under its own section.
+                if (Lines.IndexOf(s) < 0) Lines.Add(s);
                 Lines.Insert(Lines.IndexOf(s) + 1, Key + "=" + v);
             }
         }
@@ -201,14 +202,14 @@ namespace Hangars
 
 
         /// <summary>
-        /// Any occurrence of the key text anywhere in the file, in any section, counts as present.
+        /// The key counts as present only when its section holds it.
         /// </summary>
         static int CheckIniValue(string section, string key, bool value)
         {
             bool found = false;
             int c = 0;
 
-            if (File.ReadAllText(iniFile).Contains(key)) found = true;
+            if (Ini_Settings.GetValue<string>(section, key, null) != null) found = true;
 
             if (!found)
             {

@@ -105,7 +105,7 @@ static class Host
     {
         Ped me = Game.Player.Character;
         Console.WriteLine("time: " + Sim.GameTime + " radar: " + Sim.RadarShown + " faded: " + Sim.FadedOut + " autosaves: " + Sim.AutoSaves);
-        if (Sim.Effects.Count > 0) Console.WriteLine("effects: " + string.Join(", ", Sim.Effects.GroupBy(e => e).Select(g => g.Key + " x" + g.Count())) + (Sim.EffectColour != "" ? " colour " + Sim.EffectColour : ""));
+        if (Sim.Effects.Count > 0) Console.WriteLine("effects: " + string.Join(", ", Sim.Effects.GroupBy(e => e).Select(g => g.Key + " x" + g.Count())));
         if (Sim.Sounds.Count > 0) Console.WriteLine("sounds: " + string.Join(", ", Sim.Sounds.Distinct()));
         Sim.Sounds.Clear();
         if (Sim.TimecycleModifier != "") Console.WriteLine("timecycle: " + Sim.TimecycleModifier);

@@ -17,7 +17,7 @@ namespace GTA
         public static void FadeScreenOut(int time) { Sim.FadedOut = true; }
         public static void FadeScreenIn(int time) { Sim.FadedOut = false; }
         public static void DoAutoSave() { Sim.AutoSaves++; Sim.AutoSaveEnd = Sim.GameTime + 1000; }
-        public static void PlaySound(string soundFile, string soundSet) { Sim.Sounds.Add(soundFile); }
+        public static void PlaySound(string soundFile, string soundSet) { Sim.Sounds.Add(soundFile + "/" + soundSet); }
 
         // The disabled variants report the same input.
         public static bool IsControlPressed(int index, Control control) { return Sim.Down.Contains((int)control); }

@@ -17,6 +17,8 @@ namespace GTA.Math
 
         public float DistanceTo(Vector3 position) { return (position - this).Length(); }
 
+        public static float Dot(Vector3 a, Vector3 b) { return a.X * b.X + a.Y * b.Y + a.Z * b.Z; }
+
         /// <summary>A point at the given distance from this one, in a random direction on the flat.</summary>
         public Vector3 Around(float distance)
         {

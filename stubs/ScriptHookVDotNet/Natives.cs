@@ -117,7 +117,8 @@ namespace GTA.Native
                 case Hash.SET_EMITTER_RADIO_STATION: Sim.EmitterStations[S(a, 0)] = S(a, 1); return null;
                 case Hash.REQUEST_SCRIPT_AUDIO_BANK: return true;
                 case Hash.GET_SOUND_ID: return ++soundId;
-                case Hash.PLAY_SOUND_FRONTEND: case Hash.PLAY_SOUND_FROM_ENTITY: Sim.Sounds.Add(S(a, 1)); return null;
+                case Hash.PLAY_SOUND_FRONTEND: Sim.Sounds.Add(S(a, 1) + "/" + S(a, 2)); return null;
+                case Hash.PLAY_SOUND_FROM_ENTITY: Sim.Sounds.Add(S(a, 1) + "/" + S(a, 3)); return null;
                 case Hash.HAS_NAMED_PTFX_ASSET_LOADED: return true;
                 case Hash.START_PARTICLE_FX_LOOPED_ON_ENTITY_BONE:
                 case Hash._START_PARTICLE_FX_LOOPED_ON_ENTITY:
@@ -126,9 +127,9 @@ namespace GTA.Native
                 case Hash.START_PARTICLE_FX_NON_LOOPED_AT_COORD:
                 case Hash._START_PARTICLE_FX_NON_LOOPED_ON_ENTITY:
                 case Hash.START_PARTICLE_FX_NON_LOOPED_ON_PED_BONE:
-                    Sim.Effects.Add(S(a, 0)); return true;
+                    Sim.Effects.Add(S(a, 0) + Sim.EffectColour); Sim.EffectColour = ""; return true;
                 case Hash.SET_PARTICLE_FX_NON_LOOPED_COLOUR:
-                    Sim.EffectColour = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0.##},{1:0.##},{2:0.##}", F(a, 0), F(a, 1), F(a, 2));
+                    Sim.EffectColour = string.Format(System.Globalization.CultureInfo.InvariantCulture, " colour {0:0.##},{1:0.##},{2:0.##}", F(a, 0), F(a, 1), F(a, 2));
                     return null;
 
                 // ---- peds and entities ----

@@ -37,9 +37,10 @@ namespace GTA
         public static readonly Dictionary<string, int> SetTints = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
         public static readonly Dictionary<string, bool> Emitters = new Dictionary<string, bool>();
         public static readonly Dictionary<string, string> EmitterStations = new Dictionary<string, string>();
+        /// <summary>Sounds played since the last `show`, as "name/set".</summary>
         public static readonly List<string> Sounds = new List<string>();
         public static bool RadarShown = true, FadedOut = false;
-        /// <summary>Particle effects started, by name, and the colour given to the last one.</summary>
+        /// <summary>Particle effects started, by name (a non-looped one with its colour), and the colour set for the next non-looped one.</summary>
         public static readonly List<string> Effects = new List<string>();
         public static string EffectColour = "", TimecycleModifier = "", TvPlaylist = "";
         public static int TvChannel = -1, Headshots = 0;

@@ -39,14 +39,17 @@ namespace Hangars.Tests
             Assert.Contains("  [0.190,0.102] 2/2\n", o.Substring(o.LastIndexOf("menu:")));
         }
 
-        [Fact]
-        public void With_no_aircraft_stored_the_menu_shows_its_placeholder_and_nothing_comes()
+        [Theory]
+        [InlineData("", "No aircraft available")]
+        [InlineData("\nSpace_3=1F2E3D4C-not-a-vehicle\nVeh_3_Name=Barrel", "Barrel")]
+        public void Without_an_aircraft_stored_the_menu_shows_its_row_and_nothing_comes(string hangar1, string row)
         {
-            HostSession h = Owned("");
-            string o = h.Run("wait 4000\ngoto 100 100 0\nkey F10\npress FrontendAccept\nwait 600\nshow");
-            Assert.Contains("  [0.002,0.129] No aircraft available", o);
+            HostSession h = Owned(hangar1);
+            string o = h.Run("wait 4000\ngoto 100 100 0\nkey F10\npress FrontendAccept\npress FrontendAccept\nwait 600\nshow");
+            Assert.Contains("  [0.002,0.129] " + row, o);
             Assert.DoesNotContain("vehicle: ", h.Shows()[0]);
             Assert.DoesNotContain("aborted", o);
+            Assert.DoesNotContain("Exception", o);
         }
 
         [Fact]
@@ -80,7 +83,7 @@ namespace Hangars.Tests
         public void Jump_deletes_the_aircraft_in_the_active_bay_and_the_cinematic_camera_cancels()
         {
             HostSession h = Owned("\nSpace_3=" + Lazer + "\nSpace_9=" + Record("lazer", "ZZ99ZZ99"));
-            h.Run(Manage + "press FrontendAccept\nwait 100\npress MoveLeftOnly\nwait 100\npress VehicleCinCam\nwait 100\nshow\npress FrontendAccept\nwait 100\npress Jump\nwait 100\nshow\ngoto -1267 -2960 -49\nwait 100");
+            h.Run(Manage + "press FrontendAccept\nwait 100\npress MoveLeftOnly\nwait 100\npress Jump\nwait 100\npress VehicleCinCam\nwait 100\nshow\npress FrontendAccept\nwait 100\npress Jump\nwait 100\nshow\ngoto -1267 -2960 -49\nwait 100");
             Assert.Equal(2, h.Shows()[0].Split('\n').Count(l => l.StartsWith("vehicle: ")));
             Assert.DoesNotContain("AB12CD34", h.Shows()[1]);
             Assert.Contains("ZZ99ZZ99", h.Shows()[1]);

@@ -88,7 +88,7 @@ namespace Hangars.Tests
             HostSession empty = Session(Record("bombushka", "BB12CD34", "0,0,0,0", 9, 0));
             string o = empty.Run(Fly + OpenBay + "press VehicleDropProjectile\nwait 100\nshow");
             Assert.Contains("sounds: ", empty.Shows()[0]);
-            Assert.Contains("DRUG_TRAFFIC_AIR_BOMB_DROP_ERROR_MASTER", empty.Shows()[0]);
+            Assert.Contains("DRUG_TRAFFIC_AIR_BOMB_DROP_ERROR_MASTER/SCRIPT\\DRUG_TRAFFIC_AIR", empty.Shows()[0]);
             Assert.DoesNotContain("subtitle: Explosive", o);
 
             HostSession low = Session(Record("bombushka", "BB12CD34", "3,0,0,0", 9, 0));
@@ -128,13 +128,14 @@ namespace Hangars.Tests
             HostSession h = Session(Record("lazer", "X212CD34", "0,0,0,0"));
             h.Run(Fly + "press FrontendDown\nwait 200\nshow\npress FrontendDown\nwait 100\nshow\npress FrontendDown\nwait 200\ngoto -1133 -3380 0\nwait 100\nshow\ngoto -1133 -3380 100\nwait 200\nshow");
             string[] shows = h.Shows().Where((s, i) => i != 1).ToArray();
-            Assert.Contains("scr_carsteal4_wheel_burnout x", shows[0]);
-            Assert.Contains("colour 0.76,0.31,0.31", shows[0]);
+            Assert.Contains("scr_carsteal4_wheel_burnout colour 0.76,0.31,0.31 x", shows[0]);
+            Assert.DoesNotContain("scr_carsteal4_wheel_burnout x", shows[0]);
             Assert.Contains(" untargetable", Lines(shows[0], "player: ")[0]);
             Assert.DoesNotContain("untargetable", h.Shows()[1]);
             Assert.DoesNotContain("untargetable", Lines(shows[1], "player: ")[0]);
-            int burned = int.Parse(shows[1].Split(new[] { "scr_carsteal4_wheel_burnout x" }, StringSplitOptions.None)[1].Split(' ', ',')[0]);
-            Assert.Contains("scr_carsteal4_wheel_burnout x" + burned + " ", shows[2]);
+            string smoke = "scr_carsteal4_wheel_burnout colour 0.76,0.31,0.31 x";
+            int burned = int.Parse(shows[1].Split(new[] { smoke }, StringSplitOptions.None)[1].Split('\n', ',')[0]);
+            Assert.Contains(smoke + burned + "\n", shows[2]);
         }
 
         /// <summary>The cargo bay's marker behind the out aircraft: half its diagonal over 1.125 behind it.</summary>
@@ -147,9 +148,9 @@ namespace Hangars.Tests
         }
 
         [Theory]
-        [InlineData("bombushka", "SULTAN")]
-        [InlineData("titan", "BLISTA")]
-        public void A_car_drives_into_the_cargo_bay_and_out_again(string plane, string model)
+        [InlineData("bombushka", "SULTAN", "X:-1135.559 Y:-3378.523")]
+        [InlineData("titan", "BLISTA", "X:-1136.135 Y:-3380.13")]
+        public void A_car_drives_into_the_cargo_bay_and_out_again(string plane, string model, string hold)
         {
             HostSession h = Session(Record(plane, "BB12CD34", "0,0,0,0"));
             string o = h.Run(TakeOut + "spawn " + model + "\nenter\n" + Marker(plane) + "press Context\nwait 100\nshow\nkey F10\nwait 100\npress FrontendDown\npress FrontendAccept\nwait 100\n"
@@ -157,6 +158,7 @@ namespace Hangars.Tests
             string[] shows = h.Shows();
             Assert.Contains("help: Press ~INPUT_CONTEXT~ to load the vehicle into the cargo bay.", o);
             string car = Lines(shows[0], "vehicle: ").First(l => l.Contains(model));
+            Assert.Contains(model + " at " + hold, car);
             Assert.Contains(" attached to #", car);
             Assert.DoesNotContain(" door5", shows[0]);
             Assert.DoesNotContain(" in #", Lines(shows[0], "player: ")[0]);

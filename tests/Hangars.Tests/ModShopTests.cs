@@ -13,9 +13,9 @@ namespace Hangars.Tests
         const string Shop = Inside + "goto -1256.84 -3013 -49.02\nenter\nwait 100\npress ContextSecondary\nwait 100\n";
         const string BombShop = Inside + "goto -1266.75 -3014 -49.02\nenter\nwait 100\npress ContextSecondary\nwait 100\n";
 
-        static HostSession Session(int cash = 2000000)
+        static HostSession Session(int cash = 2000000, string lazer = null)
         {
-            HostSession h = Owned("\nSpace_3=" + Lazer + "\nSpace_4=" + Bombushka);
+            HostSession h = Owned("\nSpace_3=" + (lazer ?? Lazer) + "\nSpace_4=" + Bombushka);
             h.Output = "stat SP0_TOTAL_CASH " + cash + "\n";
             return h;
         }
@@ -48,6 +48,16 @@ namespace Hangars.Tests
             Assert.Contains("colours 45/145/5/3", Vehicle(shows[1], "AB12CD34"));
             Assert.Contains("colours 147/145/5/3", Vehicle(shows[2], "AB12CD34"));
             Assert.Contains("cash: SP0=1986675", shows[2]);
+        }
+
+        [Theory]
+        [InlineData("25", "31/75\n  [0.002,0.129] Gold\n")]
+        [InlineData("70", "75/75\n  [0.002,0.129] Straw Brown\n")]
+        public void The_colour_list_opens_on_the_aircrafts_own_colour(string colour, string shown)
+        {
+            HostSession h = Session(lazer: Lazer.Replace("-2Dp", "-" + colour + "p"));
+            string o = h.Run(h.Output + Shop + Keys("FrontendAccept", "FrontendAccept", "FrontendAccept"));
+            Assert.Contains("] PRIMARY COLOUR\n  [0.190,0.102] " + shown, o);
         }
 
         [Fact]
@@ -95,9 +105,19 @@ namespace Hangars.Tests
         }
 
         [Fact]
+        public void An_aircraft_in_no_bay_gets_a_bomb_list_with_only_its_stock_row()
+        {
+            HostSession h = Owned();
+            string o = h.Run(Inside + "goto -1266.75 -3014 -49.02\nspawn BOMBUSHKA\nenter\nwait 100\npress ContextSecondary\nwait 100\n" + Keys("FrontendDown", "FrontendAccept", "FrontendDown", "FrontendAccept"));
+            Assert.Contains("] MODS\n  [0.002,0.129] Stock\n", o);
+            Assert.DoesNotContain("Exception", o);
+        }
+
+        [Fact]
         public void Smoke_marks_the_plate_livery_and_tint_are_bought_and_all_comes_back_on_reentry()
         {
-            HostSession h = Session();
+            // A plate whose second character is no hex digit.
+            HostSession h = Session(lazer: Record("lazer", "AG12CD34"));
             h.Run(h.Output + Shop + Keys("FrontendDown", "FrontendAccept", "FrontendAccept") + Times(4, "FrontendDown") + Keys("FrontendAccept", "FrontendCancel")
                 + Times(2, "FrontendUp") + Keys("FrontendAccept", "FrontendDown", "FrontendDown", "FrontendAccept", "FrontendCancel", "FrontendDown", "FrontendAccept", "FrontendDown", "FrontendAccept")
                 + "show\n" + Keys("FrontendCancel", "FrontendCancel", "FrontendDown", "FrontendAccept") + "show\ngoto -1267 -2960 -49\nwait 3000\n" + Inside + "show");

@@ -33,19 +33,23 @@ namespace Hangars.Tests
             Assert.Contains("props: Prop_Airport_Sale_Sign x4", o);
         }
 
-        [Fact]
-        public void An_old_lang_file_and_ini_are_brought_up_to_date()
+        [Theory]
+        [InlineData(3)]
+        [InlineData(4)]
+        public void An_old_lang_file_and_ini_are_brought_up_to_date(int cut)
         {
+            // Cutting 4 lines also takes the [ENGLISH] header.
             HostSession h = new HostSession(s =>
             {
                 string[] lang = File.ReadAllLines(s.LangPath);
-                File.WriteAllLines(s.LangPath, lang.Skip(3).Where(l => !l.StartsWith("0x43A018F3=") && !l.StartsWith("0x34FCEFA9=")));
+                File.WriteAllLines(s.LangPath, lang.Skip(cut).Where(l => !l.StartsWith("0x43A018F3=") && !l.StartsWith("0x34FCEFA9=")));
                 File.WriteAllText(s.IniPath, s.Ini.Replace("LOCK_BOMB_CAMERA", "X"));
             });
             string o = h.Run("wait 4000");
             string[] updated = File.ReadAllLines(h.LangPath);
             Assert.Equal(new[] { "[FileVersion]", "Version=1.6" }, updated.Take(2));
             int english = System.Array.IndexOf(updated, "[ENGLISH]");
+            Assert.True(english > 1);
             Assert.True(System.Array.IndexOf(updated, "0x43A018F3=Press [0] to enter the hangar.") > english);
             Assert.True(System.Array.IndexOf(updated, "0x34FCEFA9=Hangar") > english);
             Assert.Contains("notify: Hangars in SP v1.6~n~Succesfully updated .lang file", o);
