@@ -285,11 +285,11 @@ namespace Hangars
                 Function.Call(Hash.SET_VEHICLE_WINDOW_TINT, v, eControl);
                 vInfo = vInfo.Substring(2);
 
-                // Find the Livery No
+                // Find the Livery No, in hex up to the "L"
                 if (vInfo.Substring(0, 1) == "$")
                 {
-                    v.Livery = getInt(vInfo.Substring(1, 1), 1);
-                    vInfo = vInfo.Substring(3);
+                    v.Livery = getInt(vInfo.Substring(1), vInfo.IndexOf('L') - 1);
+                    vInfo = vInfo.Substring(vInfo.IndexOf('L') + 1);
                 }
 
                 //Paint Fade
@@ -411,7 +411,7 @@ namespace Hangars
                 {
                     if (vehicle.LiveryCount > 0)
                     {
-                        info += "$" + vehicle.Livery.ToString() + "L";
+                        info += "$" + vehicle.Livery.ToString("X") + "L";
                     }
                 }
                 // Paint Fade

@@ -436,6 +436,8 @@ namespace Hangars
                         bone2 = -1;
                         Chaff_2.ChaffFX = new ParticleFX();
                     }
+                    // Bombs already dropped keep falling and detonate after the player gets out.
+                    if (Bombs.Count > 0) TrackBombs();
                 }
                 if (timer > Game.GameTime && msg != "")
                 {
@@ -630,9 +632,9 @@ namespace Hangars
             foreach (Bomb bombs in Bombs)
             {
                 // A bomb detonates when it is in water, or when it has hit something while not
-                // submerged, but only once it is more than 5 m from the player's current vehicle,
-                // so it cannot go off against the aircraft that dropped it.
-                if (Function.Call<bool>(Hash.IS_ENTITY_IN_WATER, bombs._Bomb) || (Function.Call<bool>(Hash.HAS_ENTITY_COLLIDED_WITH_ANYTHING, bombs._Bomb) && !(Function.Call<float>(Hash.GET_ENTITY_SUBMERGED_LEVEL, bombs._Bomb) > 0.001f)) && bombs._Bomb.Position.DistanceTo(Game.Player.Character.CurrentVehicle.Position) > 5)
+                // submerged, but only once it is more than 5 m from the aircraft that dropped it,
+                // so it cannot go off against it.
+                if (Function.Call<bool>(Hash.IS_ENTITY_IN_WATER, bombs._Bomb) || (Function.Call<bool>(Hash.HAS_ENTITY_COLLIDED_WITH_ANYTHING, bombs._Bomb) && !(Function.Call<float>(Hash.GET_ENTITY_SUBMERGED_LEVEL, bombs._Bomb) > 0.001f)) && bombs._Bomb.Position.DistanceTo(Aircraft.Vehicle.Position) > 5)
                 {
                     remove.Add(bombs);
                     float power = 80;
@@ -661,7 +663,7 @@ namespace Hangars
                             {
                                 World.AddExplosion(bombs._Bomb.Position.Around(5), bombs.Explosion_Type, power, 0.8f);
                             }
-                            GasPeds = bombs.Explosion_Type == ExplosionType.BZGas;
+                            if (bombs.Explosion_Type == ExplosionType.BZGas) GasPeds = true;
                             // Each gas or grenade impact registers a 30 000 ms zone at the impact
                             // point. GasNearbyPeds drains pedestrians within 20 m of it until the
                             // zone expires.

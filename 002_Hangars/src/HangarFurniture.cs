@@ -136,6 +136,8 @@ namespace Hangars
             }
             else
             {
+                // A TV left on is switched off and hands the office radio its own state back.
+                if (TV_ON) { DisableTV(); Radio2_ON = isRadioOn; }
                 Config.SaveValue("Hangar" + HangarManager.CurrentHangar.ID, "WSRadio", Radio1_ON);
                 Config.SaveValue("Hangar" + HangarManager.CurrentHangar.ID, "OFRadio", Radio2_ON);
                 Config.SaveValue("Hangar" + HangarManager.CurrentHangar.ID, "WSStat", r1Station);

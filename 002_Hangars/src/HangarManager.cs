@@ -243,6 +243,8 @@ namespace Hangars
                         h.HangarBays [loop + 1].HasVehicle = true;
                         h.HangarBays [loop - 3].HasVehicle = true;
                         lrg = true;
+                        // The skipped bay is still backed up, so the backup holds all 12 space keys.
+                        if ( backup ) Config.SaveValue ( "Last_Hangar", "Space_" + ( loop + 1 ), Config.GetValue ( "Hangar" + h.ID, "Space_" + ( loop + 1 ), "" ) );
                         loop++; //skip the extra bays because we know there is another craft in that slot - saves checking twice
                     }
                 }
@@ -816,7 +818,7 @@ namespace Hangars
                                     LoadHangar ( CurrentHangar.ID );
                                     Function.Call ( Hash.DISPLAY_RADAR, Config.DisplayRadar );
                                     // The radar is set as the interior for this frame only.
-                                    if ( Config.DisplayRadar ) Function.Call ( Hash.SET_RADAR_AS_INTERIOR_THIS_FRAME, Function.Call<int> ( Hash.GET_HASH_KEY, "sm_smugdlc_int_01" ), -1266.802f, 3014.837f, 50f, 1 );
+                                    if ( Config.DisplayRadar ) Function.Call ( Hash.SET_RADAR_AS_INTERIOR_THIS_FRAME, Function.Call<int> ( Hash.GET_HASH_KEY, "sm_smugdlc_int_01" ), -1266.802f, -3014.837f, 50f, 1 );
                                     Function.Call ( Hash.SET_INTERIOR_ACTIVE, 260353, true );
 
                                     Function.Call ( Hash.REFRESH_INTERIOR, 260353 );

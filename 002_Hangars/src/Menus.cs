@@ -659,7 +659,7 @@ namespace Hangars
                 LiveryMenu.UseDefaultTextures = false;
                 LiveryMenu.Parent = ModAircraft_Menu;
                 LiveryMenu.Parameters = new object[4] { "AirCraft.ChangeLivery", AirCraft.OrigLivery, 0, null };
-                HangarMenu.SetMenuActive(LiveryMenu, 0);
+                HangarMenu.SetMenuActive(LiveryMenu, LiveryMenu.Selected_Item);
             }
         }
         public static Menu TintsMenu = new Menu();
@@ -676,7 +676,7 @@ namespace Hangars
             AirCraft.OrigTint = origTint;
             int price = 0;
             // The stock row's marker is -5 when no tint is applied and -4 when one is.
-            int _price = origTint != 0 ? -5 : -4;
+            int _price = origTint == 0 ? -5 : -4;
             List<int> qty = new List<int> { _price, 200, 450, 700, 900 };
             Items.Add(new Menu_Item(t(493038497u,null), "AirCraft.SetTint", HangarMenu.SetSprite(Sprite.Tick_Large, origTint == 0), "AirCraft.ChangeTint", "", 0, 0, qty));
             TintsMenu.Selected_Item = 0;

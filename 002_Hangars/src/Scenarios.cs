@@ -136,7 +136,7 @@ namespace Hangars
                     // moves to a placed scenario from scenes positions 0 to 25. Otherwise he plays
                     // an idle in place so he does not walk off while watched.
                     if (!Mech.IsOnScreen || Mech.Position.DistanceTo (Game.Player.Character.Position) > 14.0f)
-                        SelectScenario (0, Scenarios.Count-6, false);
+                        SelectScenario (0, Scenarios.Count-6, false, true);
                     else        
                         SelectScenario (0, IdleScenes.Count, true);
 

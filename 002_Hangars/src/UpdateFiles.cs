@@ -54,12 +54,11 @@ namespace Hangars
             // to disk.
             Lines = File.ReadAllLines(LangFile, System.Text.Encoding.UTF8).ToList();
 
-            // The message keeps only the last language's result, so an earlier failure is
-            // overwritten by a later success.
+            // An earlier language's failure is kept, so a later success does not overwrite it.
             foreach (string lang in Languages)
             {
                 // Each call also writes the file, so eleven languages mean eleven writes.
-                s = _UpdateLang(lang) ? "Hangars in SP v1.6~n~Succesfully updated .lang file" : "Hangars in SP v1.6~n~Error updating .lang file";
+                s = _UpdateLang(lang) && !s.Contains("Error") ? "Hangars in SP v1.6~n~Succesfully updated .lang file" : "Hangars in SP v1.6~n~Error updating .lang file";
             }
 
             UI.Notify(s);

@@ -53,7 +53,7 @@ namespace Hangars.Tests
             Assert.Contains("station: SE_DLC_SM_Hangar_Radio_Office_01=OFF", shown);
             Assert.Contains("TVStat=1", h.Ini);
             Assert.Contains("TVVol=-15.25", h.Ini);
-            Assert.Contains("OFRadio=False", h.Ini);
+            Assert.Contains("OFRadio=True", h.Ini);
         }
 
         [Fact]

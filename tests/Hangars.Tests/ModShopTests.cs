@@ -119,7 +119,7 @@ namespace Hangars.Tests
             // A plate whose second character is no hex digit.
             HostSession h = Session(lazer: Record("lazer", "AG12CD34"));
             h.Run(h.Output + Shop + Keys("FrontendDown", "FrontendAccept", "FrontendAccept") + Times(4, "FrontendDown") + Keys("FrontendAccept", "FrontendCancel")
-                + Times(2, "FrontendUp") + Keys("FrontendAccept", "FrontendDown", "FrontendDown", "FrontendAccept", "FrontendCancel", "FrontendDown", "FrontendAccept", "FrontendDown", "FrontendAccept")
+                + Times(2, "FrontendUp") + Keys("FrontendAccept", "FrontendDown", "FrontendAccept", "FrontendCancel", "FrontendDown", "FrontendAccept", "FrontendDown", "FrontendAccept")
                 + "show\n" + Keys("FrontendCancel", "FrontendCancel", "FrontendDown", "FrontendAccept") + "show\ngoto -1267 -2960 -49\nwait 3000\n" + Inside + "show");
             string[] shows = h.Shows();
             string bought = Vehicle(shows[0], "X112CD34");
