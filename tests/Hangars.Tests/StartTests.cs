@@ -43,7 +43,7 @@ namespace Hangars.Tests
             {
                 string[] lang = File.ReadAllLines(s.LangPath);
                 File.WriteAllLines(s.LangPath, lang.Skip(cut).Where(l => !l.StartsWith("0x43A018F3=") && !l.StartsWith("0x34FCEFA9=")));
-                File.WriteAllText(s.IniPath, s.Ini.Replace("LOCK_BOMB_CAMERA", "X"));
+                s.IniSet("Bombs", "LOCK_BOMB_CAMERA=False");
             });
             string o = h.Run("wait 4000");
             string[] updated = File.ReadAllLines(h.LangPath);
@@ -53,7 +53,7 @@ namespace Hangars.Tests
             Assert.True(System.Array.IndexOf(updated, "0x43A018F3=Press [0] to enter the hangar.") > english);
             Assert.True(System.Array.IndexOf(updated, "0x34FCEFA9=Hangar") > english);
             Assert.Contains("notify: Hangars in SP v1.6~n~Succesfully updated .lang file", o);
-            Assert.Contains("LOCK_BOMB_CAMERA=True", h.Ini);
+            Assert.Contains("LOCK_BOMB_CAMERA=True", h.Section("Config"));
             Assert.Contains("[CARGO_PLANES]\nDISALLOWED_VEHICLES=AIRBUS,BRIOSO,", h.Ini);
             Assert.Contains("notify: Hangars in SP v1.6~n~.ini file updated", o);
         }
