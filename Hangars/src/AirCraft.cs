@@ -22,7 +22,7 @@ namespace Hangars
         public static int OrigLivery = 0;
         public static int OrigModType = 0;
         public static int OrigModIndex = 0;
-        public static int OtigEMS = 0;
+        public static int OrigEMS = 0;
         public static int OrigHandling = 0;
         public static int OrigArmour = 0;
 
@@ -372,12 +372,12 @@ namespace Hangars
         }
         /// <summary>
         /// Writes the record that CreateStoredVehicle reads back. The order of fields here and
-        /// there must stay in step. HangariD is 1-based, while spotID indexes the bay list
+        /// there must stay in step. HangarID is 1-based, while spotID indexes the bay list
         /// directly.
         /// </summary>
-        public static string GetInfo(Vehicle vehicle, int HangariD, int spotID)
+        public static string GetInfo(Vehicle vehicle, int HangarID, int spotID)
         {
-            HangarBay hBay = HangarManager.Hangars[HangariD - 1].HangarBays[spotID];
+            HangarBay hBay = HangarManager.Hangars[HangarID - 1].HangarBays[spotID];
             string info = "";
 
 

@@ -255,7 +255,7 @@ namespace Hangars
         Microlight = 2531412055,
         Miljet = 165154707,
         Mogul = 3545667823,
-        Nolotok = 1565978651,
+        Molotok = 1565978651,
         Nimbus = 2999939664,
         Nokota = 1036591958,
         Predator = 3806844075,

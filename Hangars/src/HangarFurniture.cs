@@ -164,7 +164,7 @@ namespace Hangars
         {
             CheckSeating();
             CheckRadio();
-            CheckSecrityCams();
+            CheckSecurityCams();
             if (HangarManager.CurrentHangar != null && HangarManager.CurrentHangar.OfficeType != 0)
             {
                 CheckTV();
@@ -718,7 +718,7 @@ namespace Hangars
             }
         }
 
-        public static void CheckSecrityCams()
+        public static void CheckSecurityCams()
         {
             Ped pc = Game.Player.Character;
             Int32 secMonPH = 1517151235;

@@ -1480,27 +1480,27 @@ namespace Hangars
             }
 
         }
-        private static void SaveAircraft ( Vehicle vehicle, int HangariD, int spotID, bool Erase = false )
+        private static void SaveAircraft ( Vehicle vehicle, int HangarID, int spotID, bool Erase = false )
         {
             if ( Erase )
             {
-                Config.SaveValue ( "Hangar" + HangariD, "Space_" + spotID, "" );
+                Config.SaveValue ( "Hangar" + HangarID, "Space_" + spotID, "" );
                 return;
             }
             else
             {
-                string infoToSave = AirCraft.GetInfo ( vehicle, HangariD, spotID );
-                SaveSpot ( HangariD, spotID, infoToSave );
+                string infoToSave = AirCraft.GetInfo ( vehicle, HangarID, spotID );
+                SaveSpot ( HangarID, spotID, infoToSave );
             }
         }
-        private static void SaveSpot ( int HangariD, int spotID, string vInfo )
+        private static void SaveSpot ( int HangarID, int spotID, string vInfo )
         {
             // Info that is 12 characters or shorter, or that contains VEHNOTFOUND, is never saved.
             // The earlier entry is kept.
             if ( vInfo.Length > 12 && !vInfo.ToUpper ().Contains ( "VEHNOTFOUND" ) )
             {
-                Hangars [HangariD - 1].HangarBays [spotID].VehInfo = vInfo;
-                Config.SaveValue ( "Hangar" + HangariD, "Space_" + spotID, vInfo );
+                Hangars [HangarID - 1].HangarBays [spotID].VehInfo = vInfo;
+                Config.SaveValue ( "Hangar" + HangarID, "Space_" + spotID, vInfo );
             }
         }
         /// <summary>

@@ -486,7 +486,7 @@ namespace Hangars
                 {
                     if (ControlMenu.Items[ControlMenu.Selected_Item].MethodOnSelect != "" && ControlMenu.Items[ControlMenu.Selected_Item].MethodOnSelect != null)
                     {
-                        ChooseAvticateMethod(ControlMenu.Items[ControlMenu.Selected_Item].MethodOnSelect, ControlMenu.Items[ControlMenu.Selected_Item].Parameters);
+                        ChooseActivateMethod(ControlMenu.Items[ControlMenu.Selected_Item].MethodOnSelect, ControlMenu.Items[ControlMenu.Selected_Item].Parameters);
                         Game.PlaySound("SELECT", "HUD_FRONTEND_DEFAULT_SOUNDSET");
                     }
                 }
@@ -526,7 +526,7 @@ namespace Hangars
                             }
                         }
 
-                        ChooseAvticateMethod(methodToCall, newParams);
+                        ChooseActivateMethod(methodToCall, newParams);
                     }
 
                     // The back callback runs before switching to the parent, so the callback still
@@ -568,7 +568,7 @@ namespace Hangars
                     }
                 }
 
-                ChooseAvticateMethod(MethodToCheck, Params);
+                ChooseActivateMethod(MethodToCheck, Params);
             }
         }
 
@@ -649,7 +649,7 @@ namespace Hangars
             }
         }
 
-        public void ChooseAvticateMethod(string Method, params object[] parameters)
+        public void ChooseActivateMethod(string Method, params object[] parameters)
         {
             string[] ClassAndMethod = getClassAndMethod(Method);
             if (parameters != null) ActivateMenu(ClassAndMethod[0], ClassAndMethod[1], parameters);

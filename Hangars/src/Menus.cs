@@ -298,10 +298,10 @@ namespace Hangars
             {
                 MenuItems.Add(new Menu_Item(t(1166917593u,null), "HangarManager.ResetOutvehicle", t(2060309963u), true, true, true, true));
             }
-            ListHanagarsMenu.MenuName = t(1607461312u,null);
-            ListHanagarsMenu.Items = MenuItems;
-            ListHanagarsMenu.Parent = null;
-            HangarMenu.Base_Menu = ListHanagarsMenu;
+            ListHangarsMenu.MenuName = t(1607461312u,null);
+            ListHangarsMenu.Items = MenuItems;
+            ListHangarsMenu.Parent = null;
+            HangarMenu.Base_Menu = ListHangarsMenu;
             HangarMenu.ControlMenu = HangarMenu.Base_Menu;
             HangarMenu.ControlMenu.Selected_Item = 0;
             HangarMenu.ControlMenu.UseDefaultTextures = true;
@@ -311,7 +311,7 @@ namespace Hangars
             
         }
 
-        public static Menu ListHanagarsMenu = new Menu();
+        public static Menu ListHangarsMenu = new Menu();
         public static Menu ListAircraftMenu = new Menu();
         public static void ListAircraft(Hangar hangar)
         {
@@ -350,7 +350,7 @@ namespace Hangars
                 }
             }
             ListAircraftMenu.MenuName = t(3166934018u,null);
-            ListAircraftMenu.Parent = ListHanagarsMenu;
+            ListAircraftMenu.Parent = ListHangarsMenu;
             ListAircraftMenu.Items = MenuItems;
             ListAircraftMenu.SpriteAlpha = 0;
             ListAircraftMenu.UseDefaultTextures = true;
@@ -393,7 +393,7 @@ namespace Hangars
             Function.Call(Hash.TASK_LEAVE_VEHICLE, Game.Player.Character, Game.Player.Character.CurrentVehicle, 0);
         }
         
-        public static Menu PaintSyleMenu = new Menu();
+        public static Menu PaintStyleMenu = new Menu();
         public static Menu PaintColourMenu = new Menu();
         public static List<string> InValidAircraft = new List<string> { "SKYLIFT", "CARGOBOB", "MICROLIGHT" };
         public static void Respray()
@@ -458,13 +458,13 @@ namespace Hangars
                 new Menu_Item(t(2740125593u,null), "Menus.PaintColour", HangarMenu.SetSprite(Sprite.Brush, PaintColours.Metal.Find(p => p.ColourValue == AirCraft.GetVehicleColour((VehicleColourType)Level)) != null), s, "", Level, AirCraft.OrigColor, 2, null),
                 new Menu_Item(t(1114790148u,null) ,  "AirCraft.PaintVehicle", getXtra(basePrice, AirCraft.GetVehicleColour((VehicleColourType)Level), 120, Sprite.Car), "AirCraft.ChangePaint", "", Level, 120, basePrice, new List<int> { -1, -1, -1, basePrice })
             };
-            PaintSyleMenu.Parameters = new object[] { "AirCraft.ChangePaint", Level, AirCraft.OrigColor, 0, null };
-            PaintSyleMenu.MenuName = t(3537908086u,new List<string>(){ items[Level]});
-            PaintSyleMenu.Items = paintItems;
-            PaintSyleMenu.UseDefaultTextures = false;
-            PaintSyleMenu.Parent = PaintMenu;
+            PaintStyleMenu.Parameters = new object[] { "AirCraft.ChangePaint", Level, AirCraft.OrigColor, 0, null };
+            PaintStyleMenu.MenuName = t(3537908086u,new List<string>(){ items[Level]});
+            PaintStyleMenu.Items = paintItems;
+            PaintStyleMenu.UseDefaultTextures = false;
+            PaintStyleMenu.Parent = PaintMenu;
             // A rebuild keeps the current selection instead of jumping back to the first row.
-            if (!rebuild) { HangarMenu.SetMenuActive(PaintSyleMenu, 0); }
+            if (!rebuild) { HangarMenu.SetMenuActive(PaintStyleMenu, 0); }
         }
 
         public static void PaintColour(int Level, int dummy, int Style, List<int> n = null )
@@ -473,7 +473,7 @@ namespace Hangars
             int colourCount = 0;
             VehicleColourType vehicleColourType = VehicleColourType.PrimaryColour;
             List<PaintColour> list = new List<PaintColour>();
-            PaintColourMenu.Parent = PaintSyleMenu;
+            PaintColourMenu.Parent = PaintStyleMenu;
             string menuname = "";
             int price = 1000;
             List<int> qty = new List<int>();
