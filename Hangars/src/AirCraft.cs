@@ -44,8 +44,8 @@ namespace Hangars
             {
                 // The spawn point is snapped to a street node about 30 units from the player.
                 Vector3 Pos = World.GetNextPositionOnStreet(Game.Player.Character.Position.Around(30));
-                float h1 = AirCraft.GetHeading(Pos);
-                HangarManager.outVehicle.Vehicle = AirCraft.CreateStoredVehicle(Input, Pos, h1);
+                float heading = AirCraft.GetHeading(Pos);
+                HangarManager.outVehicle.Vehicle = AirCraft.CreateStoredVehicle(Input, Pos, heading);
                 // Nothing comes when the stored model is not a vehicle or does not load.
                 if (HangarManager.outVehicle.Vehicle == null) return;
                 HangarManager.outVehicle.Vehicle.IsPersistent = true;
@@ -214,9 +214,9 @@ namespace Hangars
         }
 
       
-        private static bool ExtraExists(Vehicle v1, int v2)
+        private static bool ExtraExists(Vehicle veh, int extra)
         {
-            return Function.Call<bool>(Hash.DOES_EXTRA_EXIST, v1, v2);
+            return Function.Call<bool>(Hash.DOES_EXTRA_EXIST, veh, extra);
         }
 
         /// <summary>
@@ -231,29 +231,29 @@ namespace Hangars
 
             try
             {
-                int vh1 = getInt(vInfo, 8);
-                v = SpawnVehicle(vh1, location, heading);
+                int modelHash = getInt(vInfo, 8);
+                v = SpawnVehicle(modelHash, location, heading);
 
                 // The mod kit must be set before SET_VEHICLE_MOD takes effect.
                 Function.Call(Hash.SET_VEHICLE_MOD_KIT, v, 0);
                 vInfo = vInfo.Substring(9);
 
-                int v1 = getInt(vInfo, 2);
+                int primary = getInt(vInfo, 2);
                 vInfo = vInfo.Substring(3);
 
-                int v2 = getInt(vInfo, 2);
-                Function.Call(Hash.SET_VEHICLE_COLOURS, v, v1, v2);
+                int secondary = getInt(vInfo, 2);
+                Function.Call(Hash.SET_VEHICLE_COLOURS, v, primary, secondary);
                 vInfo = vInfo.Substring(3);
 
                 // The pearlescent colour is held until the wheel colour is read, because both go
                 // to one native call.
-                int v3 = getInt(vInfo, 2);
+                int pearlescent = getInt(vInfo, 2);
                 vInfo = vInfo.Substring(3);
 
                 v.WheelType = (VehicleWheelType)(getInt(vInfo, 2));
                 vInfo = vInfo.Substring(3);
 
-                Function.Call(Hash.SET_VEHICLE_EXTRA_COLOURS, v, v3, getInt(vInfo, 2));
+                Function.Call(Hash.SET_VEHICLE_EXTRA_COLOURS, v, pearlescent, getInt(vInfo, 2));
                 vInfo = vInfo.Substring(3);
 
                 // Mods are read in enum order and must match the write order in GetInfo. Stored
@@ -281,8 +281,8 @@ namespace Hangars
                 vInfo = vInfo.Substring(1);
 
                 // Tint is a single hex digit followed by "&", so 2 characters are consumed.
-                int eControl = getInt(vInfo, 1);
-                Function.Call(Hash.SET_VEHICLE_WINDOW_TINT, v, eControl);
+                int tint = getInt(vInfo, 1);
+                Function.Call(Hash.SET_VEHICLE_WINDOW_TINT, v, tint);
                 vInfo = vInfo.Substring(2);
 
                 // Find the Livery No, in hex up to the "L"
@@ -354,11 +354,11 @@ namespace Hangars
                 return null;
             }
 
-            Vehicle GetTaxi = Function.Call<Vehicle>(Hash.CREATE_VEHICLE, m1.Hash, p.X, p.Y, p.Z, Heading, false, false);
+            Vehicle veh = Function.Call<Vehicle>(Hash.CREATE_VEHICLE, m1.Hash, p.X, p.Y, p.Z, Heading, false, false);
 
-            GetTaxi.IsInvincible = true;
+            veh.IsInvincible = true;
             m1.MarkAsNoLongerNeeded();
-            return GetTaxi;
+            return veh;
         }
 
 
@@ -583,8 +583,8 @@ namespace Hangars
             Vehicle v = GetVehicle();
             if (v != null)
             {
-                int b1 = Function.Call<int>(Hash.GET_VEHICLE_MOD, v, 9);
-                if (b1 != bType)
+                int fittedBomb = Function.Call<int>(Hash.GET_VEHICLE_MOD, v, 9);
+                if (fittedBomb != bType)
                 {
                     if (ChangeMod(9, bType, 0))
                     {

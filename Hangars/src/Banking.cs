@@ -106,11 +106,11 @@ namespace Hangars
         public static bool ProcessTransaction(Sprite sprite, int price = 0, List<int> prices = null, bool AlwaysShowSprite = false)
         {
             bool OK = true;
-            object colour = HangarMenu.SetSprite(sprite, false);
+            object otherRows = HangarMenu.SetSprite(sprite, false);
 
             if (Config.NoFreeUpgrades)
             {
-                colour = prices;
+                otherRows = prices;
                 // A zero or negative price charges nothing, plays no sound and leaves the save
                 // flag untouched.
                 if (price > 0)
@@ -127,9 +127,9 @@ namespace Hangars
             // show sprite of selected item if required
             if (AlwaysShowSprite)
             {
-                colour = HangarMenu.SetSprite(sprite, false);
+                otherRows = HangarMenu.SetSprite(sprite, false);
             }
-            HangarMenu.UpdateSelected(HangarMenu.SetSprite(sprite, true), true, true, colour);
+            HangarMenu.UpdateSelected(HangarMenu.SetSprite(sprite, true), true, true, otherRows);
 
             return OK;
         }

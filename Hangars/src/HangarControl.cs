@@ -140,9 +140,9 @@ namespace Hangars
         /// On unload, camera, controls, radar and timecycle are restored, and every world object
         /// this script made is removed, so none is left behind in the game.
         /// </summary>
-        protected override void Dispose(bool A_0)
+        protected override void Dispose(bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 Function.Call(Hash.CLEAR_TIMECYCLE_MODIFIER);
                 World.RenderingCamera = null;

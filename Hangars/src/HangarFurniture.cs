@@ -15,7 +15,7 @@ namespace Hangars
         public static int SecCamActive = 0;
         internal static float heading;
         internal static int canSit = 0;
-        internal static Entity o = null;
+        internal static Entity chairObject = null;
         internal static Vector3 sPos = new Vector3();
         internal static SeatPos seatPosit = null;
         internal static List<SeatPos> SeatPositions = new List<SeatPos>()
@@ -291,19 +291,19 @@ namespace Hangars
                     {
                         // Props are only searched within 0.61 units and the first chair model that
                         // matches wins; occluded chairs are ignored.
-                        HangarFurniture.o = Function.Call<Entity>(Hash.GET_CLOSEST_OBJECT_OF_TYPE, pc.Position.X, pc.Position.Y, pc.Position.Z, .61f, Function.Call<int>(Hash.GET_HASH_KEY, chair), 0, 0, 0);
-                        if (HangarFurniture.o != null && !Function.Call<bool>(Hash.IS_ENTITY_OCCLUDED, HangarFurniture.o))
+                        HangarFurniture.chairObject = Function.Call<Entity>(Hash.GET_CLOSEST_OBJECT_OF_TYPE, pc.Position.X, pc.Position.Y, pc.Position.Z, .61f, Function.Call<int>(Hash.GET_HASH_KEY, chair), 0, 0, 0);
+                        if (HangarFurniture.chairObject != null && !Function.Call<bool>(Hash.IS_ENTITY_OCCLUDED, HangarFurniture.chairObject))
                         {
                             HangarFurniture.canSit = 1;
                             // Sit height comes from the model height; Smug chairs are then lowered
                             // by a fixed amount per model so the scenario lines up with the seat.
-                            HangarFurniture.zo = (HangarFurniture.o.Model.GetDimensions().Z / 1.91f);
+                            HangarFurniture.zo = (HangarFurniture.chairObject.Model.GetDimensions().Z / 1.91f);
                             if (chair.Contains("Smug"))
                             {
                                 HangarFurniture.zo -= (chair == "sm_Prop_OffChair_Smug_02" ? .71f : .678f);
                             }
-                            HangarFurniture.sPos = HangarFurniture.o.Position;
-                            HangarFurniture.heading = HangarFurniture.o.Heading;
+                            HangarFurniture.sPos = HangarFurniture.chairObject.Position;
+                            HangarFurniture.heading = HangarFurniture.chairObject.Heading;
                             break;
                         }
                     }
@@ -910,14 +910,14 @@ namespace Hangars
             // A station id of -1 means off; any other value must be a valid index into
             // RadioStations.
             String sid = statId!=-1?RadioStations[statId].StationID:"OFF";
-            String sid2 = statId != -1 ? RadioStations[statId].Name : "Radio Off";
+            String stationName = statId != -1 ? RadioStations[statId].Name : "Radio Off";
             foreach (string e in emit)
             {
                 Function.Call(Hash.SET_EMITTER_RADIO_STATION, e, sid);
             }
             if (show)
             {
-		        UI.ShowSubtitle(sid2);
+		        UI.ShowSubtitle(stationName);
             }
         }
 

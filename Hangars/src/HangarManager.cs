@@ -887,7 +887,7 @@ namespace Hangars
                     // The selected menu item's first parameter is the bay index being viewed.
                     int hangarnum = (int)HangarMenu.ControlMenu.Items [HangarMenu.ControlMenu.Selected_Item].Parameters [0];
                     int current = CurrentHangar.HangarBays [hangarnum].BayID;
-                    HangarBay Slots = CurrentHangar.HangarBays [current];
+                    HangarBay viewedBay = CurrentHangar.HangarBays [current];
                     HangarBay bay = new HangarBay (), bay2 = new HangarBay ();
                     MarkerType m = MarkerType.UpsideDownCone;
                     float sign = 1.0f;
@@ -919,7 +919,7 @@ namespace Hangars
                         switch ( SwapState )
                         {
                             case 0:
-                                if ( Slots.Vehicle != null )
+                                if ( viewedBay.Vehicle != null )
                                 {
                                     helpText += "\n" + "~INPUT_FRONTEND_ACCEPT~ " + t ( 1157765999u );
                                 }
@@ -1529,12 +1529,12 @@ namespace Hangars
                     if ( v_Info != null && v_Info.Length > 8 )
                     {
 
-                        int mm = getInt ( v_Info, 8 );
-                        string mod = "????";
+                        int modelHash = getInt ( v_Info, 8 );
+                        string modelName = "????";
 
                         foreach ( Vehicle_Hash model in Enum.GetValues ( typeof ( Vehicle_Hash ) ) )
                         {
-                            if ( (int)model == mm ) mod = model.ToString ();
+                            if ( (int)model == modelHash ) modelName = model.ToString ();
                         }
 
                         // The aircraft the player drove in already exists, so it is not created
@@ -1560,10 +1560,10 @@ namespace Hangars
                                     bay.Vname = _v.DisplayName;
                                     bay.HasVehicle = true;
                                     hangar.FreeSpaces -= 1;
-                                    if ( mod.ToUpper () == "TITAN" ||
-                                        mod.ToUpper () == "RM-10 BOMBUSHKA" ||
-                                        mod.ToUpper () == "BOMBUSHKA" ||
-                                        mod.ToUpper () == "SKYLIFT" )
+                                    if ( modelName.ToUpper () == "TITAN" ||
+                                        modelName.ToUpper () == "RM-10 BOMBUSHKA" ||
+                                        modelName.ToUpper () == "BOMBUSHKA" ||
+                                        modelName.ToUpper () == "SKYLIFT" )
                                     {
                                         // Neighbours are reserved only when the large craft sits
                                         // in bay 4, 7 or 10.
@@ -1579,7 +1579,7 @@ namespace Hangars
                             }
                             catch
                             {
-                                UI.Notify ( "Failed Loading Model: " + mod );
+                                UI.Notify ( "Failed Loading Model: " + modelName );
                             }
                         }
                     }

@@ -632,7 +632,7 @@ namespace Hangars
                 int liveryCount = V.LiveryCount;
                 List<Menu_Item> items = new List<Menu_Item>();
                 string str = t(2923856657u,null) + " ";
-                string model = "";
+                string label = "";
                 List<int> qty = new List<int>();
                 AirCraft.OrigLivery = V.Livery;
                 // The selection is clamped to the last livery when the stored livery index is out
@@ -642,11 +642,11 @@ namespace Hangars
                 for (int i = 0; i < liveryCount; i++)
                 {
                     str = Function.Call<string>(Hash.GET_LIVERY_NAME, V, i);
-                    model = Function.Call<string>(Hash.GET_LABEL_TEXT, str);
+                    label = Function.Call<string>(Hash.GET_LABEL_TEXT, str);
 
                     // A missing label text, or the literal "NULL", falls back to a numbered
                     // default name.
-                    string s = (model != null && model.ToString() != "NULL") ? model : t(2923856657u,null) + " " + (i + 1);
+                    string s = (label != null && label.ToString() != "NULL") ? label : t(2923856657u,null) + " " + (i + 1);
 
                     // The livery price depends on the model hash and the length of the livery
                     // name, capped at 7000.
@@ -789,13 +789,13 @@ namespace Hangars
                             if (b.HasVehicle && b.Handle == Game.Player.Character.CurrentVehicle.Handle) { HangarNo = b.BayID; }
                         }
                         // The "»" prefix marks the mod that is currently fitted.
-                        int __bombCount = 0; string __str = i == selectedIx ? "»" + _str : _str;
+                        int bombCount = 0; string bombName = i == selectedIx ? "»" + _str : _str;
                         if (HangarNo != -1 && HangarManager.CurrentHangar.HangarBays[HangarNo].Bomb_Types[i] != BombType.None)
                         {
-                            __bombCount = HangarManager.CurrentHangar.HangarBays[HangarNo].BombCounts[i];
-                            __str = i == selectedIx ? "»" + _str + "[" + __bombCount + "/" + Config.MaxBombs + "]" : _str + " [" + __bombCount + "/" + Config.MaxBombs + "]";
+                            bombCount = HangarManager.CurrentHangar.HangarBays[HangarNo].BombCounts[i];
+                            bombName = i == selectedIx ? "»" + _str + "[" + bombCount + "/" + Config.MaxBombs + "]" : _str + " [" + bombCount + "/" + Config.MaxBombs + "]";
                         }
-                        if (HangarNo != -1) { Items.Add(new Menu_Item(__str, "AirCraft.SetBomb", getXtra(price,i,selectedIx, Sprite.None), null, "", HangarNo, i, qty[i + 1], qty)); }
+                        if (HangarNo != -1) { Items.Add(new Menu_Item(bombName, "AirCraft.SetBomb", getXtra(price,i,selectedIx, Sprite.None), null, "", HangarNo, i, qty[i + 1], qty)); }
                     }
 
                     // This is reassigned on every labelled row. The +1 allows for the stock row
@@ -846,14 +846,14 @@ namespace Hangars
             }
             if (type == 1)
             {
-                int count2 = 0;
-                int num = qty.Count;
+                int smokeNo = 0;
+                int firstSmokeRow = qty.Count;
                 foreach (SmokeColor sc in CounterMeasures.SmokeColors)
                 {
                     // Each smoke colour costs 100 more than the one before, and the price rises by
                     // 1.75 times with wingtips or ailerons. For example, the third colour is 1200,
                     // or 2100 with wingtips.
-                    price = 1000 + count2 * 100;
+                    price = 1000 + smokeNo * 100;
                     if (Bomb_Control.HasWingTips(veh) || Bomb_Control.HasAileron(veh))
                     { price = (int)Math.Round(price * 1.75f, 0); }
                     qty.Add(price);
@@ -862,14 +862,14 @@ namespace Hangars
                     // "X" and that character is a hex digit, otherwise it becomes -1.
                     string s = "0x" + veh.NumberPlate.Substring(1, 1);
                     int smokeIndex = veh.NumberPlate.Substring(0, 1) == "X" && CounterMeasures.isHex(veh.NumberPlate.Substring(1, 1)) ? Convert.ToInt32(s, 16) : -1;
-                    if (count2 == smokeIndex)
+                    if (smokeNo == smokeIndex)
                     {
                         // Smoke rows come after the existing qty entries, so the selection is
                         // offset by the qty count taken before any smoke price was added.
-                        selectedIx = num + count2;
+                        selectedIx = firstSmokeRow + smokeNo;
                     }
-                    Items.Add(new Menu_Item(sc.Name, "AirCraft.SetSmoke", getXtra(price,count2,smokeIndex, Sprite.Car), null, "", count2, price, qty));
-                    count2 += 1;
+                    Items.Add(new Menu_Item(sc.Name, "AirCraft.SetSmoke", getXtra(price,smokeNo,smokeIndex, Sprite.Car), null, "", smokeNo, price, qty));
+                    smokeNo += 1;
                 }
             }
             ListModsMenu.UseDefaultTextures = false;

@@ -71,8 +71,8 @@ namespace Hangars
                         int endSquare = newStrings[i].IndexOf(']');
                         if (endSquare > -1)
                         {
-                            int foo = Convert.ToInt32(newStrings[i].Substring(0, endSquare));
-                            newLocalized += inputs[foo] + newStrings[i].Substring(endSquare + 1);
+                            int index = Convert.ToInt32(newStrings[i].Substring(0, endSquare));
+                            newLocalized += inputs[index] + newStrings[i].Substring(endSquare + 1);
                         }
                         else
                         {

@@ -25,7 +25,7 @@ namespace GTA
             Sim.EndFrameInput();
         }
 
-        protected virtual void Dispose(bool A_0) { }
+        protected virtual void Dispose(bool disposing) { }
 
         internal void RaiseTick() { if (Tick != null) Tick(this, EventArgs.Empty); }
         internal void RaiseKey(KeyEventArgs e) { if (KeyDown != null) KeyDown(this, e); }
