@@ -606,14 +606,14 @@ namespace Hangars
                 // so the decrement persists back to the hangar.
                 HangarManager.Hangars[HangarManager.outVehicle.HangarID - 1].HangarBays[HangarManager.outVehicle.HangarBay].BombCounts[bt] = HangarManager.outVehicle.BombCnt;
                 UI.ShowSubtitle(BombDescriptions[bt] + ":[" + HangarManager.outVehicle.BombCnt + "]");
-                Vector3 r = v.GetBoneCoord("door_hatch_l");
-                Vector3 l = v.GetBoneCoord("door_hatch_r");
+                Vector3 left = v.GetBoneCoord("door_hatch_l");
+                Vector3 right = v.GetBoneCoord("door_hatch_r");
                 // The drop point is the midpoint between the two hatch bones, 1.2 below the left
                 // hatch bone's height. For example, hatch X values of 2 and -2 give f = 4 and a
                 // drop X of 2 - 4 / 2 = 0.
-                float f = r.X - l.X;
-                float f1 = r.Y - l.Y;
-                Vector3 pos = new Vector3(r.X - (f / 2f), r.Y - (f1 / 2f), r.Z - 1.2f);
+                float f = left.X - right.X;
+                float f1 = left.Y - right.Y;
+                Vector3 pos = new Vector3(left.X - (f / 2f), left.Y - (f1 / 2f), left.Z - 1.2f);
                 // The bomb is yawed by the aircraft heading plus 180 degrees.
                 Bombs.Add(new Bomb(types[bt], pos, new Vector3(0f, 0f, v.Heading + 180f)));
                 // Resetting TIMERA here means a single tap drop must wait more than 750 ms after
