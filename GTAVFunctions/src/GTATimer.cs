@@ -27,7 +27,7 @@ namespace GTAV_Functions
 
         public void Start()
         {
-            GTA_Timer.Interval = (double)Interval;
+            GTA_Timer.Interval = Interval;
             GTA_Timer.Start();
         }
 

@@ -145,8 +145,7 @@ namespace Hangars
         private static string _GetVehicleName(int v)
         {
             string label = Function.Call<string>(Hash.GET_DISPLAY_NAME_FROM_VEHICLE_MODEL, v);
-            string lab = Function.Call<string>(Hash._GET_LABEL_TEXT, label);
-            return lab;
+            return Function.Call<string>(Hash._GET_LABEL_TEXT, label);
         }
 
         /// <summary>
@@ -695,11 +694,7 @@ namespace Hangars
             Vehicle v = GetVehicle();
             if (v != null)
             {
-                Vehicle v2 = GetVehicle();
-                if (v2 != null)
-                {
-                    v2.Livery = livery;
-                }
+                v.Livery = livery;
                 return true;
             }
             return false;

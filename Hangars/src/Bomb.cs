@@ -45,7 +45,7 @@ namespace Hangars
             BombTime = Game.GameTime;
             // The enum value of the bomb type is used directly as the prop model hash, so each
             // BombType must equal a valid model.
-            _Bomb = World.CreateProp((Model)(int)type, location, true, false);
+            _Bomb = World.CreateProp((int)type, location, true, false);
             _Bomb.Rotation = rotation;
             // A small downward push starts the fall; the force is relative to the rotation just
             // set, so rotation must be applied first.

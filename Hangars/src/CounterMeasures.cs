@@ -209,8 +209,7 @@ namespace Hangars
                                         // characters; a shorter plate throws here.
                                         if (isHex(s))
                                         {
-                                            string x = "0x" + s;
-                                            si = Convert.ToInt32(x, 16);
+                                            si = Convert.ToInt32("0x" + s, 16);
                                             if (si > (SmokeColors.Count - 1))
                                             {
                                                 si = 0;
@@ -250,8 +249,7 @@ namespace Hangars
             char c = Convert.ToChar(s.Substring(0, 1));
 
             // Only the first character is tested, so "X" followed by any hex digit qualifies.
-            bool z = ((c >= '0' && c <= '9') || (c >= 'a' && c <= 'f') || (c >= 'A' && c <= 'F'));
-            return z;
+            return ((c >= '0' && c <= '9') || (c >= 'a' && c <= 'f') || (c >= 'A' && c <= 'F'));
         }
 
         private static void AddForce(Prop shell, Entity entity)

@@ -1470,7 +1470,6 @@ namespace Hangars
                 Hangars [hid - 1].FreeSpaces = GetFreeSpaces ( Hangars [hid - 1] ); //recount the free spaces
                 // CurrentHangar takes the bay list object only when it is the hangar being edited.
                 if ( CurrentHangar.ID == hid ) CurrentHangar.HangarBays = Hangars [hid - 1].HangarBays; //match this (probably always random occurances of this method)
-                string v = CurrentHangar.HangarBays [hangarBay].Vehicle != null ? CurrentHangar.HangarBays [hangarBay].Vehicle.DisplayName : "None";
                 return true;
             }
             else

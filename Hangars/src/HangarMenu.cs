@@ -209,8 +209,7 @@ namespace Hangars
 
             // The selected item always gets ExtraInfo last, so it overrides whatever the clearing
             // loop wrote to it.
-            text2 = ExtraInfo;
-            ControlMenu.Items[ControlMenu.Selected_Item].ExtraInfo = text2;   
+            ControlMenu.Items[ControlMenu.Selected_Item].ExtraInfo = ExtraInfo;
         }
 
         private void DrawMenu()
@@ -723,14 +722,11 @@ namespace Hangars
             // Splits on single spaces. A line is closed once it reaches LineLength, so a line can
             // run over it by one word.
             string[] Lines = Line.Split(' ');
-            List<string> temp1 = new List<string>();
-            temp1.AddRange(Lines);
 
-            int Allowance = LineLength;
             List<string> Lines2 = new List<string>();
             string temp = "";
 
-            foreach (string lne in temp1)
+            foreach (string lne in Lines)
             {
                 if (lne != "#")
                 {

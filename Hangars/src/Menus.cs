@@ -67,7 +67,7 @@ namespace Hangars
             LightingStyleMenu.Parameters = new object[4] { "HangarManager.ChangeLightStyle", HangarManager.OrigValue, 0, null };
             LightingStyleMenu.Items = MenuItems;
             LightingStyleMenu.UseDefaultTextures = false;
-            HangarMenu.SetMenuActive(LightingStyleMenu, (int)HangarManager.CurrentHangar.LightStyle);
+            HangarMenu.SetMenuActive(LightingStyleMenu, HangarManager.CurrentHangar.LightStyle);
         }
         public static Menu LightTintMenu = new Menu();
 
@@ -122,7 +122,7 @@ namespace Hangars
             }
             // Unlike the other menus, this reads the current decal directly instead of OrigValue,
             // which at this point holds the same value.
-            FloorDecalMenu.Parameters = new object[4] { "HangarManager.ChangeFloorDecal", (int)HangarManager.CurrentHangar.FloorDecal, 0, null };
+            FloorDecalMenu.Parameters = new object[4] { "HangarManager.ChangeFloorDecal", HangarManager.CurrentHangar.FloorDecal, 0, null };
             FloorDecalMenu.MenuName = t(3595897026u, null);
             FloorDecalMenu.Items = MenuItems;
             FloorDecalMenu.Parent = HangarBaseMenu;
@@ -429,7 +429,7 @@ namespace Hangars
             // value.
             for (float f = 0; f < 11; f++)
             {
-                items.Add(new Menu_Item(spacer + f * 10.0f + "% "+t(3925236616u,null), "AirCraft.SetPaintFade", HangarMenu.SetSprite(Sprite.Brush, origFade == ((float)f / 10)),  "AirCraft.ChangeFade", "", veh, f / 10));
+                items.Add(new Menu_Item(spacer + f * 10.0f + "% "+t(3925236616u,null), "AirCraft.SetPaintFade", HangarMenu.SetSprite(Sprite.Brush, origFade == (f / 10)),  "AirCraft.ChangeFade", "", veh, f / 10));
             }
 
             FadeMenu.Parameters = new object[3] { "AirCraft.ChangeFade", veh, AirCraft.OrigFade };
@@ -587,8 +587,7 @@ namespace Hangars
             List<string> descriptions = new List<string> {t(2309424980u,null), t(513782002u,null), t(3971859177u,null), t(1646046499u,null), t(3695192613u,null), t(3108286694u,null), t(321178074u,null), t(4213145855u,null), t(1927737204u,null), t(2153615120u,null) };
             for (int i = 0; i < modTypes.Count; i++)
             {
-                string desc = descriptions[i];
-                items = AddItem(veh, items, desc, "Menus.ListMods", SubMenu, names[i], modTypes[i]);
+                items = AddItem(veh, items, descriptions[i], "Menus.ListMods", SubMenu, names[i], modTypes[i]);
             }
             // This renames the second row and assumes at least two mod rows were added.
             if (veh.DisplayName.ToUpper() == "MICROLIGHT") { items[1].ItemName = t(525029654u,null); }
@@ -646,7 +645,7 @@ namespace Hangars
 
                     // A missing label text, or the literal "NULL", falls back to a numbered
                     // default name.
-                    string s = (label != null && label.ToString() != "NULL") ? label : t(2923856657u,null) + " " + (i + 1);
+                    string s = (label != null && label != "NULL") ? label : t(2923856657u,null) + " " + (i + 1);
 
                     // The livery price depends on the model hash and the length of the livery
                     // name, capped at 7000.
@@ -888,8 +887,7 @@ namespace Hangars
             string xtra = Config.NoFreeUpgrades ? (price > 0 ?  Banking.ToCurrency(price) : HangarMenu.SetSprite(sprite, false)) : HangarMenu.SetSprite(sprite, selItem == curItem);
             // On the current row a non-Car sprite is always shown ticked, even when a price would
             // otherwise be displayed. Car-sprite rows keep the text worked out above.
-            string xtra_item = selItem == curItem ? ((int)sprite != (int)Sprite.Car) ? HangarMenu.SetSprite(sprite,true) : xtra : xtra;
-            return xtra_item;
+            return selItem == curItem ? (sprite != Sprite.Car) ? HangarMenu.SetSprite(sprite,true) : xtra : xtra;
         }
         /// <summary>
         /// Math.Abs throws OverflowException for int.MinValue. The price is the absolute model hash
@@ -902,8 +900,8 @@ namespace Hangars
             hash = Math.Abs(hash);
             // The result is rounded to a whole number before the cap loop, so later divisions by
             // 10 can leave a fraction that Convert.ToInt32 rounds again.
-            double d = Math.Round((double)hash / 200000.0 * (double)multiplier, 0);
-            while (d > (double)MaxValue)
+            double d = Math.Round(hash / 200000.0 * multiplier, 0);
+            while (d > MaxValue)
             {
                 d /= 10.0;
             }
