@@ -432,13 +432,13 @@ namespace Hangars
 
         private static bool OpenCargoDoor()
         {
-            if (isDoorClosed(CPlane, 5))
+            if (isDoorClosed(CPlane, (int)VehicleDoor.Trunk))
             {
                 SetTimeOut(5000);
-                Function.Call(Hash.SET_VEHICLE_DOOR_OPEN, CPlane, 5, false, false);
+                Function.Call(Hash.SET_VEHICLE_DOOR_OPEN, CPlane, (int)VehicleDoor.Trunk, false, false);
                 // Waits until the door ratio reaches 0.7 or 5 seconds pass. Afterwards, a ratio
                 // above 0.5 counts as open.
-                while (GetDoorAngle(CPlane, 5) < 0.7f)
+                while (GetDoorAngle(CPlane, (int)VehicleDoor.Trunk) < 0.7f)
                 {
 
                     if (Game.GameTime > timeout)
@@ -449,12 +449,12 @@ namespace Hangars
                     Script.Wait(1);
                 }
             }
-            return (GetDoorAngle(CPlane, 5) > 0.5f);
+            return (GetDoorAngle(CPlane, (int)VehicleDoor.Trunk) > 0.5f);
         }
 
         private static void CloseCargoDoor()
         {
-            Function.Call(Hash.SET_VEHICLE_DOOR_SHUT, CPlane, 5, false);
+            Function.Call(Hash.SET_VEHICLE_DOOR_SHUT, CPlane, (int)VehicleDoor.Trunk, false);
         }
 
         /// <summary>

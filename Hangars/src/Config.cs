@@ -1,4 +1,5 @@
 using GTA;
+using GTAV_Functions;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -61,25 +62,25 @@ namespace Hangars
             switch (Ini_Settings.GetValue<string>("Config", v, "NULL"))
             {
                 case "A":
-                    return 18;
+                    return (int)GameControl.A;
                 case "B":
-                    return 45;
+                    return (int)GameControl.B;
                 case "X":
-                    return 22;
+                    return (int)GameControl.X;
                 case "Y":
-                    return 23;
+                    return (int)GameControl.Y;
                 case "LeftBumper":
-                    return 37;
+                    return (int)GameControl.LeftBumper;
                 case "RightBumper":
-                    return 44;
+                    return (int)GameControl.RightBumper;
                 case "LeftTrigger":
-                    return 10;
+                    return (int)GameControl.LeftTrigger;
                 case "RightTrigger":
-                    return 11;
+                    return (int)GameControl.RightTrigger;
                 case "LeftStickPressed":
-                    return 28;
+                    return (int)GameControl.LeftStickPressed;
                 case "RightStickPressed":
-                    return 29;
+                    return (int)GameControl.RightStickPressed;
                 default:
                     return -1;
             }

@@ -411,8 +411,8 @@ namespace Hangars
             GTAVFunctions.DisableControl(GameControl.B_VehicleCinematicCamera, -1);
             GTAVFunctions.DisableControl(GameControl.DpadUp, -1);
             GTAVFunctions.DisableControl(GameControl.DpadDown, -1);
-            // Control 114 is passed with a -1 control value.
-            GTAVFunctions.DisableControl((GameControl)(-1), 114);
+            // VehicleFlyAttack has no GameControl member, so it is passed by number.
+            GTAVFunctions.DisableControl(GameControl._UseNumber, (int)GTA.Control.VehicleFlyAttack);
         }
 
         public void CheckGamePad()
