@@ -251,7 +251,7 @@ namespace Hangars
                 else
                 {
                     // lrg is reset to false at the top of every pass, so this line always sets
-                    // HasVehicle to false here. The neighbour flags set at line 205 on the pass
+                    // HasVehicle to false here. The neighbour flags a large craft set on the pass
                     // before are never undone, because this pass starts at loop+2.
                     h.HangarBays [loop].HasVehicle = lrg; //This is for any lrg craft in a slot
                 }
