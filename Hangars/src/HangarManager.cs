@@ -259,9 +259,9 @@ namespace Hangars
 
             return h;
         }
-        public static void LoadHangar ( int hangerID )
+        public static void LoadHangar ( int hangarID )
         {
-            Config.ActiveHangar = hangerID;
+            Config.ActiveHangar = hangarID;
             // 260353 is the interior ID that every call in this class targets. It is enabled again
             // if it was disabled, before it is activated.
             if ( Function.Call<bool> ( Hash.IS_INTERIOR_DISABLED, 260353 ) ) Function.Call ( Hash.DISABLE_INTERIOR, 260353, false );
